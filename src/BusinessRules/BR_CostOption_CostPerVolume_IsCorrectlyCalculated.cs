@@ -1,0 +1,25 @@
+using Kernel;
+using Kernel.Data;
+
+namespace DataModel.BusinessRules
+{
+  /// <summary>
+  /// Тип объекта: CostOption
+  /// Событие: при обновлении атрибута ComponentsVolume
+  /// </summary>
+  [RealisationOf("BR_CostOption_CostPerVolume_IsCorrectlyCalculated")]
+  public class BR_CostOption_CostPerVolume_IsCorrectlyCalculated : BR_CostOption
+  {
+    public override bool DoCheck(CostOption CO)
+    {
+      // An empty error text under "CostPerVolume" means the calculation succeeded.
+      return CO.cdTotalCost["CostPerVolume"].Length == 0;
+    }
+
+    public override string DoGetMessage(string brName, CostOption CO)
+    {
+      // The stored error text itself is the message.
+      return CO.cdTotalCost["CostPerVolume"];
+    }
+  }
+}

@@ -1,0 +1,25 @@
+using Kernel;
+using Kernel.Data;
+using DataModel;
+
+namespace DataModel.BusinessRules
+{
+  [RealisationOf("BR_DesignInterval_P50_IsCorrectlyCalculated")]
+  public class BR_DesignInterval_P50_IsCorrectlyCalculated : BR_DesignInterval
+  {
+    public override bool DoCheck(DesignInterval DI)
+    {
+      // Passes when the P50 cost is absent; otherwise an empty "Cost" error text means success.
+      if (DI.CostP50 == null)
+        return true;
+
+      return DI.CostP50["Cost"].Length == 0;
+    }
+
+    public override string DoGetMessage(string brName, DesignInterval DI)
+    {
+      return DI.CostP50["Cost"];
+    }
+
+  }
+}
