@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using Kernel;
 using Kernel.Data;
 using CalcLibrary;
-using CalcLibrary.Drilling;
-using CalcLibrary.HTMLDocument;
 using CalcLibrary.WellDesign;
-using CalcLibrary.GraphLibraries;
 
 namespace DataModel
 {

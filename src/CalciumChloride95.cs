@@ -1,9 +1,7 @@
 namespace DataModel
 {
 	using Kernel;
-	using Kernel.Calc;
 	using Kernel.Data;
-	using Attributes;
 
 	/// <summary>
 	/// Registered under this name; the chloride and salt-water factors below are what set it apart

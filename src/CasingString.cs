@@ -1,6 +1,5 @@
 using System;
 using Kernel;
-using Kernel.UI;
 using Kernel.Data;
 using Kernel.Description;
 using System.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Linq;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using Kernel.Reports;
 using CalcLibrary;
 using CalcLibrary.Hydraulic;
 using CalcLibrary.HoleCleaning;

@@ -1,7 +1,6 @@
 using System;
 
 using Kernel;
-using Kernel.Model;
 using Kernel.Data;
 
 namespace DataModel

@@ -4,9 +4,7 @@ using Kernel;
 using Kernel.Data;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Kernel.Forms;
 using Kernel.Description;
-using Kernel.Data.ListData;
 
 namespace DataModel
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Kernel.Data;
 using Kernel.Description;
-using Kernel.Forms;
 
 namespace DataModel
 {

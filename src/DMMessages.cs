@@ -1,14 +1,8 @@
 using Kernel;
-using Kernel.Forms;
 using Kernel.Data;
-using Kernel.Data.Query;
 using CalcLibrary;
 
-using DataModel.Lists;
-using Kernel.Forms.FormEditValue;
-using Kernel.Forms.FormView.Tabs;
 using Kernel.Description;
-using Kernel.Forms.FormView;
 
 
 namespace DataModel

@@ -1,6 +1,5 @@
 using System;
 using Kernel;
-using Kernel.Forms;
 using Kernel.Data;
 using Kernel.Description;
 

@@ -2,8 +2,6 @@ using System;
 using Kernel;
 using Kernel.Description;
 using Kernel.Data;
-using Kernel.Visual;
-using Kernel.Units;
 using CalcLibrary;
 using CalcLibrary.WellSurvey;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Kernel;
 using Kernel.Description;
 using Kernel.Data;
-using Kernel.Visual;
-using Kernel.Units;
 using CalcLibrary;
 using CalcLibrary.WellDesign;
 using CalcLibrary.WellSurvey;

@@ -1,8 +1,6 @@
 using Kernel;
 using Kernel.Description;
 using Kernel.Data;
-using Kernel.Visual;
-using Kernel.Units;
 
 namespace DataModel
 {

@@ -4,7 +4,6 @@ using Kernel.Data;
 using Kernel.Description;
 using CalcLibrary;
 using CalcLibrary.WellDesign;
-using CalcLibrary.PhysicalTable;
 
 namespace DataModel
 {

@@ -1,14 +1,8 @@
 using System;
 using Kernel;
-using Kernel.Forms;
 using Kernel.Data;
-using Kernel.Data.Query;
 using CalcLibrary;
-using Kernel.Forms.FormEditValue;
-using Kernel.Forms.FormView.Tabs;
 using Kernel.Description;
-using Kernel.Forms.FormView;
-using Kernel.Data.ListData;
 using Kernel.Data.Exchange;
 using System.Collections.Generic;
 using CalcLibrary.WellSurvey;

@@ -4,9 +4,6 @@ using CalcLibrary.WellSurvey;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using Kernel.Forms;
-using Kernel.Forms.FormView;
-using Kernel.Forms.FormView.Tabs;
 
 namespace DataModel
 {

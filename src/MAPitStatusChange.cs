@@ -3,7 +3,6 @@ using System.Linq;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using Kernel.Calculations;
 
 namespace DataModel {
 	/// <summary>

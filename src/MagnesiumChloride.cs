@@ -4,9 +4,7 @@ namespace DataModel
 {
 	using System;
 	using Kernel;
-	using Kernel.Calc;
 	using Kernel.Data;
-	using Attributes;
 
 	[RealisationOf("MagnesiumChloride")]
 	public class MagnesiumChloride : DMObject

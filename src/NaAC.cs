@@ -1,10 +1,8 @@
 namespace DataModel
 {
   using Kernel;
-  using Kernel.Calc;
   using Kernel.Data;
   using System;
-  using Attributes;
 
   /// <summary>
   /// Class definition for NaAC

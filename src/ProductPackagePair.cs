@@ -1,8 +1,6 @@
 using System;
 using Kernel;
 using Kernel.Data;
-using DataModel.PriceModel;
-using DataModel.WasteDisposalJournal;
 
 namespace DataModel
 {

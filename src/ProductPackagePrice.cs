@@ -2,8 +2,6 @@ using System;
 
 using Kernel;
 using Kernel.Data;
-using DataModel.PriceModel;
-using DataModel.WasteDisposalJournal;
 
 namespace DataModel
 {

@@ -1,7 +1,6 @@
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using Kernel.Units;
 
 namespace DataModel
 {

@@ -2,7 +2,6 @@ using System;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using Kernel.Units;
 
 namespace DataModel
 {

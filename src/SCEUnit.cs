@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using Kernel.Units;
 
 namespace DataModel
 {

@@ -2,12 +2,9 @@ using System;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using MathLib;
 using CalcLibrary;
 using CalcLibrary.SolidsAnalysis;
 using CalcLibrary.Converter;
-using CustomUserDataTypes;
-using CustomForms;
 
 namespace DataModel
 {

@@ -2,9 +2,6 @@ using System;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using MathLib;
-using CustomUserDataTypes;
-using CustomForms;
 
 namespace DataModel
 {

@@ -2,9 +2,6 @@ using System.ComponentModel;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using MathLib;
-using Kernel.XUI;
-using CustomForms;
 using System.Windows.Forms;
 
 namespace DataModel

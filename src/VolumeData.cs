@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Kernel;
 using Kernel.Data;
 using Kernel.Description;
-using MathLib;
 
 namespace DataModel
 {

@@ -3,7 +3,6 @@ using System;
 using Kernel;
 using Kernel.Description;
 using Kernel.Data;
-using Kernel.DataBaseAccess;
 using DataModel;
 using DataModel;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using System;
 using Kernel;
 using Kernel.Description;
 using Kernel.Data;
-using Kernel.DataBaseAccess;
 using DataModel;
 using CalcLibrary;
 

@@ -1,7 +1,6 @@
 using Kernel;
 using Kernel.Description;
 using Kernel.Data;
-using Kernel.DataBaseAccess;
 using DataModel;
 using CalcLibrary;
 

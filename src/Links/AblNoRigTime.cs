@@ -2,11 +2,8 @@ using System;
 using System.Data;
 using Kernel;
 using Kernel.Data;
-using CommonEvents;
-using Kernel.Context;
 using System.Collections.Generic;
 using System.ComponentModel;
-using DrillingGeometry;
 
 namespace DataModel.Links
 {

@@ -1,0 +1,88 @@
+// Stand-in for the Kernel host framework (not available): a link from an object to another
+// object. A realisation of the link's relationship code filters candidates and reacts to changes.
+using System;
+using System.Collections.Generic;
+using Kernel.Description;
+
+namespace Kernel.Data
+{
+	public class DMLink
+	{
+		DMObject fObject;
+		long fPendingID;
+
+		public DMLink(DMObject aOwner, RelationShip aDescriptor)
+		{
+			Owner = aOwner;
+			Descriptor = aDescriptor;
+		}
+
+		public DMObject Owner { get; }
+		public RelationShip Descriptor { get; }
+
+		/// <summary>The linked object; a realisation may compute it instead of storing it.</summary>
+		protected virtual DMObject GetObject()
+		{
+			if (fObject == null && fPendingID != 0)
+			{
+				fObject = Owner.DataManager.FindObject(Descriptor.Entity_2, fPendingID);
+				fPendingID = 0;
+			}
+			return fObject;
+		}
+
+		public DMObject Object
+		{
+			get { return GetObject(); }
+			set
+			{
+				DMObject old = GetObject();
+				if (old == value)
+					return;
+				if (value != null && !CanBeUsed(value))
+					throw new ObjectCustomException(Owner, "'" + value + "' cannot be used for " + Descriptor.Name);
+				fObject = value;
+				fPendingID = 0;
+				Owner.DataManager.Modified(() => fObject = old);
+				OnLinkChanged(old);
+			}
+		}
+
+		public long ObjectID
+		{
+			get { DMObject o = GetObject(); return o == null ? 0 : o.ID; }
+		}
+
+		internal void LoadID(long aID) { fPendingID = aID; fObject = null; }
+
+		protected virtual void OnLinkChanged(DMObject aOldValue) { }
+
+		/// <summary>All candidates: the objects of the target entity.</summary>
+		public virtual DMObjectList GetList()
+		{
+			return Owner.DataManager.GetAllObjects(Descriptor.Entity_2);
+		}
+
+		protected virtual bool InternalCanBeUsed(DMObject aObject) { return true; }
+
+		public bool CanBeUsed(DMObject aObject)
+		{
+			return aObject.Descriptor.IsKindOf(Descriptor.Entity_2) && InternalCanBeUsed(aObject) && Owner.InternalCanBeUsedBy(this, aObject);
+		}
+
+		/// <summary>The candidates that can be used.</summary>
+		public DMObjectList GetVariants()
+		{
+			DMObjectList result = new DMObjectList(Owner.DataManager, null, Descriptor);
+			foreach (DMObject o in GetList())
+				if (CanBeUsed(o))
+					result.Items.Add(o);
+			return result;
+		}
+
+		public virtual string GetErrorObjectSearching()
+		{
+			return "No " + Descriptor.Entity_2.Name + " found for " + Descriptor.Name;
+		}
+	}
+}

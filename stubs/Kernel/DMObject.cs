@@ -1,0 +1,357 @@
+// Stand-in for the Kernel host framework (not available): the object of the data model.
+//
+// Conventions kept throughout the stand-in:
+// - Values are stored in source (base, SI-like) units. The bool of GetDouble/GetValue/SetValue
+//   (aSource) tells whether the caller reads or writes source units (true) or the units of the
+//   DataManager's current UnitSystem for the attribute's domain (false, the default).
+// - An attribute is calculated when the metadata says so; its value is the result of the
+//   realisation's public `object GetX()`, evaluated through the virtual GetSourceValue and
+//   cached until DataManager.LastModification changes.
+// - obj["X"] gives the error text of reading X ("" when it reads fine).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using Kernel.Description;
+using Attribute = Kernel.Description.Attribute;
+
+namespace Kernel.Data
+{
+	public enum eObjectStatus { Normal, New, Deleted }
+
+	public class DMObject : IComparable
+	{
+		[ThreadStatic] internal static Entity PendingEntity;
+
+		readonly object[] fValues;
+		readonly string[] fErrors;
+		readonly object[] fCache;
+		readonly int[] fCacheStamp;
+		readonly bool[] fCalculating;
+		readonly Dictionary<string, DMObjectList> fChilds = new Dictionary<string, DMObjectList>();
+		readonly Dictionary<string, DMLink> fLinks = new Dictionary<string, DMLink>();
+
+		public DMObject(DMObjectList aList)
+		{
+			List = aList;
+			DataManager = aList.DataManager;
+			Descriptor = PendingEntity ?? aList.Descriptor.Entity_2;
+			PendingEntity = null;
+			int n = Descriptor.Attributes.Count;
+			fValues = new object[n];
+			fErrors = new string[n];
+			fCache = new object[n];
+			fCacheStamp = new int[n];
+			fCalculating = new bool[n];
+			for (int i = 0; i < n; i++)
+				fCacheStamp[i] = -1;
+		}
+
+		#region Identity
+		public DataManager DataManager { get; }
+		public Entity Descriptor { get; }
+		public DMObjectList List { get; internal set; }
+		public DMObject Owner { get { return List == null ? null : List.Owner; } }
+		public int Index { get { return List == null ? -1 : List.IndexOf(this); } }
+		public long ID { get; internal set; }
+		public eObjectStatus Status { get; internal set; }
+
+		public DMObject GetParent(string aEntityCode)
+		{
+			for (DMObject o = Owner; o != null; o = o.Owner)
+				if (o.Descriptor.IsKindOf(DataManager.DataModel.GetEntity(aEntityCode)))
+					return o;
+			return null;
+		}
+
+		public virtual int CompareTo(object aOther)
+		{
+			DMObject o = aOther as DMObject;
+			return o == null ? 1 : ID.CompareTo(o.ID);
+		}
+
+		public override string ToString()
+		{
+			Attribute name = Descriptor.Attributes.Find("Name");
+			if (name != null)
+			{
+				try { return GetAsString("Name"); }
+				catch (Exception) { }
+			}
+			return Descriptor.Code + " " + ID;
+		}
+		#endregion
+
+		#region Values
+		Attribute Attr(string aCode) { return Descriptor.Attributes[aCode]; }
+
+		/// <summary>Source value of the attribute at aIndex; a calculated one runs its GetX().</summary>
+		public virtual object GetSourceValue(int aIndex, bool aCatchError)
+		{
+			Attribute attr = Descriptor.Attributes[aIndex];
+			if (!attr.Calculated)
+				return fValues[aIndex];
+			int stamp = DataManager.LastModification;
+			if (fCacheStamp[aIndex] == stamp && fErrors[aIndex] == null)
+				return fCache[aIndex];
+			if (fCalculating[aIndex])
+				throw new ObjectValueCustomException(this, attr.Code, "Circular calculation of " + attr.Name);
+			fCalculating[aIndex] = true;
+			try
+			{
+				MethodInfo m = DataManager.GetCalculator(this, attr);
+				object v = Coerce(attr, m.Invoke(this, null));
+				fErrors[aIndex] = null;
+				if (DataManager.LastModification == stamp)
+				{
+					fCache[aIndex] = v;
+					fCacheStamp[aIndex] = stamp;
+				}
+				return v;
+			}
+			catch (Exception e)
+			{
+				Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+				fErrors[aIndex] = inner.Message;
+				if (aCatchError)
+					return null;
+				if (inner == e)
+					throw;
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(inner).Throw();
+				return null;
+			}
+			finally
+			{
+				fCalculating[aIndex] = false;
+			}
+		}
+
+		public object GetSourceValue(string aCode)
+		{
+			return GetSourceValue(Attr(aCode).Index, false);
+		}
+
+		/// <summary>Error text of reading the attribute: "" when it reads fine.</summary>
+		public string this[string aCode]
+		{
+			get
+			{
+				Attribute attr = Attr(aCode);
+				fErrors[attr.Index] = null;
+				try
+				{
+					GetSourceValue(attr.Index, false);
+				}
+				catch (Exception e)
+				{
+					return e.Message;
+				}
+				return fErrors[attr.Index] ?? "";
+			}
+		}
+
+		public object GetValue(string aCode) { return GetValue(Attr(aCode), false); }
+		public object GetValue(string aCode, bool aSource) { return GetValue(Attr(aCode), aSource); }
+
+		public object GetValue(Attribute aAttribute, bool aSource)
+		{
+			object v = GetSourceValue(aAttribute.Index, false);
+			if (aSource || v == null || !IsNumber(v))
+				return v;
+			MeasureUnit mu = DataManager.GetDomainMeasureUnit(GetDomain(aAttribute));
+			return mu == null ? v : mu.FromBase(Convert.ToDouble(v, CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>The value in the given measure unit.</summary>
+		public object GetValue(string aCode, long aMeasureUnit)
+		{
+			object v = GetSourceValue(Attr(aCode).Index, false);
+			if (v == null)
+				return null;
+			MeasureUnit mu = DataManager.GetMeasureUnit(aMeasureUnit);
+			return mu.FromBase(Convert.ToDouble(v, CultureInfo.InvariantCulture));
+		}
+
+		public double? GetDouble(string aCode, bool aSource = false)
+		{
+			object v = GetValue(aCode, aSource);
+			return v == null ? (double?)null : Convert.ToDouble(v, CultureInfo.InvariantCulture);
+		}
+
+		public int? GetInt32(string aCode, bool aSource = false)
+		{
+			object v = GetValue(aCode, aSource);
+			return v == null ? (int?)null : Convert.ToInt32(v, CultureInfo.InvariantCulture);
+		}
+
+		public byte? GetByte(string aCode, bool aSource = false)
+		{
+			object v = GetValue(aCode, aSource);
+			return v == null ? (byte?)null : Convert.ToByte(v, CultureInfo.InvariantCulture);
+		}
+
+		public bool? GetBoolean(string aCode, bool aSource = false)
+		{
+			object v = GetValue(aCode, aSource);
+			return v == null ? (bool?)null : Convert.ToBoolean(v, CultureInfo.InvariantCulture);
+		}
+
+		public string GetAsString(string aCode)
+		{
+			object v = GetValue(aCode, false);
+			if (v == null)
+				return "";
+			return v is IFormattable ? ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture) : v.ToString();
+		}
+
+		public string GetLabel(string aCode)
+		{
+			return Attr(aCode).GetNameWithMU(DataManager);
+		}
+
+		public System.Drawing.Image GetImage(string aCode)
+		{
+			byte[] data = GetValue(aCode, true) as byte[];
+			if (data == null)
+				return null;
+			return System.Drawing.Image.FromStream(new System.IO.MemoryStream(data));
+		}
+
+		public void SetValue(string aCode, object aValue, bool aSource = false)
+		{
+			Attribute attr = Attr(aCode);
+			if (attr.Calculated)
+				throw new ObjectValueCustomException(this, aCode, attr.Name + " is calculated and cannot be set");
+			object v = aValue;
+			if (!aSource && v != null && IsNumber(v))
+			{
+				MeasureUnit mu = DataManager.GetDomainMeasureUnit(GetDomain(attr));
+				if (mu != null)
+					v = mu.ToBase(Convert.ToDouble(v, CultureInfo.InvariantCulture));
+			}
+			v = CalculateSource(attr, v);
+			foreach (AttachedBusinessRule abr in attr.AttachedBusinessRules)
+			{
+				IAttributeChangingBR br = abr.BusinessRule.GetRealisation() as IAttributeChangingBR;
+				if (br != null && !br.Check(this, attr, v))
+					throw new ObjectValueCustomException(this, aCode, abr.BusinessRule.GetRealisation().GetMessage(abr.BusinessRule, this));
+			}
+			object old = fValues[attr.Index];
+			if (Equals(old, v))
+				return;
+			fValues[attr.Index] = v;
+			DataManager.Modified(() => fValues[attr.Index] = old);
+			OnValueChange(attr, old);
+		}
+
+		internal void LoadValue(Attribute aAttribute, object aValue)
+		{
+			fValues[aAttribute.Index] = Coerce(aAttribute, aValue);
+		}
+
+		/// <summary>Turns a given value into the attribute's stored (source) value.</summary>
+		public virtual object CalculateSource(Attribute aAttribute, object aValue)
+		{
+			return Coerce(aAttribute, aValue);
+		}
+
+		public object CalculateSource(string aCode, object aValue)
+		{
+			return CalculateSource(Attr(aCode), aValue);
+		}
+
+		public virtual Description.Domain GetDomain(Attribute aAttribute)
+		{
+			return aAttribute.DomainID == 0 ? null : aAttribute.Domain;
+		}
+
+		protected virtual void OnValueChange(Attribute aAttribute, object aOldValue) { }
+
+		internal static bool IsNumber(object v)
+		{
+			return v is double || v is float || v is int || v is long || v is short || v is byte || v is decimal;
+		}
+
+		internal static object Coerce(Attribute aAttribute, object v)
+		{
+			if (v == null || v is DBNull)
+				return null;
+			try
+			{
+				switch (aAttribute.Type)
+				{
+					case "double": return Convert.ToDouble(v, CultureInfo.InvariantCulture);
+					case "int": return Convert.ToInt32(v, CultureInfo.InvariantCulture);
+					case "long": return Convert.ToInt64(v, CultureInfo.InvariantCulture);
+					case "byte": return Convert.ToByte(v, CultureInfo.InvariantCulture);
+					case "bool": return Convert.ToBoolean(v, CultureInfo.InvariantCulture);
+					case "string": return v is string ? v : Convert.ToString(v, CultureInfo.InvariantCulture);
+					case "DateTime": return v is string ? DateTime.Parse((string)v, CultureInfo.InvariantCulture) : Convert.ToDateTime(v, CultureInfo.InvariantCulture);
+					case "TimeSpan": return v is string ? TimeSpan.Parse((string)v, CultureInfo.InvariantCulture) : (TimeSpan)v;
+					case "image":
+					case "file": return v is string ? Convert.FromBase64String((string)v) : v;
+					default: return v;
+				}
+			}
+			catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
+			{
+				throw new ObjectValueCustomException(null, aAttribute.Code, "Value '" + v + "' is not a valid " + aAttribute.Type + " for " + aAttribute.Name, e);
+			}
+		}
+		#endregion
+
+		#region Childs and links
+		public DMObjectList Childs(string aCode)
+		{
+			DMObjectList l;
+			if (!fChilds.TryGetValue(aCode, out l))
+			{
+				RelationShip rs = Descriptor.GetRS(aCode);
+				if (rs.IsLink)
+					throw new InvalidOperationException(aCode + " is a link, not a child list");
+				l = DataManager.CreateList(this, rs);
+				fChilds[aCode] = l;
+			}
+			return l;
+		}
+
+		public DMLink GetLink(string aCode)
+		{
+			return GetLink(Descriptor.GetRS(aCode));
+		}
+
+		/// <summary>The link at aIndex among the entity's links, in metadata order.</summary>
+		public DMLink GetLink(int aIndex)
+		{
+			int i = 0;
+			foreach (RelationShip rs in Descriptor.AllRelationShips())
+				if (rs.IsLink && i++ == aIndex)
+					return GetLink(rs);
+			throw new IndexOutOfRangeException("Entity " + Descriptor.Code + " has no link " + aIndex);
+		}
+
+		public DMLink GetLink(RelationShip aRelationShip)
+		{
+			DMLink l;
+			if (!fLinks.TryGetValue(aRelationShip.Code, out l))
+			{
+				if (!aRelationShip.IsLink)
+					throw new InvalidOperationException(aRelationShip.Code + " is not a link");
+				l = DataManager.CreateLink(this, aRelationShip);
+				fLinks[aRelationShip.Code] = l;
+			}
+			return l;
+		}
+
+		internal IEnumerable<DMObjectList> CreatedChilds { get { return fChilds.Values; } }
+
+		protected virtual bool CanBeUsed(DMLink aLink, DMObject aObject) { return true; }
+		internal bool InternalCanBeUsedBy(DMLink aLink, DMObject aObject) { return CanBeUsed(aLink, aObject); }
+
+		protected virtual void InternalFillNew() { }
+		protected virtual void InternalFillNewChild(DMObject aChild) { }
+		internal void FillNew() { InternalFillNew(); }
+		internal void FillNewChild(DMObject aChild) { InternalFillNewChild(aChild); }
+		#endregion
+	}
+}

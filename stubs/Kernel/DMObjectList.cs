@@ -1,0 +1,163 @@
+// Stand-in for the Kernel host framework (not available): child lists, top-level lists and
+// calculated lists of the data model.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using Kernel.Description;
+
+namespace Kernel.Data
+{
+	public class DMObjectList : IList
+	{
+		internal readonly List<DMObject> Items = new List<DMObject>();
+
+		public DMObjectList(DataManager aDataManager, DMObject aOwner, RelationShip aDescriptor)
+		{
+			DataManager = aDataManager;
+			Owner = aOwner;
+			Descriptor = aDescriptor;
+		}
+
+		public DataManager DataManager { get; }
+		public DMObject Owner { get; }
+		public RelationShip Descriptor { get; }
+
+		/// <summary>Read access: a calculated list brings itself up to date first.</summary>
+		internal virtual void Touch() { }
+
+		public int Count { get { Touch(); return Items.Count; } }
+		public DMObject this[int aIndex] { get { Touch(); return Items[aIndex]; } }
+		public DMObject First { get { Touch(); return Items.Count == 0 ? null : Items[0]; } }
+		public DMObject Last { get { Touch(); return Items.Count == 0 ? null : Items[Items.Count - 1]; } }
+		public int IndexOf(DMObject aObject) { return Items.IndexOf(aObject); }
+
+		public IEnumerator GetEnumerator()
+		{
+			Touch();
+			return Items.ToArray().GetEnumerator();
+		}
+
+		public DMObject GetObject(long aID)
+		{
+			Touch();
+			return Items.Find(o => o.ID == aID);
+		}
+
+		public DMObject New()
+		{
+			return New(Items.Count);
+		}
+
+		public DMObject New(int aIndex)
+		{
+			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, 0);
+			o.Status = eObjectStatus.New;
+			o.FillNew();
+			if (Owner != null)
+				Owner.FillNewChild(o);
+			return o;
+		}
+
+		internal void Insert(int aIndex, DMObject aObject)
+		{
+			Items.Insert(Math.Min(aIndex, Items.Count), aObject);
+			DataManager.Modified(() => Items.Remove(aObject));
+		}
+
+		public void Remove(DMObject aObject)
+		{
+			int i = Items.IndexOf(aObject);
+			if (i < 0)
+				return;
+			Items.RemoveAt(i);
+			aObject.Status = eObjectStatus.Deleted;
+			DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; });
+		}
+
+		public void Clear()
+		{
+			foreach (DMObject o in Items.ToArray())
+				Remove(o);
+		}
+
+		public string Error { get; internal set; }
+
+		#region IList, read-only: objects come in through New
+		object IList.this[int aIndex] { get { return this[aIndex]; } set { throw new NotSupportedException(); } }
+		bool IList.IsReadOnly { get { return true; } }
+		bool IList.IsFixedSize { get { return false; } }
+		int IList.Add(object aValue) { throw new NotSupportedException(); }
+		void IList.Insert(int aIndex, object aValue) { throw new NotSupportedException(); }
+		void IList.Remove(object aValue) { Remove(aValue as DMObject); }
+		void IList.RemoveAt(int aIndex) { Remove(this[aIndex]); }
+		bool IList.Contains(object aValue) { Touch(); return Items.Contains(aValue as DMObject); }
+		int IList.IndexOf(object aValue) { Touch(); return Items.IndexOf(aValue as DMObject); }
+		void ICollection.CopyTo(Array aArray, int aIndex) { Touch(); ((ICollection)Items).CopyTo(aArray, aIndex); }
+		bool ICollection.IsSynchronized { get { return false; } }
+		object ICollection.SyncRoot { get { return Items; } }
+		#endregion
+	}
+
+	public class DMCalcObjectList : DMObjectList
+	{
+		int fStamp = -1;
+		bool fCalculating;
+
+		public DMCalcObjectList(DataManager aDataManager, DMObject aOwner, RelationShip aDescriptor)
+			: base(aDataManager, aOwner, aDescriptor)
+		{
+		}
+
+		public Exception Exception { get; set; }
+
+		/// <summary>Whether the old rows are dropped before InternalCalculate.</summary>
+		public virtual bool ClearOld { get { return true; } }
+
+		/// <summary>Whether the list must be calculated again; by default when anything changed since.</summary>
+		protected virtual bool Recalculate()
+		{
+			return fStamp != DataManager.LastModification;
+		}
+
+		protected virtual void InternalCalculate() { }
+
+		public void Calculate()
+		{
+			if (fCalculating)
+				return;
+			fCalculating = true;
+			try
+			{
+				if (Recalculate())
+				{
+					if (ClearOld)
+						Clear();
+					InternalCalculate();
+				}
+				Exception = null;
+				Error = null;
+			}
+			catch (Exception e)
+			{
+				var ex = new CalcObjectListException(this, e);
+				Exception = ex;
+				Error = e.Message;
+				throw ex;
+			}
+			finally
+			{
+				fStamp = DataManager.LastModification;
+				fCalculating = false;
+			}
+		}
+
+		internal override void Touch()
+		{
+			if (fCalculating || fStamp == DataManager.LastModification)
+				return;
+			try { Calculate(); }
+			catch (CalcObjectListException) { }
+		}
+	}
+}

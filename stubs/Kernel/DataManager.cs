@@ -1,0 +1,418 @@
+// Stand-in for the Kernel host framework (not available): the data manager. It loads the plain
+// XML metadata file, binds each code to the class that carries its [RealisationOf], keeps the
+// objects, the top-level lists, the modification journal and the current unit system, and
+// loads data files (reference data and the user's data).
+//
+// Data-file format (the stand-in's own):
+//   <Data><List Code="DM_X"><Object Entity="X" ID="1"><Value Code="A">1.5</Value>
+//     <Link Code="X_Y" ID="2"/><List Code="X_Childs"><Object .../></List></Object></List></Data>
+// Values are source values written with the invariant culture (images and files in base64).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Kernel.Description;
+using Attribute = Kernel.Description.Attribute;
+
+namespace Kernel.Data
+{
+	public class DataManager
+	{
+		readonly Dictionary<string, DMObjectList> fLists = new Dictionary<string, DMObjectList>();
+		readonly Dictionary<Entity, List<DMObject>> fObjects = new Dictionary<Entity, List<DMObject>>();
+		readonly Dictionary<Entity, long> fMaxID = new Dictionary<Entity, long>();
+		readonly Dictionary<long, Description.Domain> fDomains = new Dictionary<long, Description.Domain>();
+		readonly Dictionary<string, MethodInfo> fCalculators = new Dictionary<string, MethodInfo>();
+		UnitSystem fUnitSystem;
+		bool fLoading;
+
+		public DataManager(string aMetadataFile)
+		{
+			DataModel = new DataModelDescription();
+			Modifications = new ModificationList(() => LastModification++);
+			LoadMetadata(XDocument.Load(aMetadataFile).Root);
+			Bind(typeof(DataManager).Assembly);
+		}
+
+		public DataModelDescription DataModel { get; }
+		public int LastModification { get; private set; }
+		public ModificationList Modifications { get; }
+		public DataSourceInfo DataSource { get; } = new DataSourceInfo();
+
+		#region Metadata
+		static string Attr(XElement e, string aName, string aDefault = null)
+		{
+			XAttribute a = e.Attribute(aName);
+			return a == null ? aDefault : a.Value;
+		}
+
+		void LoadMetadata(XElement aRoot)
+		{
+			var parents = new Dictionary<Entity, string>();
+			foreach (XElement e in aRoot.Descendants("Entity"))
+			{
+				var entity = new Entity { Code = Attr(e, "Code"), Name = Attr(e, "Name", Attr(e, "Code")), DataManager = this };
+				DataModel.Entities.Add(entity.Code, entity);
+				if (Attr(e, "Parent") != null)
+					parents[entity] = Attr(e, "Parent");
+			}
+			// Attributes: a child entity holds its parent's attributes first.
+			var done = new HashSet<Entity>();
+			Action<Entity> fill = null;
+			fill = entity =>
+			{
+				if (!done.Add(entity))
+					return;
+				string parent;
+				if (parents.TryGetValue(entity, out parent))
+				{
+					entity.Parent = DataModel.GetEntity(parent);
+					fill(entity.Parent);
+					foreach (Attribute a in entity.Parent.Attributes)
+						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Entity = entity });
+				}
+				XElement xe = aRoot.Descendants("Entity").First(x => Attr(x, "Code") == entity.Code);
+				foreach (XElement xa in xe.Elements("Attribute"))
+				{
+					var a = new Attribute
+					{
+						Code = Attr(xa, "Code"),
+						Name = Attr(xa, "Name", Attr(xa, "Code")),
+						Type = Attr(xa, "Type", "double"),
+						Calculated = Attr(xa, "Calculated") == "true",
+						DomainID = long.Parse(Attr(xa, "Domain", "0"), CultureInfo.InvariantCulture),
+						ValueList = Attr(xa, "ValueList") == null ? null : Attr(xa, "ValueList").Split(';'),
+						Entity = entity
+					};
+					if (entity.Attributes.Find(a.Code) == null)
+						entity.Attributes.Add(a);
+				}
+			};
+			foreach (Entity entity in DataModel.Entities.Values.ToList())
+				fill(entity);
+
+			foreach (XElement r in aRoot.Descendants("RelationShip"))
+				AddRelationShip(r, Attr(r, "Kind", "link") == "link" ? RelationShipKind.Link
+					: Attr(r, "Calculated") == "true" || Attr(r, "Kind") == "calclist" ? RelationShipKind.CalcList : RelationShipKind.List);
+			foreach (XElement l in aRoot.Descendants("List"))
+				DataModel.Lists.Add(AddRelationShip(l, Attr(l, "Calculated") == "true" ? RelationShipKind.CalcList : RelationShipKind.List));
+
+			foreach (XElement b in aRoot.Descendants("BusinessRule"))
+			{
+				var br = new BusinessRule { Code = Attr(b, "Code"), Name = Attr(b, "Name", Attr(b, "Code")) };
+				DataModel.BusinessRules.Items[br.Code] = br;
+				foreach (XElement at in b.Elements("Attach"))
+				{
+					var abr = new AttachedBusinessRule { BusinessRule = br };
+					Entity entity = DataModel.GetEntity(Attr(at, "Entity"));
+					if (Attr(at, "Attribute") != null)
+						entity.Attributes[Attr(at, "Attribute")].AttachedBusinessRules.Items.Add(abr);
+					else if (Attr(at, "RelationShip") != null)
+						entity.GetRS(Attr(at, "RelationShip")).AttachedBusinessRules.Items.Add(abr);
+					else
+						entity.AttachedBusinessRules.Items.Add(abr);
+				}
+			}
+		}
+
+		RelationShip AddRelationShip(XElement r, RelationShipKind aKind)
+		{
+			var rs = new RelationShip
+			{
+				Code = Attr(r, "Code"),
+				Name = Attr(r, "Name", Attr(r, "Code")),
+				Kind = aKind,
+				Entity_1 = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
+				Entity_2 = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
+			};
+			if (rs.Entity_1 != null)
+				rs.Entity_1.RelationShips.Add(rs);
+			DataModel.RelationShips[rs.Code] = rs;
+			return rs;
+		}
+
+		/// <summary>Binds every code of the metadata to the class of aAssembly that carries its [RealisationOf].</summary>
+		public void Bind(Assembly aAssembly)
+		{
+			foreach (Type t in aAssembly.GetTypes())
+				foreach (RealisationOfAttribute r in t.GetCustomAttributes(typeof(RealisationOfAttribute), false))
+				{
+					Entity e;
+					RelationShip rs;
+					BusinessRule br;
+					if (DataModel.Entities.TryGetValue(r.Code, out e))
+						e.Realisation = t;
+					if (DataModel.RelationShips.TryGetValue(r.Code, out rs))
+						rs.Realisation = t;
+					if (DataModel.BusinessRules.Items.TryGetValue(r.Code, out br))
+						br.Realisation = t;
+				}
+		}
+
+		internal MethodInfo GetCalculator(DMObject aObject, Attribute aAttribute)
+		{
+			string key = aObject.GetType().FullName + "." + aAttribute.Code;
+			MethodInfo m;
+			if (!fCalculators.TryGetValue(key, out m))
+			{
+				m = aObject.GetType().GetMethod("Get" + aAttribute.Code, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+				if (m == null)
+					throw new ObjectValueCustomException(aObject, aAttribute.Code, "No calculation for " + aAttribute.Name);
+				fCalculators[key] = m;
+			}
+			return m;
+		}
+		#endregion
+
+		#region Objects and lists
+		static Entity Root(Entity e)
+		{
+			while (e.Parent != null)
+				e = e.Parent;
+			return e;
+		}
+
+		/// <summary>The top-level list of the metadata with this code.</summary>
+		public DMObjectList GetObjects(string aCode)
+		{
+			DMObjectList l;
+			if (!fLists.TryGetValue(aCode, out l))
+			{
+				RelationShip rs = DataModel.Lists.Find(x => x.Code == aCode);
+				if (rs == null)
+					throw new KeyNotFoundException("List " + aCode + " is not described");
+				l = CreateList(null, rs);
+				fLists[aCode] = l;
+			}
+			return l;
+		}
+
+		internal DMObjectList CreateList(DMObject aOwner, RelationShip aRS)
+		{
+			if (aRS.Kind != RelationShipKind.CalcList)
+				return new DMObjectList(this, aOwner, aRS);
+			if (aRS.Realisation == null)
+				throw new InvalidOperationException("Calculated list " + aRS.Code + " has no realisation");
+			return (DMObjectList)Activator.CreateInstance(aRS.Realisation, this, aOwner, aRS);
+		}
+
+		internal DMLink CreateLink(DMObject aOwner, RelationShip aRS)
+		{
+			return aRS.Realisation == null ? new DMLink(aOwner, aRS) : (DMLink)Activator.CreateInstance(aRS.Realisation, aOwner, aRS);
+		}
+
+		internal DMObject CreateObject(DMObjectList aList, Entity aEntity, int aIndex, long aID)
+		{
+			DMObject.PendingEntity = aEntity;
+			DMObject o;
+			try
+			{
+				o = aEntity.Realisation == null ? new DMObject(aList)
+					: (DMObject)Activator.CreateInstance(aEntity.Realisation, aList);
+			}
+			catch (TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
+			finally
+			{
+				DMObject.PendingEntity = null;
+			}
+			Entity root = Root(aEntity);
+			long max;
+			fMaxID.TryGetValue(root, out max);
+			o.ID = aID != 0 ? aID : max + 1;
+			fMaxID[root] = Math.Max(max, o.ID);
+			List<DMObject> all;
+			if (!fObjects.TryGetValue(root, out all))
+				fObjects[root] = all = new List<DMObject>();
+			all.Add(o);
+			aList.Insert(aIndex, o);
+			return o;
+		}
+
+		public DMObject FindObject(Entity aEntity, long aID)
+		{
+			List<DMObject> all;
+			if (!fObjects.TryGetValue(Root(aEntity), out all))
+				return null;
+			return all.Find(o => o.ID == aID && o.Status != eObjectStatus.Deleted && o.Descriptor.IsKindOf(aEntity));
+		}
+
+		/// <summary>Every live object of the entity, wherever it is held.</summary>
+		public DMObjectList GetAllObjects(Entity aEntity)
+		{
+			var result = new DMObjectList(this, null, null);
+			List<DMObject> all;
+			if (fObjects.TryGetValue(Root(aEntity), out all))
+				result.Items.AddRange(all.Where(o => o.Status != eObjectStatus.Deleted && o.Descriptor.IsKindOf(aEntity)));
+			return result;
+		}
+
+		internal void Modified(Action aUndo)
+		{
+			LastModification++;
+			if (!fLoading)
+				Modifications.Add(aUndo);
+		}
+		#endregion
+
+		#region Units
+		public DMObjectList Domains { get { return GetObjects("DM_Domains"); } }
+		public DMObjectList Measures { get { return GetObjects("DM_Measures"); } }
+
+		/// <summary>The current unit system: the one set, else the first of DM_UnitSystems.</summary>
+		public UnitSystem UnitSystem
+		{
+			get
+			{
+				if (fUnitSystem == null && DataModel.Lists.Exists(x => x.Code == "DM_UnitSystems"))
+					fUnitSystem = GetObjects("DM_UnitSystems").First as UnitSystem;
+				return fUnitSystem;
+			}
+			set { fUnitSystem = value; LastModification++; }
+		}
+
+		public Domain GetDomain(long aID)
+		{
+			return Domains.GetObject(aID) as Domain;
+		}
+
+		internal Description.Domain GetDescriptionDomain(long aID)
+		{
+			Description.Domain d;
+			if (!fDomains.TryGetValue(aID, out d))
+			{
+				Domain data = GetDomain(aID);
+				if (data == null)
+					return null;
+				Measure m = data.Measure;
+				d = new Description.Domain { ID = aID, Code = data.GetAsString("Code"), Name = data.GetAsString("Name"), MeasureID = m == null ? 0 : m.ID };
+				fDomains[aID] = d;
+			}
+			return d;
+		}
+
+		/// <summary>The unit the current unit system shows the domain in, else the measure's base unit.</summary>
+		public MeasureUnit GetDomainMeasureUnit(long aDomain)
+		{
+			if (aDomain == 0)
+				return null;
+			MeasureUnit mu = UnitSystem == null ? null : UnitSystem.GetMeasureUnit(aDomain);
+			if (mu != null)
+				return mu;
+			Domain d = GetDomain(aDomain);
+			Measure m = d == null ? null : d.Measure;
+			if (m == null)
+				return null;
+			foreach (MeasureUnit u in m.MeasureUnits)
+				if (u.ToBase(1) == 1 && u.ToBase(0) == 0)
+					return u;
+			return null;
+		}
+
+		internal MeasureUnit GetDomainMeasureUnit(Description.Domain aDomain)
+		{
+			return aDomain == null ? null : GetDomainMeasureUnit(aDomain.ID);
+		}
+
+		public MeasureUnit GetMeasureUnit(long aID)
+		{
+			foreach (Measure m in Measures)
+			{
+				DMObject mu = m.MeasureUnits.GetObject(aID);
+				if (mu != null)
+					return (MeasureUnit)mu;
+			}
+			throw new KeyNotFoundException("Measure unit " + aID + " is not in the reference data");
+		}
+
+		public string GetMUAbreviation(long aDomain)
+		{
+			MeasureUnit mu = GetDomainMeasureUnit(aDomain);
+			return mu == null ? "" : mu.Abbreviaty;
+		}
+		#endregion
+
+		#region Data files
+		/// <summary>Loads a data file (see the format at the top of this file) into the top-level lists.</summary>
+		public void LoadData(string aFile)
+		{
+			var links = new List<Tuple<DMLink, long>>();
+			fLoading = true;
+			try
+			{
+				foreach (XElement l in XDocument.Load(aFile).Root.Elements("List"))
+					LoadList(GetObjects(Attr(l, "Code")), l, links);
+				foreach (var t in links)
+					t.Item1.LoadID(t.Item2);
+			}
+			finally
+			{
+				fLoading = false;
+			}
+			LastModification++;
+		}
+
+		void LoadList(DMObjectList aList, XElement aElement, List<Tuple<DMLink, long>> aLinks)
+		{
+			foreach (XElement x in aElement.Elements("Object"))
+			{
+				Entity entity = Attr(x, "Entity") == null ? aList.Descriptor.Entity_2 : DataModel.GetEntity(Attr(x, "Entity"));
+				DMObject o = CreateObject(aList, entity, aList.Items.Count, long.Parse(Attr(x, "ID", "0"), CultureInfo.InvariantCulture));
+				o.Status = eObjectStatus.Normal;
+				foreach (XElement v in x.Elements("Value"))
+				{
+					Attribute a = entity.Attributes[Attr(v, "Code")];
+					o.LoadValue(a, v.Value);
+				}
+				foreach (XElement k in x.Elements("Link"))
+					aLinks.Add(Tuple.Create(o.GetLink(Attr(k, "Code")), long.Parse(Attr(k, "ID"), CultureInfo.InvariantCulture)));
+				foreach (XElement c in x.Elements("List"))
+					LoadList(o.Childs(Attr(c, "Code")), c, aLinks);
+			}
+		}
+		#endregion
+	}
+
+	/// <summary>The journal of modifications, undone back to a mark.</summary>
+	public class ModificationList
+	{
+		readonly List<Action> fUndo = new List<Action>();
+		readonly List<Tuple<int, int, string>> fGroups = new List<Tuple<int, int, string>>();
+		readonly Action fChanged;
+
+		internal ModificationList(Action aChanged) { fChanged = aChanged; }
+
+		public int Count { get { return fUndo.Count; } }
+		internal void Add(Action aUndo) { fUndo.Add(aUndo); }
+
+		/// <summary>Marks the modifications from aFrom on as one step named aCaption.</summary>
+		public void MarkAsGroup(int aFrom, string aCaption)
+		{
+			fGroups.Add(Tuple.Create(aFrom, fUndo.Count, aCaption));
+		}
+
+		/// <summary>Undoes the modifications back to aIndex.</summary>
+		public void UndoTo(int aIndex)
+		{
+			while (fUndo.Count > aIndex)
+			{
+				Action undo = fUndo[fUndo.Count - 1];
+				fUndo.RemoveAt(fUndo.Count - 1);
+				undo();
+				fChanged();
+			}
+			fGroups.RemoveAll(g => g.Item2 > aIndex);
+		}
+	}
+
+	/// <summary>Where the data comes from; the stand-in works on files, with no database connection.</summary>
+	public class DataSourceInfo
+	{
+		public bool Connected { get { return false; } }
+	}
+}
