@@ -447,7 +447,7 @@ namespace DataModel
     /// conductor or riser first, then hole runs, casing and cement from each rig activity, all
     /// clipped at the branch point.
     /// </summary>
-    internal void FillWCDetail(WellConstruction aWC, WellSection aWellSection, DateTime aOnDate, bool aUseRiser)
+    internal void FillWCDetail(CalcLibrary.WellDesign.WellConstruction aWC, WellSection aWellSection, DateTime aOnDate, bool aUseRiser)
     {
         Kernel.Data.ObjectRSNotSpecifiedException.Check(Rig, "Rig_RigType");
         if (Rig.RigType.IsFirstSectionConductor && Rig.RigFirstSection.Pipe != null)

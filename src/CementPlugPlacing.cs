@@ -91,6 +91,10 @@ namespace DataModel {
         /// Returned as nullable to fit IDepthInterval, but it always holds a value.
         /// </summary>
         public double? Bottom { get { return sBottomMD; } }
+        /// <summary>
+        /// The plug is set in the well section of its owning rig activity.
+        /// </summary>
+        public IDepthInterval ParentDepthInterval { get { return (Owner as RigActivity).WellSection; } }
     }
 
 }

@@ -554,6 +554,33 @@ namespace DataModel
 
             this.MudReport.DrillingInterval.WellSection.AddLithology(aList, this.sHoleDepth);
         }
+
+        /// <summary>
+        /// The survey points down to hole depth, like FillLithology: those of a parent section
+        /// down to the branch depth come first, then the section's own.
+        /// </summary>
+        public void FillProfile(DMCalcObjectList aList)
+        {
+            ObjectRSNotSpecifiedException.Check(this.MudReport.DrillingIntervalLink);
+            ObjectRSNotSpecifiedException.Check(this.MudReport.DrillingInterval.WellSectionLink);
+
+            AddProfile(aList, this.MudReport.DrillingInterval.WellSection, this.sHoleDepth);
+        }
+
+        private static void AddProfile(DMObjectList aList, WellSection aWellSection, double aBottom)
+        {
+            if (aWellSection.ParentWellSection != null)
+                AddProfile(aList, aWellSection.ParentWellSection, Math.Min(aWellSection.sTopMD, aBottom));
+            foreach (Deviation lSurvey in aWellSection.Deviations)
+                if (lSurvey.sMD <= aBottom)
+                {
+                    // Values are set one by one: CopyTo would move the copy's MD to the next grid step.
+                    Deviation lPoint = aList.New() as Deviation;
+                    lPoint.sMD = lSurvey.sMD;
+                    lPoint.sAngle = lSurvey.sAngle;
+                    lPoint.sAzimuth = lSurvey.sAzimuth;
+                }
+        }
         #endregion
 
         #region IPressureLossCalculator, IHoleCleaningCalculator

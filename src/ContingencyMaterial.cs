@@ -25,7 +25,7 @@ namespace DataModel
             return sUsage;
         }
 
-        public override Domain GetDomain(Kernel.Description.Attribute aAttr)
+        public override Kernel.Description.Domain GetDomain(Kernel.Description.Attribute aAttr)
         {
             // Both limits use the product's concentration domain; with no product there is no
             // domain.
@@ -107,7 +107,7 @@ namespace DataModel
         {
             if (this.Product != null)
             {
-                Domain D = this.GetDomain(this.Descriptor.Attributes["MinConc"]);
+                Kernel.Description.Domain D = this.GetDomain(this.Descriptor.Attributes["MinConc"]);
 
                 if (D == null)
                     return "";

@@ -3,7 +3,6 @@ using System;
 using Kernel.Data;
 using Kernel.Description;
 using CalcLibrary;
-using Utils = Kernel.Utils;
 
 namespace DataModel
 {

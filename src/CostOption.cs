@@ -2,7 +2,6 @@ using Kernel;
 using System;
 using Kernel.Data;
 using Kernel.Description;
-using Utils = Kernel.Utils;
 
 namespace DataModel
 {

@@ -57,7 +57,7 @@ namespace DataModel
 		/// Rules are checked against the link, not the object, so they can inspect the linked
 		/// target. When raiseException is false the first failure returns false without a message.
 		/// </summary>
-		public bool CheckRSBusinesRulles(string rsName, bool raiseException)
+		public bool CheckRSBusinesRulles(string rsName, bool raiseException = true)
 		{
 			RelationShip rs = Descriptor.GetRS(rsName);
 			DMLink link = GetLink(rs);
@@ -91,7 +91,7 @@ namespace DataModel
 			return "";
 		}
 
-		public bool CheckAttributeBusinesRulles(string attrName, bool raiseException)
+		public bool CheckAttributeBusinesRulles(string attrName, bool raiseException = true)
 		{
 			Kernel.Description.Attribute attr = Descriptor.Attributes[attrName];
 			foreach (AttachedBusinessRule ABR in attr.AttachedBusinessRules)

@@ -193,6 +193,18 @@ namespace DataModel
       }
     }
 
+    private DMObject tag;
+
+    /// <summary>
+    /// The object the detail was built from (the calculation detail's Tag); held in memory only,
+    /// like the calculated list the detail belongs to.
+    /// </summary>
+    public DMObject Tag
+    {
+      get { return tag; }
+      set { tag = value; }
+    }
+
     #endregion
   }
 }

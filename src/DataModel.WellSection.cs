@@ -89,7 +89,7 @@ namespace DataModel
 
       if (aDepth > sTopMD)
         result +=
-            Calculator.VerticalDisplacement(Deviations, sTopMD, aDepth - sTopMD);
+            CalcLibrary.WellSurvey.Calculator.VerticalDisplacement(Deviations, sTopMD, aDepth - sTopMD);
 
       return result;
     }

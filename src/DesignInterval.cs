@@ -95,7 +95,7 @@ namespace DataModel
             if (sTopMD.HasValue)
             {
                 ObjectRSNotSpecifiedException.Check(this, "DesignInterval_DesignWellSection");
-                return WellSection.GetTVD(sTopMD.Value);
+                return WellSection.GetTVD(sTopMD.Value, true);
             }
             return null;
         }
@@ -112,7 +112,7 @@ namespace DataModel
         public Object GetBottomTVD()
         {
             ObjectRSNotSpecifiedException.Check(this, "DesignInterval_DesignWellSection");
-            return WellSection.GetTVD(sBottomMD);
+            return WellSection.GetTVD(sBottomMD, true);
         }
         public Object GetRiserVolume()
         {
@@ -186,7 +186,7 @@ namespace DataModel
             DIWellConstruction WC = GetFinalWC(true);
             double Result = 0.0;
 
-            foreach (WCDetail Detail in WC.Intervals)
+            foreach (CalcLibrary.WellDesign.WCDetail Detail in WC.Intervals)
                 if (Detail.DetailType == aSegment)
                     Result = Result + Volume.Cilinder(Detail.ID / 1000.0, (Detail.Bottom - Detail.Top));
 
@@ -423,13 +423,13 @@ namespace DataModel
         }
 
         /// <summary>
-        /// Single-value keeps exactly one P50 option and drops all others. Any other system drops
+        /// Standart (single value) keeps exactly one P50 option and drops all others. Any other system drops
         /// options of type Unknown and makes sure there is exactly one each of P10, P50 and P90,
         /// keeping existing ones and their values.
         /// </summary>
         public void SetCostSystem(CostSystemType csType)
         {
-            if (csType == CostSystemType.SingleValue)
+            if (csType == CostSystemType.Standart)
             {
                 RemoveAllCostOptionsBut(CostOptionType.P50);
                 ProvideSingleEntryCostOption(CostOptionType.P50);
@@ -742,7 +742,7 @@ namespace DataModel
     /// Hole and casing geometry built from a rig's first section and design intervals. Depth is
     /// rounded to 4 decimals, and Calculated is false once a build has failed.
     /// </summary>
-    public class BaseDesignWC : WellConstruction
+    public class BaseDesignWC : CalcLibrary.WellDesign.WellConstruction
     {
         public DataManager DM;
         protected Rig ParentRig;
@@ -769,7 +769,7 @@ namespace DataModel
         protected void AddRigFirstSection(Rig rig)
         {
             ParentRig = rig;
-            Rig.CheckWellGeometryAttributes();
+            Rig.CheckWellGeometryAttributes(true);
             RigFirstSection FirstSection = Rig.RigFirstSection;
             // Conductor: hole run from the length less RKB down to the length, cased from 0.
             // Otherwise: riser from 0 when a pipe is set, then the BOP stack directly below the
@@ -855,7 +855,7 @@ namespace DataModel
         public double GetLimitingDepthForDiameter(double diameter)
         {
             Double Result = 0.0;
-            foreach (WCDetail Segment in Intervals)
+            foreach (CalcLibrary.WellDesign.WCDetail Segment in Intervals)
             {
                 if (diameter > Segment.ID)
                     break;
@@ -868,7 +868,7 @@ namespace DataModel
         {
             Double Result = 0.0;
             double d = diameter;
-            foreach (WCDetail Segment in Intervals)
+            foreach (CalcLibrary.WellDesign.WCDetail Segment in Intervals)
             {
                 if (d <= Segment.ID)
                     Result = Segment.Bottom;

@@ -30,7 +30,7 @@ namespace DataModel {
             ObjectRSNotSpecifiedException.Check(this.WeightingMaterial, "UsedProduct_Product");
             this.CheckAttributeBusinesRulles("InitialDensity", true);
             this.CheckAttributeBusinesRulles("DesiredDensity", true);
-            double wma = this.WeightingMaterial.Product.GetDensity();
+            double wma = (double)this.WeightingMaterial.Product.GetDensity();
             // This is the mass balance solved for final volume. The numerator is the base volume
             // less the initial and dilution masses expressed as volumes of weighting material.
             double cc1 = ((this.sInitialVolume + this.GetDilutionProductsVolume()) - ((this.sInitialVolume * this.sInitialDensity) / wma)) - (ProductVolume.GetSumVolumeMulDen(this.DilutionProducts) / wma);
@@ -96,7 +96,7 @@ namespace DataModel {
             double FinalVolume = (double) this.GetFinalVolume();
             // This is the desired mass of the final fluid less the initial, treatment and dilution
             // masses, divided by the weighting material density.
-            double wm_mass = (((FinalVolume * this.sDesiredDensity) - ((this.sInitialVolume * this.sInitialDensity) + (FinalVolume * ProductConcentration.GetSumContentMulDen(this.TreatmentProducts)))) - ProductVolume.GetSumVolumeMulDen(this.DilutionProducts)) / this.WeightingMaterial.Product.GetDensity();
+            double wm_mass = (((FinalVolume * this.sDesiredDensity) - ((this.sInitialVolume * this.sInitialDensity) + (FinalVolume * ProductConcentration.GetSumContentMulDen(this.TreatmentProducts)))) - ProductVolume.GetSumVolumeMulDen(this.DilutionProducts)) / (double)this.WeightingMaterial.Product.GetDensity();
             // The result is weight per unit of final volume.
             z = Product.GetWeight(this.WeightingMaterial.Product, wm_mass) / FinalVolume;
             return z;

@@ -98,5 +98,21 @@ namespace DataModel {
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// The range as text for rule messages, e.g. "5 - 10 cP"; an unset bound gives "&lt;= 10 cP"
+		/// or "&gt;= 5 cP". The unit is that of the bounds' domain, none while it is unset.
+		/// </summary>
+		public string GetRepresentation() {
+			Kernel.Description.Domain lDomain = GetDomain( Descriptor.Attributes[ "LowerBound" ] );
+			string lMU = lDomain == null ? "" : " " + DataManager.GetMUAbreviation( lDomain.ID );
+			if( sLowerBound == null ) {
+				return "<= " + GetAsString( "UpperBound" ) + lMU;
+			}
+			if( sUpperBound == null ) {
+				return ">= " + GetAsString( "LowerBound" ) + lMU;
+			}
+			return GetAsString( "LowerBound" ) + " - " + GetAsString( "UpperBound" ) + lMU;
+		}
 	}
 }

@@ -232,7 +232,7 @@ namespace DataModel
                 // Any other type, or null, gives null.
                 if (solidsAnalysis is SolidsAnalysisOBM)
                 {
-                    return (solidsAnalysis as SolidsAnalysisOBM).GetDSSG();
+                    return (double?)(solidsAnalysis as SolidsAnalysisOBM).GetDSSG();
                 }
                 else if (solidsAnalysis is MPWaterBase)
                 {
@@ -242,10 +242,10 @@ namespace DataModel
                     switch ((solidsAnalysis as MPWaterBase).SolidsAnalysis)
                     {
                         case 0:
-                            return ((solidsAnalysis as MPWaterBase).SA as SolidsAnalysisWBMT).GetDSSG();
+                            return (double?)((solidsAnalysis as MPWaterBase).SA as SolidsAnalysisWBMT).GetDSSG();
 
                         case 1:
-                            return ((solidsAnalysis as MPWaterBase).SA as SolidsAnalysisFMUW).GetDSSG();
+                            return (double?)((solidsAnalysis as MPWaterBase).SA as SolidsAnalysisFMUW).GetDSSG();
 
                         case 2:
                             // Under selector 2, DSSG is read directly from the water-base record

@@ -61,19 +61,19 @@ namespace DataModel
         [Calculator]
         public object GetPV()
         {
-            return Calculator.Rheology.GetPV(this);
+            return CalcLibrary.Hydraulic.Calculator.Rheology.GetPV(this);
         }
 
         [Calculator]
         public object GetYP()
         {
-            return Calculator.Rheology.GetYP(this);
+            return CalcLibrary.Hydraulic.Calculator.Rheology.GetYP(this);
         }
 
         [Calculator]
         public object GetLSYP()
         {
-            return Calculator.Rheology.GetLSYP(this);
+            return CalcLibrary.Hydraulic.Calculator.Rheology.GetLSYP(this);
         }
         #endregion
 

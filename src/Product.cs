@@ -126,7 +126,7 @@ namespace DataModel
       get {
         long muId = ConcentrationType == 1
                   ? DMConstants.domain_LiquidProductConcentration : DMConstants.domain_Concentration;
-        Domain dain = DataManager.GetDomain(muId)._Domain;
+        Kernel.Description.Domain dain = DataManager.GetDomain(muId)._Domain;
         if (dain == null)
           return "";
         return DataManager.GetMUAbreviation(dain.ID);
@@ -195,7 +195,7 @@ namespace DataModel
       }
     }
 
-    public static Domain GetConcentrationDomain(Product aProduct)
+    public static Kernel.Description.Domain GetConcentrationDomain(Product aProduct)
     {
       long muId = aProduct.ConcentrationType == 1
                   ? DMConstants.domain_LiquidProductConcentration : DMConstants.domain_Concentration;

@@ -131,7 +131,7 @@ namespace DataModel
     /// <summary>
     /// The concentration unit depends on the product, so with no product there is no domain.
     /// </summary>
-    public override Domain GetDomain(Kernel.Description.Attribute aAttr)
+    public override Kernel.Description.Domain GetDomain(Kernel.Description.Attribute aAttr)
     {
       if (aAttr.Code.Equals("Concentration"))
       {
@@ -169,7 +169,7 @@ namespace DataModel
     {
       if (Product != null)
       {
-        Domain d = this.GetDomain(Descriptor.Attributes["Concentration"]);
+        Kernel.Description.Domain d = this.GetDomain(Descriptor.Attributes["Concentration"]);
         if (d != null)
           return this.DataManager.GetMUAbreviation(d.ID);
       }

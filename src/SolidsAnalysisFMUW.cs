@@ -3,8 +3,8 @@ using Kernel;
 using Kernel.Data;
 using Kernel.Description;
 using CalcLibrary;
-using CalcLibrary.SolidsAnalysis;
-using CalcLibrary.Converter;
+using static CalcLibrary.SolidsAnalysis;
+using static CalcLibrary.Converter;
 
 namespace DataModel
 {

@@ -63,7 +63,7 @@ namespace DataModel
 		public double sTotalUsage { get { return GetDouble("TotalUsage").Value; } set { SetValue("TotalUsage", value, true); } }
 		public double sTotalCost { get { return GetDouble("TotalCost").Value; } set { SetValue("TotalCost", value, true); } }
 		
-		public override Domain GetDomain(Kernel.Description.Attribute aAttr)
+		public override Kernel.Description.Domain GetDomain(Kernel.Description.Attribute aAttr)
 		{
 			// The non-short-circuit | is harmless here because both operands are plain string
 			// comparisons.
@@ -85,7 +85,7 @@ namespace DataModel
 		{
 			if((aAttr.Code.Equals("MixConc") || aAttr.Code.Equals("MaintConc")) && Product != null)
 			{
-				Domain d = GetDomain(aAttr);
+				Kernel.Description.Domain d = GetDomain(aAttr);
 				
 				// Returns an empty abbreviation when there is no domain, rather than failing.
 				if(d == null) return "";

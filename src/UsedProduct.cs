@@ -10,7 +10,6 @@ namespace DataModel
 		double GetInitialFluidVolume();
 		double GetConcentration(UsedProduct aUsedProduct);
 		double GetTotalConcentration(UsedProduct aUsedProduct);
-		DAPFluid CreateDAPFluid();
 	}
 
 	[RealisationOf("UsedProduct")]

@@ -1,5 +1,6 @@
 using Kernel;
 using Kernel.Data;
+using Description = Kernel.Description;
 
 namespace DataModel.BusinessRules
 {

@@ -28,17 +28,17 @@ namespace DataModel.CalcLists
 			RhParameter p;
 			p = New() as RhParameter;
 			p.Name = "PV";
-			p.Domain = DataManager.Domains.GetObject(20000) as Domain;
+			p.Domain = DataManager.Domains.GetObject(20000) as Kernel.Data.Domain;
 			p.sRHValue = Owner.MudRheology.GetDouble("PV",true);
 				
 			p = New() as RhParameter;
 			p.Name = "YP";
-			p.Domain = DataManager.Domains.GetObject(19000) as Domain;
+			p.Domain = DataManager.Domains.GetObject(19000) as Kernel.Data.Domain;
 			p.sRHValue = Owner.MudRheology.GetDouble("YP",true);		
 
 			p = New() as RhParameter;
 			p.Name = "LSYP";
-			p.Domain = DataManager.Domains.GetObject(19000) as Domain;
+			p.Domain = DataManager.Domains.GetObject(19000) as Kernel.Data.Domain;
 			p.sRHValue = Owner.MudRheology.GetDouble("LSYP",true);		
 
 			// Without a model only the three measured values are listed; the model factors need a
@@ -46,19 +46,19 @@ namespace DataModel.CalcLists
 			if (Owner.Model == string.Empty)
 				return;
 			
-			object m = Calculator.GetMethod(Owner.Model).GetRHFactors(Owner.MudRheology);
+			object m = CalcLibrary.Hydraulic.Calculator.GetMethod(Owner.Model).GetRHFactors(Owner.MudRheology);
 			// A model result can implement both factor interfaces, so n and k and also ta0 may be
 			// added together.
 			if (m is INKFactors)
 			{
 				p = New() as RhParameter;
 				p.Name = "n";
-				p.Domain = DataManager.Domains.GetObject(50000) as Domain;
+				p.Domain = DataManager.Domains.GetObject(50000) as Kernel.Data.Domain;
 				p.sRHValue = (m as INKFactors).n;
 
 				p = New() as RhParameter;
 				p.Name = "k";
-				p.Domain = DataManager.Domains.GetObject(49000) as Domain;
+				p.Domain = DataManager.Domains.GetObject(49000) as Kernel.Data.Domain;
 				p.sRHValue = (m as INKFactors).k;
 			}
 
@@ -66,7 +66,7 @@ namespace DataModel.CalcLists
 			{
 				p = New() as RhParameter;
 				p.Name = "ta0";
-				p.Domain = DataManager.Domains.GetObject(19000) as Domain;
+				p.Domain = DataManager.Domains.GetObject(19000) as Kernel.Data.Domain;
 				p.sRHValue = (m as INKt0Factors).t0;
 			}
 		}

@@ -28,6 +28,8 @@ namespace Kernel.Data
 				fObject = Owner.DataManager.FindObject(Descriptor.Entity_2, fPendingID);
 				fPendingID = 0;
 			}
+			if (fObject != null && fObject.Status == eObjectStatus.Deleted)
+				fObject = null;
 			return fObject;
 		}
 
@@ -51,6 +53,16 @@ namespace Kernel.Data
 		public long ObjectID
 		{
 			get { DMObject o = GetObject(); return o == null ? 0 : o.ID; }
+		}
+
+		/// <summary>Sets the stored object as a copy does: no filter, no reaction.</summary>
+		internal void Assign(DMObject aObject)
+		{
+			DMObject old = fObject;
+			long oldID = fPendingID;
+			fObject = aObject;
+			fPendingID = 0;
+			Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; });
 		}
 
 		internal void LoadID(long aID) { fPendingID = aID; fObject = null; }

@@ -156,6 +156,8 @@ namespace Kernel.Data
 		public object GetValue(Attribute aAttribute, bool aSource)
 		{
 			object v = GetSourceValue(aAttribute.Index, false);
+			if (aAttribute.Type == "file")
+				return new FileData(this, aAttribute, v as byte[]);
 			if (aSource || v == null || !IsNumber(v))
 				return v;
 			MeasureUnit mu = DataManager.GetDomainMeasureUnit(GetDomain(aAttribute));
@@ -343,7 +345,82 @@ namespace Kernel.Data
 			return l;
 		}
 
-		internal IEnumerable<DMObjectList> CreatedChilds { get { return fChilds.Values; } }
+		#endregion
+
+		#region Copy, delete, find
+		/// <summary>Copies the stored values and links (with aDeep also the child lists) into aTarget.</summary>
+		public DMObject CopyTo(DMObject aTarget, bool aDeep = true)
+		{
+			foreach (Attribute a in Descriptor.Attributes)
+			{
+				Attribute ta = aTarget.Descriptor.Attributes.Find(a.Code);
+				if (!a.Calculated && ta != null && !ta.Calculated)
+					aTarget.SetValue(a.Code, fValues[a.Index], true);
+			}
+			foreach (RelationShip rs in Descriptor.AllRelationShips())
+			{
+				if (aTarget.Descriptor.FindRS(rs.Code) == null)
+					continue;
+				if (rs.IsLink)
+				{
+					aTarget.GetLink(rs.Code).Assign(GetLink(rs).Object);
+				}
+				else if (aDeep && rs.Kind == RelationShipKind.List)
+					Childs(rs.Code).CopyTo(aTarget.Childs(rs.Code), true);
+			}
+			aTarget.CopyComplite(this);
+			return aTarget;
+		}
+
+		/// <summary>Called on the target once a copy is complete.</summary>
+		protected virtual void CopyComplite(DMObject aSource) { }
+
+		public void Delete()
+		{
+			if (List != null)
+				List.Remove(this);
+		}
+
+		/// <summary>Index of the first object from aStart whose attributes or links named by aCodes hold aValues; -1 if none.</summary>
+		public static int Find(DMObjectList aList, string[] aCodes, object[] aValues, int aStart)
+		{
+			for (int i = Math.Max(aStart, 0); i < aList.Count; i++)
+			{
+				DMObject o = aList[i];
+				bool all = true;
+				for (int k = 0; k < aCodes.Length && all; k++)
+				{
+					RelationShip rs = o.Descriptor.FindRS(aCodes[k]);
+					object v = rs != null && rs.IsLink ? o.GetLink(rs).Object : o.GetValue(aCodes[k], true);
+					all = IsNumber(v) && IsNumber(aValues[k])
+						? Convert.ToDouble(v, CultureInfo.InvariantCulture) == Convert.ToDouble(aValues[k], CultureInfo.InvariantCulture)
+						: Equals(v, aValues[k]);
+				}
+				if (all)
+					return i;
+			}
+			return -1;
+		}
+
+		/// <summary>Another object of the same list with the same key (the entity's Key attributes), or null.</summary>
+		public DMObject FindWithSameKey()
+		{
+			if (Descriptor.Key == null || List == null)
+				return null;
+			object[] values = Array.ConvertAll(Descriptor.Key, k => GetValue(k, true));
+			for (int start = 0; ;)
+			{
+				int i = Find(List, Descriptor.Key, values, start);
+				if (i < 0)
+					return null;
+				if (List[i] != this)
+					return List[i];
+				start = i + 1;
+			}
+		}
+		#endregion
+
+		#region Rules on links
 
 		protected virtual bool CanBeUsed(DMLink aLink, DMObject aObject) { return true; }
 		internal bool InternalCanBeUsedBy(DMLink aLink, DMObject aObject) { return CanBeUsed(aLink, aObject); }

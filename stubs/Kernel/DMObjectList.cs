@@ -83,6 +83,36 @@ namespace Kernel.Data
 
 		public string Error { get; internal set; }
 
+		public IEnumerable GetList() { return this; }
+
+		/// <summary>Brings the list's rows up to date (a calculated list calculates).</summary>
+		public void ReadData() { Touch(); }
+
+		/// <summary>Copies the objects into aTarget by position, adding rows that are missing.</summary>
+		public void CopyTo(DMObjectList aTarget, bool aDeep = true)
+		{
+			DMObject[] source = Items.ToArray();
+			for (int i = 0; i < source.Length; i++)
+				source[i].CopyTo(i < aTarget.Items.Count ? aTarget.Items[i] : aTarget.New(), aDeep);
+		}
+
+		/// <summary>Sum of the attribute over the rows aFrom..aTo; with aCatchError a failing value counts as 0.</summary>
+		public double SumDouble(string aCode, int aFrom, int aTo, bool aSource, bool aCatchError)
+		{
+			double sum = 0;
+			for (int i = Math.Max(aFrom, 0); i <= aTo && i < Count; i++)
+			{
+				try { sum += this[i].GetDouble(aCode, aSource) ?? 0; }
+				catch (Exception) when (aCatchError) { }
+			}
+			return sum;
+		}
+
+		public double SumDouble(string aCode, bool aSource)
+		{
+			return SumDouble(aCode, 0, Count - 1, aSource, false);
+		}
+
 		#region IList, read-only: objects come in through New
 		object IList.this[int aIndex] { get { return this[aIndex]; } set { throw new NotSupportedException(); } }
 		bool IList.IsReadOnly { get { return true; } }

@@ -55,6 +55,8 @@ namespace Kernel.Data
 			{
 				var entity = new Entity { Code = Attr(e, "Code"), Name = Attr(e, "Name", Attr(e, "Code")), DataManager = this };
 				DataModel.Entities.Add(entity.Code, entity);
+				if (Attr(e, "Key") != null)
+					entity.Key = Attr(e, "Key").Split(',');
 				if (Attr(e, "Parent") != null)
 					parents[entity] = Attr(e, "Parent");
 			}

@@ -138,6 +138,7 @@ namespace Kernel.Description
 	{
 		public DataManager DataManager { get; internal set; }
 		public Entity Parent { get; internal set; }
+		public string[] Key { get; internal set; }
 		public AttributeCollection Attributes { get; } = new AttributeCollection();
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal readonly List<RelationShip> RelationShips = new List<RelationShip>();

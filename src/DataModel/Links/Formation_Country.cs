@@ -2,7 +2,7 @@ using Kernel;
 using Kernel.Data;
 using Kernel.Description;
 
-namespace DataModel.DataModel.Links
+namespace DataModel.Links
 {
   [RealisationOf("Formation_Country")]
   public class Formation_Country : DMLink

@@ -2,7 +2,7 @@ using Kernel;
 using Kernel.Description;
 using Kernel.Data;
 
-namespace DataModel.DataModel.Links
+namespace DataModel.Links
 {
   [RealisationOf("Formation_State")]
   public class Formation_State : DMLink

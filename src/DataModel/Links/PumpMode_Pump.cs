@@ -3,7 +3,7 @@ using Kernel;
 using Kernel.Description;
 
 
-namespace DataModel.DataModel.Links
+namespace DataModel.Links
 {
   [RealisationOf("PumpMode_Pump")]
   public class PumpMode_Pump : Kernel.Data.DMLink

@@ -1,7 +1,7 @@
 using Kernel;
 using Kernel.Description;
 
-namespace DataModel.DataModel.Links
+namespace DataModel.Links
 {
   [Kernel.RealisationOf("SCEUnit_Manufacturer")]
   public class SCEUnit_Manufacturer : Kernel.Data.DMLink

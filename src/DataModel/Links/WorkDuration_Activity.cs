@@ -3,7 +3,7 @@ using Kernel;
 using Kernel.Data;
 using Kernel.Description;
 
-namespace DataModel.DataModel.Links
+namespace DataModel.Links
 {
   [RealisationOf("WorkDuration_Activity")]
   public class WorkDuration_Activity : DMLink
