@@ -131,7 +131,7 @@ namespace Host
 				else
 					ShowList(aObject.Childs(rs.Code), rs.Code, aIndent + "  ");
 			}
-			foreach (string message in Rules.Failing(aObject))
+			foreach (string message in BusinessRuleChecker.GetFailing(aObject))
 				Console.WriteLine(aIndent + "  ! " + message);
 		}
 
