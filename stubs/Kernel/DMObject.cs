@@ -160,18 +160,21 @@ namespace Kernel.Data
 				return new FileData(this, aAttribute, v as byte[]);
 			if (aSource || v == null || !IsNumber(v))
 				return v;
-			MeasureUnit mu = DataManager.GetDomainMeasureUnit(GetDomain(aAttribute));
-			return mu == null ? v : mu.FromBase(Convert.ToDouble(v, CultureInfo.InvariantCulture));
+			Description.Domain d = GetDomain(aAttribute);
+			return d == null || DataManager.UnitSystem == null ? v : DataManager.UnitSystem.GetValueInUS(d.ID, Convert.ToDouble(v, CultureInfo.InvariantCulture));
 		}
 
-		/// <summary>The value in the given measure unit.</summary>
+		/// <summary>The value in the given measure unit (a value with no domain is taken as a base value).</summary>
 		public object GetValue(string aCode, long aMeasureUnit)
 		{
-			object v = GetSourceValue(Attr(aCode).Index, false);
+			Attribute attr = Attr(aCode);
+			object v = GetSourceValue(attr.Index, false);
 			if (v == null)
 				return null;
-			MeasureUnit mu = DataManager.GetMeasureUnit(aMeasureUnit);
-			return mu.FromBase(Convert.ToDouble(v, CultureInfo.InvariantCulture));
+			Description.Domain d = GetDomain(attr);
+			MeasureUnit source = d == null ? null : DataManager.GetSourceUnit(d.ID);
+			double b = Convert.ToDouble(v, CultureInfo.InvariantCulture);
+			return DataManager.GetMeasureUnit(aMeasureUnit).FromBase(source == null ? b : source.ToBase(b));
 		}
 
 		public double? GetDouble(string aCode, bool aSource = false)
@@ -225,12 +228,9 @@ namespace Kernel.Data
 			if (attr.Calculated)
 				throw new ObjectValueCustomException(this, aCode, attr.Name + " is calculated and cannot be set");
 			object v = aValue;
-			if (!aSource && v != null && IsNumber(v))
-			{
-				MeasureUnit mu = DataManager.GetDomainMeasureUnit(GetDomain(attr));
-				if (mu != null)
-					v = mu.ToBase(Convert.ToDouble(v, CultureInfo.InvariantCulture));
-			}
+			Description.Domain d = GetDomain(attr);
+			if (!aSource && v != null && IsNumber(v) && d != null && DataManager.UnitSystem != null)
+				v = DataManager.UnitSystem.GetValueFromUS(d.ID, Convert.ToDouble(v, CultureInfo.InvariantCulture));
 			v = CalculateSource(attr, v);
 			foreach (AttachedBusinessRule abr in attr.AttachedBusinessRules)
 			{

@@ -51,7 +51,7 @@ namespace Kernel.Data
 
 		public DMObject New(int aIndex)
 		{
-			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, 0);
+			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
 			o.Status = eObjectStatus.New;
 			o.FillNew();
 			if (Owner != null)

@@ -205,7 +205,7 @@ namespace Kernel.Data
 			return aRS.Realisation == null ? new DMLink(aOwner, aRS) : (DMLink)Activator.CreateInstance(aRS.Realisation, aOwner, aRS);
 		}
 
-		internal DMObject CreateObject(DMObjectList aList, Entity aEntity, int aIndex, long aID)
+		internal DMObject CreateObject(DMObjectList aList, Entity aEntity, int aIndex, long? aID)
 		{
 			DMObject.PendingEntity = aEntity;
 			DMObject o;
@@ -226,7 +226,7 @@ namespace Kernel.Data
 			Entity root = Root(aEntity);
 			long max;
 			fMaxID.TryGetValue(root, out max);
-			o.ID = aID != 0 ? aID : max + 1;
+			o.ID = aID ?? max + 1;
 			fMaxID[root] = Math.Max(max, o.ID);
 			List<DMObject> all;
 			if (!fObjects.TryGetValue(root, out all))
@@ -298,27 +298,27 @@ namespace Kernel.Data
 			return d;
 		}
 
-		/// <summary>The unit the current unit system shows the domain in, else the measure's base unit.</summary>
+		/// <summary>The unit the current unit system shows the domain in, else the domain's source unit.</summary>
 		public MeasureUnit GetDomainMeasureUnit(long aDomain)
 		{
 			if (aDomain == 0)
 				return null;
 			MeasureUnit mu = UnitSystem == null ? null : UnitSystem.GetMeasureUnit(aDomain);
-			if (mu != null)
-				return mu;
-			Domain d = GetDomain(aDomain);
-			Measure m = d == null ? null : d.Measure;
-			if (m == null)
-				return null;
-			foreach (MeasureUnit u in m.MeasureUnits)
-				if (u.ToBase(1) == 1 && u.ToBase(0) == 0)
-					return u;
-			return null;
+			return mu ?? GetSourceUnit(aDomain);
 		}
 
 		internal MeasureUnit GetDomainMeasureUnit(Description.Domain aDomain)
 		{
 			return aDomain == null ? null : GetDomainMeasureUnit(aDomain.ID);
+		}
+
+		/// <summary>The unit that source values of the domain are in.</summary>
+		public MeasureUnit GetSourceUnit(long aDomain)
+		{
+			if (aDomain == 0 || !DataModel.Lists.Exists(x => x.Code == "DM_Domains"))
+				return null;
+			Domain d = GetDomain(aDomain);
+			return d == null ? null : d.SourceUnit;
 		}
 
 		public MeasureUnit GetMeasureUnit(long aID)
@@ -364,7 +364,7 @@ namespace Kernel.Data
 			foreach (XElement x in aElement.Elements("Object"))
 			{
 				Entity entity = Attr(x, "Entity") == null ? aList.Descriptor.Entity_2 : DataModel.GetEntity(Attr(x, "Entity"));
-				DMObject o = CreateObject(aList, entity, aList.Items.Count, long.Parse(Attr(x, "ID", "0"), CultureInfo.InvariantCulture));
+				DMObject o = CreateObject(aList, entity, aList.Items.Count, Attr(x, "ID") == null ? (long?)null : long.Parse(Attr(x, "ID"), CultureInfo.InvariantCulture));
 				o.Status = eObjectStatus.Normal;
 				foreach (XElement v in x.Elements("Value"))
 				{

@@ -96,13 +96,12 @@ namespace Kernel.Data
 		{
 			Func<object, string> show = b =>
 			{
-				if (aSource && b != null && aObject != null)
-				{
-					MeasureUnit mu = aObject.DataManager.GetDomainMeasureUnit(aObject.GetDomain(aAttribute));
-					if (mu != null)
-						return Convert.ToString(mu.FromBase(D(b).Value), CultureInfo.InvariantCulture) + " " + mu.Abbreviaty;
-				}
-				return Convert.ToString(b, CultureInfo.InvariantCulture);
+				Description.Domain d = aObject == null ? null : aObject.GetDomain(aAttribute);
+				if (d == null || b == null)
+					return Convert.ToString(b, CultureInfo.InvariantCulture);
+				DataManager dm = aObject.DataManager;
+				object shown = aSource ? UnitSystem.GetValueInUS(dm.UnitSystem, d.ID, b) : b;
+				return Convert.ToString(shown, CultureInfo.InvariantCulture) + " " + dm.GetMUAbreviation(d.ID);
 			};
 			string op = aRule == BoundsRules.Inclusive ? " or equal to " : " ";
 			string msg = "Value " + aAttribute.Name + " must be";

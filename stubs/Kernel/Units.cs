@@ -1,7 +1,8 @@
 // Stand-in for the Kernel host framework (not available): measures, measure units, domains and
 // unit systems. They are ordinary objects of the reference data (entities Measure, MeasureUnit,
-// Domain, UnitSystem and UnitSystemItem of the metadata). A measure unit converts by
-// base = value * Factor + Offset.
+// Domain, UnitSystem and UnitSystemItem of the metadata). A measure unit converts to its
+// measure's base unit by base = value * Factor + Offset. A domain names the unit its source
+// values are stored in; a unit system names the unit it shows a domain in (else the source unit).
 using System;
 using System.Globalization;
 
@@ -33,7 +34,9 @@ namespace Kernel.Data
 	{
 		public Domain(DMObjectList aList) : base(aList) { }
 
-		public Measure Measure { get { return GetLink("Domain_Measure").Object as Measure; } }
+		/// <summary>The unit that source values of this domain are in.</summary>
+		public MeasureUnit SourceUnit { get { return GetLink("Domain_MeasureUnit").Object as MeasureUnit; } }
+		public Measure Measure { get { return SourceUnit == null ? null : SourceUnit.Owner as Measure; } }
 
 		/// <summary>The description of this domain, as attributes name it.</summary>
 		public Description.Domain _Domain { get { return DataManager.GetDescriptionDomain(ID); } }
@@ -56,18 +59,20 @@ namespace Kernel.Data
 			return null;
 		}
 
-		/// <summary>A base value of the domain in this system's unit.</summary>
+		/// <summary>A source value of the domain in this system's unit.</summary>
 		public double GetValueInUS(long aDomain, double aValue)
 		{
 			MeasureUnit mu = GetMeasureUnit(aDomain);
-			return mu == null ? aValue : (double)mu.FromBase(aValue);
+			MeasureUnit source = DataManager.GetSourceUnit(aDomain);
+			return mu == null || source == null ? aValue : (double)mu.FromBase(source.ToBase(aValue));
 		}
 
-		/// <summary>A value in this system's unit of the domain as a base value.</summary>
+		/// <summary>A value in this system's unit of the domain as a source value.</summary>
 		public double GetValueFromUS(long aDomain, double aValue)
 		{
 			MeasureUnit mu = GetMeasureUnit(aDomain);
-			return mu == null ? aValue : mu.ToBase(aValue);
+			MeasureUnit source = DataManager.GetSourceUnit(aDomain);
+			return mu == null || source == null ? aValue : (double)source.FromBase(mu.ToBase(aValue));
 		}
 
 		public static object GetValueInUS(UnitSystem aUnitSystem, long aDomain, object aValue)
