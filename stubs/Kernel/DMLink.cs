@@ -9,7 +9,7 @@ namespace Kernel.Data
 	public class DMLink
 	{
 		DMObject fObject;
-		long fPendingID;
+		long? fPendingID;	// id of a loaded link not yet resolved (0 is a valid id, e.g. pckt_None)
 
 		public DMLink(DMObject aOwner, RelationShip aDescriptor)
 		{
@@ -23,10 +23,10 @@ namespace Kernel.Data
 		/// <summary>The linked object; a realisation may compute it instead of storing it.</summary>
 		protected virtual DMObject GetObject()
 		{
-			if (fObject == null && fPendingID != 0)
+			if (fObject == null && fPendingID != null)
 			{
-				fObject = Owner.DataManager.FindObject(Descriptor.Entity_2, fPendingID);
-				fPendingID = 0;
+				fObject = Owner.DataManager.FindObject(Descriptor.Entity_2, fPendingID.Value);
+				fPendingID = null;
 			}
 			if (fObject != null && fObject.Status == eObjectStatus.Deleted)
 				fObject = null;
@@ -44,7 +44,7 @@ namespace Kernel.Data
 				if (value != null && !CanBeUsed(value))
 					throw new ObjectCustomException(Owner, "'" + value + "' cannot be used for " + Descriptor.Name);
 				fObject = value;
-				fPendingID = 0;
+				fPendingID = null;
 				Owner.DataManager.Modified(() => fObject = old);
 				OnLinkChanged(old);
 			}
@@ -59,9 +59,9 @@ namespace Kernel.Data
 		internal void Assign(DMObject aObject)
 		{
 			DMObject old = fObject;
-			long oldID = fPendingID;
+			long? oldID = fPendingID;
 			fObject = aObject;
-			fPendingID = 0;
+			fPendingID = null;
 			Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; });
 		}
 

@@ -4,6 +4,8 @@
 // - Values are stored in source (base, SI-like) units. The bool of GetDouble/GetValue/SetValue
 //   (aSource) tells whether the caller reads or writes source units (true) or the units of the
 //   DataManager's current UnitSystem for the attribute's domain (false, the default).
+//   CalculateSource(code, value) likewise takes a value in the current unit system's unit and
+//   gives the stored source value (the virtual CalculateSource(Attribute, value) only coerces).
 // - An attribute is calculated when the metadata says so; its value is the result of the
 //   realisation's public `object GetX()`, evaluated through the virtual GetSourceValue and
 //   cached until DataManager.LastModification changes.
@@ -227,11 +229,7 @@ namespace Kernel.Data
 			Attribute attr = Attr(aCode);
 			if (attr.Calculated)
 				throw new ObjectValueCustomException(this, aCode, attr.Name + " is calculated and cannot be set");
-			object v = aValue;
-			Description.Domain d = GetDomain(attr);
-			if (!aSource && v != null && IsNumber(v) && d != null && DataManager.UnitSystem != null)
-				v = DataManager.UnitSystem.GetValueFromUS(d.ID, Convert.ToDouble(v, CultureInfo.InvariantCulture));
-			v = CalculateSource(attr, v);
+			object v = aSource ? CalculateSource(attr, aValue) : CalculateSource(aCode, aValue);
 			foreach (AttachedBusinessRule abr in attr.AttachedBusinessRules)
 			{
 				IAttributeChangingBR br = abr.BusinessRule.GetRealisation() as IAttributeChangingBR;
@@ -257,9 +255,15 @@ namespace Kernel.Data
 			return Coerce(aAttribute, aValue);
 		}
 
+		/// <summary>The stored (source) value of a value given as the user sees it: a number in the
+		/// current unit system's unit of the attribute's domain is converted to the domain's source unit.</summary>
 		public object CalculateSource(string aCode, object aValue)
 		{
-			return CalculateSource(Attr(aCode), aValue);
+			Attribute attr = Attr(aCode);
+			Description.Domain d = GetDomain(attr);
+			if (aValue != null && IsNumber(aValue) && d != null && DataManager.UnitSystem != null)
+				aValue = DataManager.UnitSystem.GetValueFromUS(d.ID, Convert.ToDouble(aValue, CultureInfo.InvariantCulture));
+			return CalculateSource(attr, aValue);
 		}
 
 		public virtual Description.Domain GetDomain(Attribute aAttribute)
@@ -291,7 +295,14 @@ namespace Kernel.Data
 					case "DateTime": return v is string ? DateTime.Parse((string)v, CultureInfo.InvariantCulture) : Convert.ToDateTime(v, CultureInfo.InvariantCulture);
 					case "TimeSpan": return v is string ? TimeSpan.Parse((string)v, CultureInfo.InvariantCulture) : (TimeSpan)v;
 					case "image":
-					case "file": return v is string ? Convert.FromBase64String((string)v) : v;
+					case "file":
+						if (v is System.Drawing.Image)	// a picture set in code is stored as its PNG bytes
+						{
+							var ms = new System.IO.MemoryStream();
+							((System.Drawing.Image)v).Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+							return ms.ToArray();
+						}
+						return v is string ? Convert.FromBase64String((string)v) : v;
 					default: return v;
 				}
 			}
