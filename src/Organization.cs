@@ -16,7 +16,7 @@ namespace DataModel
     /// A company with a single role (OrganizationType), a country, a logo and its child lists.
     /// </summary>
     [RealisationOf("Organization")]
-    [DisplayShortMember("{0} (Roles: {3}, {5})", "Name", "LogoImage, picture", "Country.Name, comment", "Roles", "ContactDetails.WebSite, comment")]
+    [DisplayShortMember("{0} (Roles: {3}, {4})", "Name", "LogoImage, picture", "Country.Name, comment", "Roles", "ContactDetails.WebSite, comment")]
     public class Organization : DMObject
     {
         #region Children

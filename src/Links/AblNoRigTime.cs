@@ -755,7 +755,7 @@ namespace DataModel.Links
 	}
 
 	[RealisationOf( "PHP_MU" )]
-	public class PHP_MU : PriceLink
+	public class PHP_MU : DMLink
 	{
 		public PHP_MU( Kernel.Data.DMObject aOwner, Kernel.Description.RelationShip aDescriptor )
 			: base( aOwner, aDescriptor )
@@ -763,8 +763,7 @@ namespace DataModel.Links
 		}
 
 		/// <summary>
-		/// Overrides the price lookup: the value is the domain's measure unit, or null without a
-		/// domain.
+		/// The value is the domain's measure unit, or null without a domain.
 		/// </summary>
 		protected override Kernel.Data.DMObject GetObject()
 		{

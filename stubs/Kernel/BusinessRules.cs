@@ -67,6 +67,8 @@ namespace Kernel.Data
 			foreach (AttachedBusinessRule abr in aObject.Descriptor.AttachedBusinessRules)
 				Run(abr.BusinessRule, result, r =>
 				{
+					if (abr.OnDelete)
+						return;
 					if (r is IAttributeBR)
 					{
 						foreach (Attribute a in aObject.Descriptor.Attributes)

@@ -82,13 +82,15 @@ namespace Kernel.Data
 			return aObject.Descriptor.IsKindOf(Descriptor.Entity_2) && InternalCanBeUsed(aObject) && Owner.InternalCanBeUsedBy(this, aObject);
 		}
 
-		/// <summary>The candidates that can be used.</summary>
+		/// <summary>The candidates that can be used; none when GetList gives no list.</summary>
 		public DMObjectList GetVariants()
 		{
 			DMObjectList result = new DMObjectList(Owner.DataManager, null, Descriptor);
-			foreach (DMObject o in GetList())
-				if (CanBeUsed(o))
-					result.Items.Add(o);
+			DMObjectList list = GetList();
+			if (list != null)
+				foreach (DMObject o in list)
+					if (CanBeUsed(o))
+						result.Items.Add(o);
 			return result;
 		}
 

@@ -131,11 +131,14 @@ namespace Kernel.Data
 			return GetSourceValue(Attr(aCode).Index, false);
 		}
 
-		/// <summary>Error text of reading the attribute: "" when it reads fine.</summary>
+		/// <summary>Error text of reading the attribute (or of searching the object of the link) with that code: "" when it reads fine.</summary>
 		public string this[string aCode]
 		{
 			get
 			{
+				RelationShip rs = Descriptor.Attributes.Find(aCode) == null ? Descriptor.FindRS(aCode) : null;
+				if (rs != null && rs.IsLink)
+					return GetLink(rs).Object == null ? GetLink(rs).GetErrorObjectSearching() : "";
 				Attribute attr = Attr(aCode);
 				fErrors[attr.Index] = null;
 				try
@@ -375,8 +378,15 @@ namespace Kernel.Data
 		/// <summary>Called on the target once a copy is complete.</summary>
 		protected virtual void CopyComplite(DMObject aSource) { }
 
+		/// <summary>Removes the object from its list; a failing delete rule of its entity refuses it.</summary>
 		public void Delete()
 		{
+			foreach (AttachedBusinessRule abr in Descriptor.AttachedBusinessRules)
+			{
+				CustomBusinessRule br = abr.BusinessRule.GetRealisation();
+				if (abr.OnDelete && !br.Check(abr.BusinessRule, this))
+					throw new ObjectCustomException(this, br.GetMessage(abr.BusinessRule, this));
+			}
 			if (List != null)
 				List.Remove(this);
 		}

@@ -53,6 +53,9 @@ namespace Kernel.Data
 		{
 			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
 			o.Status = eObjectStatus.New;
+			foreach (Kernel.Description.Attribute a in o.Descriptor.Attributes)
+				if (a.DefaultValue != null && !a.Calculated)
+					o.LoadValue(a, a.DefaultValue);
 			o.FillNew();
 			if (Owner != null)
 				Owner.FillNewChild(o);

@@ -73,7 +73,7 @@ namespace Kernel.Data
 					entity.Parent = DataModel.GetEntity(parent);
 					fill(entity.Parent);
 					foreach (Attribute a in entity.Parent.Attributes)
-						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Entity = entity });
+						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, DefaultValue = a.DefaultValue, Entity = entity });
 				}
 				XElement xe = aRoot.Descendants("Entity").First(x => Attr(x, "Code") == entity.Code);
 				foreach (XElement xa in xe.Elements("Attribute"))
@@ -86,6 +86,7 @@ namespace Kernel.Data
 						Calculated = Attr(xa, "Calculated") == "true",
 						DomainID = long.Parse(Attr(xa, "Domain", "0"), CultureInfo.InvariantCulture),
 						ValueList = Attr(xa, "ValueList") == null ? null : Attr(xa, "ValueList").Split(';'),
+						DefaultValue = Attr(xa, "Default"),
 						Entity = entity
 					};
 					if (entity.Attributes.Find(a.Code) == null)
@@ -107,7 +108,7 @@ namespace Kernel.Data
 				DataModel.BusinessRules.Items[br.Code] = br;
 				foreach (XElement at in b.Elements("Attach"))
 				{
-					var abr = new AttachedBusinessRule { BusinessRule = br };
+					var abr = new AttachedBusinessRule { BusinessRule = br, OnDelete = Attr(at, "Event") == "Delete" };
 					Entity entity = DataModel.GetEntity(Attr(at, "Entity"));
 					if (Attr(at, "Attribute") != null)
 						entity.Attributes[Attr(at, "Attribute")].AttachedBusinessRules.Items.Add(abr);

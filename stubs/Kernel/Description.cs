@@ -29,6 +29,8 @@ namespace Kernel.Description
 		public bool Calculated { get; internal set; }
 		public long DomainID { get; internal set; }
 		public string[] ValueList { get; internal set; }
+		/// <summary>The stored value a new object starts with (metadata Default), else null.</summary>
+		public string DefaultValue { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal System.Reflection.MethodInfo Calculator;
 
@@ -78,6 +80,8 @@ namespace Kernel.Description
 	public class AttachedBusinessRule
 	{
 		public BusinessRule BusinessRule { get; internal set; }
+		/// <summary>Checked when an object is deleted (metadata Event="Delete") instead of on its values.</summary>
+		public bool OnDelete { get; internal set; }
 	}
 
 	public class AttachedBusinessRules : IEnumerable

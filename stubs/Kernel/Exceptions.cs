@@ -21,7 +21,8 @@ namespace Kernel.Data
 		GreaterOrEqual = Inclusive
 	}
 
-	public class ObjectCustomException : Exception
+	/// <summary>An error about an object; an ApplicationException, as callers that catch only those expect.</summary>
+	public class ObjectCustomException : ApplicationException
 	{
 		public ObjectCustomException(DMObject aObject, string aMessage) : base(aMessage) { Object = aObject; }
 		public ObjectCustomException(DMObject aObject, string aMessage, Exception aInner) : base(aMessage, aInner) { Object = aObject; }
