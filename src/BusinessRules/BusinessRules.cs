@@ -17,7 +17,7 @@ namespace DataModel.BusinessRules
         {
             // This applies only to product-price links owned by a product/package pair. Any other
             // source throws, so the caller decides how an inapplicable rule is treated.
-            if (aDataSource is DMLink && ((CustomDescription)(aDataSource as DMLink).Descriptor.Entity_2).Code.Equals("ProductPrice") && (aDataSource as DMLink).Owner is IProductPackagePair)
+            if (aDataSource is DMLink && ((CustomDescription)(aDataSource as DMLink).Descriptor.Entity_1).Code.Equals("ProductPrice") && (aDataSource as DMLink).Owner is IProductPackagePair)
                 return (aDataSource as DMLink).Object != null;
 
             throw new BRCantBeApliedException(aBusinessRule, aDataSource);

@@ -25,7 +25,7 @@ namespace Kernel.Data
 		{
 			if (fObject == null && fPendingID != null)
 			{
-				fObject = Owner.DataManager.FindObject(Descriptor.Entity_2, fPendingID.Value);
+				fObject = Owner.DataManager.FindObject(Descriptor.Target, fPendingID.Value);
 				fPendingID = null;
 			}
 			if (fObject != null && fObject.Status == eObjectStatus.Deleted)
@@ -72,14 +72,14 @@ namespace Kernel.Data
 		/// <summary>All candidates: the objects of the target entity.</summary>
 		public virtual DMObjectList GetList()
 		{
-			return Owner.DataManager.GetAllObjects(Descriptor.Entity_2);
+			return Owner.DataManager.GetAllObjects(Descriptor.Target);
 		}
 
 		protected virtual bool InternalCanBeUsed(DMObject aObject) { return true; }
 
 		public bool CanBeUsed(DMObject aObject)
 		{
-			return aObject.Descriptor.IsKindOf(Descriptor.Entity_2) && InternalCanBeUsed(aObject) && Owner.InternalCanBeUsedBy(this, aObject);
+			return aObject.Descriptor.IsKindOf(Descriptor.Target) && InternalCanBeUsed(aObject) && Owner.InternalCanBeUsedBy(this, aObject);
 		}
 
 		/// <summary>The candidates that can be used; none when GetList gives no list.</summary>
@@ -96,7 +96,7 @@ namespace Kernel.Data
 
 		public virtual string GetErrorObjectSearching()
 		{
-			return "No " + Descriptor.Entity_2.Name + " found for " + Descriptor.Name;
+			return "No " + Descriptor.Target.Name + " found for " + Descriptor.Name;
 		}
 	}
 }

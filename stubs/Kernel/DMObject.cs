@@ -37,7 +37,7 @@ namespace Kernel.Data
 		{
 			List = aList;
 			DataManager = aList.DataManager;
-			Descriptor = PendingEntity ?? aList.Descriptor.Entity_2;
+			Descriptor = PendingEntity ?? aList.Descriptor.Target;
 			PendingEntity = null;
 			int n = Descriptor.Attributes.Count;
 			fValues = new object[n];

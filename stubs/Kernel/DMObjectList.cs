@@ -51,7 +51,7 @@ namespace Kernel.Data
 
 		public DMObject New(int aIndex)
 		{
-			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
+			DMObject o = DataManager.CreateObject(this, Descriptor.Target, aIndex, null);
 			o.Status = eObjectStatus.New;
 			foreach (Kernel.Description.Attribute a in o.Descriptor.Attributes)
 				if (a.DefaultValue != null && !a.Calculated)

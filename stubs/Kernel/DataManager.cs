@@ -127,12 +127,15 @@ namespace Kernel.Data
 				Code = Attr(r, "Code"),
 				Name = Attr(r, "Name", Attr(r, "Code")),
 				Kind = aKind,
-				Entity_1 = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
-				Entity_2 = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
+				Owner = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
+				Target = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
 			};
-			if (rs.Entity_1 != null)
-				rs.Entity_1.RelationShips.Add(rs);
-			DataModel.RelationShips[rs.Code] = rs;
+			if (rs.Owner != null)
+				rs.Owner.RelationShips.Add(rs);
+			List<RelationShip> same;
+			if (!DataModel.RelationShips.TryGetValue(rs.Code, out same))
+				DataModel.RelationShips[rs.Code] = same = new List<RelationShip>();
+			same.Add(rs);
 			return rs;
 		}
 
@@ -143,12 +146,13 @@ namespace Kernel.Data
 				foreach (RealisationOfAttribute r in t.GetCustomAttributes(typeof(RealisationOfAttribute), false))
 				{
 					Entity e;
-					RelationShip rs;
+					List<RelationShip> rss;
 					BusinessRule br;
 					if (DataModel.Entities.TryGetValue(r.Code, out e))
 						e.Realisation = t;
-					if (DataModel.RelationShips.TryGetValue(r.Code, out rs))
-						rs.Realisation = t;
+					if (DataModel.RelationShips.TryGetValue(r.Code, out rss))
+						foreach (RelationShip rs in rss)
+							rs.Realisation = t;
 					if (DataModel.BusinessRules.Items.TryGetValue(r.Code, out br))
 						br.Realisation = t;
 				}
@@ -364,7 +368,7 @@ namespace Kernel.Data
 		{
 			foreach (XElement x in aElement.Elements("Object"))
 			{
-				Entity entity = Attr(x, "Entity") == null ? aList.Descriptor.Entity_2 : DataModel.GetEntity(Attr(x, "Entity"));
+				Entity entity = Attr(x, "Entity") == null ? aList.Descriptor.Target : DataModel.GetEntity(Attr(x, "Entity"));
 				DMObject o = CreateObject(aList, entity, aList.Items.Count, Attr(x, "ID") == null ? (long?)null : long.Parse(Attr(x, "ID"), CultureInfo.InvariantCulture));
 				o.Status = eObjectStatus.Normal;
 				foreach (XElement v in x.Elements("Value"))

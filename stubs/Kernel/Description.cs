@@ -52,8 +52,14 @@ namespace Kernel.Description
 
 	public class RelationShip : CustomDescription
 	{
-		public Entity Entity_1 { get; internal set; }
-		public Entity Entity_2 { get; internal set; }
+		/// <summary>The entity that holds the relationship: a list's or a link's owner.</summary>
+		public Entity Owner { get; internal set; }
+		/// <summary>The entity of the objects held: a list's rows, a link's object.</summary>
+		public Entity Target { get; internal set; }
+		/// <summary>The "one" side: a list's owner, a link's target.</summary>
+		public Entity Entity_1 { get { return IsLink ? Target : Owner; } }
+		/// <summary>The "many" side: a list's rows, a link's owner.</summary>
+		public Entity Entity_2 { get { return IsLink ? Owner : Target; } }
 		public RelationShipKind Kind { get; internal set; }
 		public bool IsLink { get { return Kind == RelationShipKind.Link; } }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
@@ -206,7 +212,8 @@ namespace Kernel.Description
 	{
 		public BusinessRuleCollection BusinessRules { get; } = new BusinessRuleCollection();
 		public readonly Dictionary<string, Entity> Entities = new Dictionary<string, Entity>();
-		public readonly Dictionary<string, RelationShip> RelationShips = new Dictionary<string, RelationShip>();
+		/// <summary>Relationships by code; one code may be declared for several owners.</summary>
+		public readonly Dictionary<string, List<RelationShip>> RelationShips = new Dictionary<string, List<RelationShip>>();
 		public readonly List<RelationShip> Lists = new List<RelationShip>();
 
 		public Entity GetEntity(string aCode)
