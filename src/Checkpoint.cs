@@ -137,9 +137,7 @@ namespace DataModel
 
             if (RAObj != null && RAObj.BitRun != null)
             {
-                // The exception is only constructed, never thrown, so a zero TFA reaches the
-                // calculator.
-                if (RAObj.BitRun.Bit.sTFA == 0) new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
+                if (RAObj.BitRun.Bit.sTFA == 0) throw new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
 
                 return CalcLibrary.Hydraulic.Calculator.GetVelocity(this.sFlowRate, RAObj.BitRun.Bit.sTFA / 1000000) / 60;
             }
@@ -151,7 +149,7 @@ namespace DataModel
             RigActivity RAObj = this.CurrentActivity;
             if (RAObj != null && RAObj.BitRun != null && this.MudProperties != null)
             {
-                if (RAObj.BitRun.Bit.sTFA == 0) new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
+                if (RAObj.BitRun.Bit.sTFA == 0) throw new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
 
                 return CalcLibrary.Hydraulic.Calculator.Bit.JetImpactForce(this.sFlowRate, this.MudProperties.MudWeight, RAObj.BitRun.Bit.sTFA);
             }

@@ -64,12 +64,9 @@ namespace DataModel
 			return sMgChl2H2O * 0.531648 / 1000;
 		}
 
-		/// <summary>
-		/// Returns a boxed int, so a (double) cast on this result throws InvalidCastException.
-		/// </summary>
 		public object GetActivity()
 		{
-			return 0;
+			return 0d;
 		}
 		
 		public object GetLbsSaltWater() 

@@ -55,8 +55,8 @@ namespace DataModel
 
         /// <summary>
         /// The na_ properties share their storage keys with WMSG, BOSG and DSSG, so a write through
-        /// either name changes the same value. Unlike BOSG, na_BOSG returns the raw null when
-        /// unset.
+        /// either name changes the same value (DSSG itself is calculated; its setter writes the
+        /// water-base record). Unlike BOSG, na_BOSG returns the raw null when unset.
         /// </summary>
         public double? na_DSSG
         {
@@ -109,8 +109,8 @@ namespace DataModel
             }
             set
             {
-                SolidsAnalysisAdapter.GetDSSG(this);
-                SetValue("DSSG", value, true);
+                // Kept where the adapter reads it back: the water-base record (formate muds).
+                SolidsAnalysisAdapter.GetDetail(this).SetValue("DSSG", value, true);
             }
         }
 

@@ -67,15 +67,16 @@ namespace Kernel.Data
 			foreach (AttachedBusinessRule abr in aObject.Descriptor.AttachedBusinessRules)
 				Run(abr.BusinessRule, result, r =>
 				{
+					// A rule that is both an attribute and a child-attribute rule checks both.
 					if (r is IAttributeBR)
 					{
 						foreach (Attribute a in aObject.Descriptor.Attributes)
 							if (!((IAttributeBR)r).Check(aObject, a))
 								result.Add(abr.BusinessRule.Code + " (" + a.Code + "): " + r.GetMessage(abr.BusinessRule, aObject));
 					}
-					else if (r is IChildAttributeBR)
+					if (r is IChildAttributeBR)
 						CheckDescendants((IChildAttributeBR)r, abr.BusinessRule, aObject, aObject, result);
-					else if (!r.Check(abr.BusinessRule, aObject))
+					else if (!(r is IAttributeBR) && !r.Check(abr.BusinessRule, aObject))
 						result.Add(abr.BusinessRule.Code + ": " + r.GetMessage(abr.BusinessRule, aObject));
 				});
 			foreach (Attribute a in aObject.Descriptor.Attributes)

@@ -206,6 +206,10 @@ namespace Kernel.Data
 			object v = GetValue(aCode, false);
 			if (v == null)
 				return "";
+			// An attribute with a value list shows the text of the item its value indexes.
+			string[] items = Attr(aCode).ValueList;
+			if (items != null && (v is byte || v is int || v is long) && Convert.ToInt64(v) >= 0 && Convert.ToInt64(v) < items.Length)
+				return items[Convert.ToInt64(v)];
 			return v is IFormattable ? ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture) : v.ToString();
 		}
 

@@ -144,10 +144,10 @@ namespace Kernel.Data
 		/// <summary>Whether the old rows are dropped before InternalCalculate.</summary>
 		public virtual bool ClearOld { get { return true; } }
 
-		/// <summary>Whether the list must be calculated again; by default when anything changed since.</summary>
+		/// <summary>Whether the list must be calculated again; by default when data changed since.</summary>
 		protected virtual bool Recalculate()
 		{
-			return fStamp != DataManager.LastModification;
+			return fStamp != DataManager.LastDataModification;
 		}
 
 		protected virtual void InternalCalculate() { }
@@ -157,6 +157,7 @@ namespace Kernel.Data
 			if (fCalculating)
 				return;
 			fCalculating = true;
+			DataManager.CalculatingLists++;
 			try
 			{
 				if (Recalculate())
@@ -177,14 +178,15 @@ namespace Kernel.Data
 			}
 			finally
 			{
-				fStamp = DataManager.LastModification;
+				fStamp = DataManager.LastDataModification;
 				fCalculating = false;
+				DataManager.CalculatingLists--;
 			}
 		}
 
 		internal override void Touch()
 		{
-			if (fCalculating || fStamp == DataManager.LastModification)
+			if (fCalculating || fStamp == DataManager.LastDataModification)
 				return;
 			try { Calculate(); }
 			catch (CalcObjectListException) { }

@@ -31,13 +31,20 @@ namespace Kernel.Data
 		public DataManager(string aMetadataFile)
 		{
 			DataModel = new DataModelDescription();
-			Modifications = new ModificationList(() => LastModification++);
+			Modifications = new ModificationList(() => { LastModification++; LastDataModification++; });
 			LoadMetadata(XDocument.Load(aMetadataFile).Root);
 			Bind(typeof(DataManager).Assembly);
 		}
 
 		public DataModelDescription DataModel { get; }
 		public int LastModification { get; private set; }
+		/// <summary>
+		/// Grows only with changes made outside the calculation of a calculated list: the rows a
+		/// calculation writes are its result, not a change of the data it is worked out from, so
+		/// calculated lists compare against this stamp (attribute caches keep LastModification).
+		/// </summary>
+		internal int LastDataModification { get; private set; }
+		internal int CalculatingLists;
 		public ModificationList Modifications { get; }
 		public DataSourceInfo DataSource { get; } = new DataSourceInfo();
 
@@ -257,6 +264,8 @@ namespace Kernel.Data
 		internal void Modified(Action aUndo)
 		{
 			LastModification++;
+			if (CalculatingLists == 0)
+				LastDataModification++;
 			if (!fLoading)
 				Modifications.Add(aUndo);
 		}
@@ -275,7 +284,7 @@ namespace Kernel.Data
 					fUnitSystem = GetObjects("DM_UnitSystems").First as UnitSystem;
 				return fUnitSystem;
 			}
-			set { fUnitSystem = value; LastModification++; }
+			set { fUnitSystem = value; LastModification++; LastDataModification++; }
 		}
 
 		public Domain GetDomain(long aID)
@@ -357,6 +366,7 @@ namespace Kernel.Data
 				fLoading = false;
 			}
 			LastModification++;
+			LastDataModification++;
 		}
 
 		void LoadList(DMObjectList aList, XElement aElement, List<Tuple<DMLink, long>> aLinks)
