@@ -42,6 +42,17 @@ namespace DataModel.Tests
 			Assert.Equal(1200 + (cased + open) * 1000 / (9.80665 * 1000), D(cp, "BottomECD"), 6);
 			Assert.Equal(1200 + cased * 1000 / (9.80665 * 50), D(cp, "ShoeECD"), 6);
 
+			// Hole cleaning in the open hole: 5 mm cuttings of SG 2.6 at 10 m/h.
+			DMObject hc = annuli[1].Childs("AS_HCData").First;
+			double area = Math.PI / 4 * (0.2159 * 0.2159 - 0.127 * 0.127), slip = D(hc, "SlipVelocity");
+			Assert.InRange(slip, 0.1, 100);
+			Assert.Equal(100 * (flow / area - slip) / (flow / area), D(hc, "TransportEff"), 6);
+			double cuttings = 10.0 / 60 * Math.PI / 4 * 0.2159 * 0.2159;
+			Assert.Equal(100 * cuttings / (cuttings + flow * D(hc, "TransportEff") / 100), D(hc, "CuttVolume"), 6);
+			// CCI = K.AV.MW / 400000 (K = 511^(1-n).R300, AV ft/min at the checkpoint's flow rate, MW ppg).
+			double nCCI = Math.Log(60.0 / 40) / Math.Log(2), ppg = 0.45359237 / 0.003785411784;
+			Assert.Equal(Math.Pow(511, 1 - nCCI) * 40 * (2.0 / area / 0.3048) * (1200 / ppg) / 400000, D(hc, "CCI"), 6);
+
 			double jet = 2.0 / 60 / (3 * Math.PI / 4 * 11.1125 * 11.1125 / 1e6);
 			double bit = 1200 * jet * jet / (2 * 0.95 * 0.95) / 1000;
 			Assert.Equal(jet, D(cp, "NozzlesVelocity"), 6);

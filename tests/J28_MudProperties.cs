@@ -21,7 +21,8 @@ namespace DataModel.Tests
 		{
 			DataManager dm = TestData.Open("J28.xml");
 
-			// Weighted water-base mud (the brine SG is shown through ppg, hence 2 decimals on the balance): 1400 kg/m3, 78 % water, 2 % oil, barite 4.2, defaults LGS 2.6, oil 0.8.
+			// Weighted water-base mud: 1400 kg/m3, 78 % water, 2 % oil, barite 4.2, defaults LGS 2.6 and
+			// oil 0.8. Mass balance of brine, oil and solids (the brine SG passes through ppg: 2 decimals).
 			DMObject wbm = Get(dm, "MudProperties", 1), sa = Get(dm, "SolidsAnalysisWBM", 1);
 			Assert.Equal(20, D(wbm, "SolidsContent"), 9);
 			double vs = D(sa, "CorrectedSolids"), sgs = D(sa, "SolidsAvgSG");

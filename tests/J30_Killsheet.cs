@@ -52,6 +52,7 @@ namespace DataModel.Tests
 			double fcp = 2000 * kmw / 1200;
 			Assert.Equal(5000 - (5000 - fcp) / 556 * 200, D(dpp[1], "CirculatingPressure"), 6);
 			Assert.Equal(new DateTime(2024, 1, 2, 6, 6, 40), dpp[1].GetValue("TimePoint", true));
+			Assert.Equal(new DateTime(2024, 1, 2, 6, 0, 0), he[0].GetValue("TimePoint", true));
 			double md = 200 * 0.01668 / ds * 1000;
 			Assert.Equal(md, D(he[1], "MD"), 6);
 			Assert.Equal(3000 * (1 - md / 1000) + 2000 + (fcp - 2000) * md / 1000, D(he[1], "CirculatingPressure"), 6);

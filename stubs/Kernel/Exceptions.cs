@@ -17,8 +17,10 @@ namespace Kernel.Data
 		Greater = Exclusive,
 		ExcludeMinBound = Exclusive,
 		ExcludeStart = Exclusive,
-		inNotEq = Exclusive,
-		GreaterOrEqual = Inclusive
+		GreaterOrEqual = Inclusive,
+		// The only user (HERecord.TimePoint) is asked for at the 0-stroke first row of every
+		// killsheet schedule: the bound is included.
+		inNotEq = Inclusive
 	}
 
 	public class ObjectCustomException : Exception
