@@ -646,7 +646,7 @@ namespace DataModel
 				            	CostOption.GetFluidMixingVolume() +
 				            	CostOption.GetFluidMaintenanceAppliedVolume();
 				        else
-				            throw new ObjectValueCustomException(this, "CostDetailType", 
+				            throw new ObjectValueCustomException(this, "CostDetailsType", 
 				            	"Unknown cost detail type");
 				// A zero volume gives infinity or NaN here rather than an exception, because this
 				// is floating-point division.

@@ -72,7 +72,7 @@ namespace DataModel.CalcLists
 				{
 					TotalProductUsage g = AddTPU(fa.Product, fa.Package);
 					if (g != null)
-						g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + fa.Quantity ?? 0, true);
+						g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + (fa.Quantity ?? 0), true);
 				}
 		}
 
@@ -83,8 +83,8 @@ namespace DataModel.CalcLists
 				TotalProductUsage g = AddTPU(UP.Product, UP.Package);
 				if (g != null)
 				{
-					g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + UP.Quantity ?? 0);
-					g.SetValue(cAttr, g.GetDouble(cAttr,true).Value + UP.sTotalConcentration ?? 0,true);
+					g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + (UP.Quantity ?? 0), true);
+					g.SetValue(cAttr, g.GetDouble(cAttr,true).Value + (UP.sTotalConcentration ?? 0),true);
 				}
 			}
 		}
@@ -96,8 +96,8 @@ namespace DataModel.CalcLists
 				TotalProductUsage g = AddTPU(PV.Product, PV.Package);
 				if (g != null)
 				{
-					g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + PV.Quantity ?? 0,true);
-					g.SetValue(cAttr, g.GetDouble(cAttr,true).Value + PV.sConcentration ?? 0,true);
+					g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + (PV.Quantity ?? 0),true);
+					g.SetValue(cAttr, g.GetDouble(cAttr,true).Value + (PV.sConcentration ?? 0),true);
 				}
 			}
 		}
@@ -109,7 +109,7 @@ namespace DataModel.CalcLists
 				TotalProductUsage g = AddTPU(PC.Product, PC.Package);
 				if (g != null)
 				{
-					g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + PC.Quantity ?? 0,true);
+					g.SetValue(qAttr, g.GetDouble(qAttr,true).Value + (PC.Quantity ?? 0),true);
 					// Negative concentrations are added as zero.
 					g.SetValue(cAttr, g.GetDouble(cAttr,true).Value + (PC.sConcentration >= 0 ? PC.sConcentration : 0),true);
 				}

@@ -77,9 +77,15 @@ namespace Kernel.Data
 
 		protected virtual bool InternalCanBeUsed(DMObject aObject) { return true; }
 
+		/// <summary>The link's own filter, then the link owner and each of its owners up the chain may refuse.</summary>
 		public bool CanBeUsed(DMObject aObject)
 		{
-			return aObject.Descriptor.IsKindOf(Descriptor.Entity_2) && InternalCanBeUsed(aObject) && Owner.InternalCanBeUsedBy(this, aObject);
+			if (!aObject.Descriptor.IsKindOf(Descriptor.Entity_2) || !InternalCanBeUsed(aObject))
+				return false;
+			for (DMObject o = Owner; o != null; o = o.Owner)
+				if (!o.InternalCanBeUsedBy(this, aObject))
+					return false;
+			return true;
 		}
 
 		/// <summary>The candidates that can be used.</summary>

@@ -7,7 +7,9 @@
 // - An attribute is calculated when the metadata says so; its value is the result of the
 //   realisation's public `object GetX()`, evaluated through the virtual GetSourceValue and
 //   cached until DataManager.LastModification changes.
-// - obj["X"] gives the error text of reading X ("" when it reads fine).
+// - obj["X"] gives the error text of reading X ("" when it reads fine). Reading the value of a
+//   calculated attribute whose calculation fails gives null (GetSourceValue with aCatchError), as
+//   the code's `X == null` / `this["X"]` pairs expect; GetSourceValue(code) still throws.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -131,11 +133,14 @@ namespace Kernel.Data
 			return GetSourceValue(Attr(aCode).Index, false);
 		}
 
-		/// <summary>Error text of reading the attribute: "" when it reads fine.</summary>
+		/// <summary>Error text of reading the attribute: "" when it reads fine; for a link, why it has no object.</summary>
 		public string this[string aCode]
 		{
 			get
 			{
+				RelationShip rs = Descriptor.Attributes.Find(aCode) == null ? Descriptor.FindRS(aCode) : null;
+				if (rs != null && rs.IsLink)
+					return GetLink(rs).Object == null ? GetLink(rs).GetErrorObjectSearching() : "";
 				Attribute attr = Attr(aCode);
 				fErrors[attr.Index] = null;
 				try
@@ -155,7 +160,7 @@ namespace Kernel.Data
 
 		public object GetValue(Attribute aAttribute, bool aSource)
 		{
-			object v = GetSourceValue(aAttribute.Index, false);
+			object v = GetSourceValue(aAttribute.Index, true);
 			if (aAttribute.Type == "file")
 				return new FileData(this, aAttribute, v as byte[]);
 			if (aSource || v == null || !IsNumber(v))
@@ -168,7 +173,7 @@ namespace Kernel.Data
 		public object GetValue(string aCode, long aMeasureUnit)
 		{
 			Attribute attr = Attr(aCode);
-			object v = GetSourceValue(attr.Index, false);
+			object v = GetSourceValue(attr.Index, true);
 			if (v == null)
 				return null;
 			Description.Domain d = GetDomain(attr);
@@ -429,6 +434,14 @@ namespace Kernel.Data
 		protected virtual void InternalFillNewChild(DMObject aChild) { }
 		internal void FillNew() { InternalFillNew(); }
 		internal void FillNewChild(DMObject aChild) { InternalFillNewChild(aChild); }
+
+		/// <summary>Makes the one object of each single child list (RelationShip Single="true") that is still empty.</summary>
+		internal void NewSingleChilds()
+		{
+			foreach (RelationShip rs in Descriptor.AllRelationShips())
+				if (rs.Single && rs.Kind == RelationShipKind.List && Childs(rs.Code).Count == 0)
+					Childs(rs.Code).New();
+		}
 		#endregion
 	}
 }

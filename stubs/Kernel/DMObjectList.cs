@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using Kernel.Description;
+using Attribute = Kernel.Description.Attribute;
 
 namespace Kernel.Data
 {
@@ -53,7 +54,11 @@ namespace Kernel.Data
 		{
 			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
 			o.Status = eObjectStatus.New;
+			foreach (Attribute a in o.Descriptor.Attributes)
+				if (a.Default != null && !a.Calculated)
+					o.LoadValue(a, a.Default);
 			o.FillNew();
+			o.NewSingleChilds();
 			if (Owner != null)
 				Owner.FillNewChild(o);
 			return o;
@@ -81,7 +86,10 @@ namespace Kernel.Data
 				Remove(o);
 		}
 
-		public string Error { get; internal set; }
+		string fError = "";
+
+		/// <summary>Error text of the last calculation ("" when fine); reading it brings a calculated list up to date.</summary>
+		public string Error { get { Touch(); return fError; } internal set { fError = value ?? ""; } }
 
 		public IEnumerable GetList() { return this; }
 

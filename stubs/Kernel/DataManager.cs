@@ -73,7 +73,7 @@ namespace Kernel.Data
 					entity.Parent = DataModel.GetEntity(parent);
 					fill(entity.Parent);
 					foreach (Attribute a in entity.Parent.Attributes)
-						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Entity = entity });
+						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Default = a.Default, Entity = entity });
 				}
 				XElement xe = aRoot.Descendants("Entity").First(x => Attr(x, "Code") == entity.Code);
 				foreach (XElement xa in xe.Elements("Attribute"))
@@ -86,6 +86,7 @@ namespace Kernel.Data
 						Calculated = Attr(xa, "Calculated") == "true",
 						DomainID = long.Parse(Attr(xa, "Domain", "0"), CultureInfo.InvariantCulture),
 						ValueList = Attr(xa, "ValueList") == null ? null : Attr(xa, "ValueList").Split(';'),
+						Default = Attr(xa, "Default"),
 						Entity = entity
 					};
 					if (entity.Attributes.Find(a.Code) == null)
@@ -126,6 +127,7 @@ namespace Kernel.Data
 				Code = Attr(r, "Code"),
 				Name = Attr(r, "Name", Attr(r, "Code")),
 				Kind = aKind,
+				Single = Attr(r, "Single") == "true",
 				Entity_1 = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
 				Entity_2 = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
 			};
@@ -375,6 +377,7 @@ namespace Kernel.Data
 					aLinks.Add(Tuple.Create(o.GetLink(Attr(k, "Code")), long.Parse(Attr(k, "ID"), CultureInfo.InvariantCulture)));
 				foreach (XElement c in x.Elements("List"))
 					LoadList(o.Childs(Attr(c, "Code")), c, aLinks);
+				o.NewSingleChilds();
 			}
 		}
 		#endregion

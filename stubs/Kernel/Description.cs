@@ -29,6 +29,8 @@ namespace Kernel.Description
 		public bool Calculated { get; internal set; }
 		public long DomainID { get; internal set; }
 		public string[] ValueList { get; internal set; }
+		/// <summary>Value (invariant text) a new object starts with; null for none.</summary>
+		public string Default { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal System.Reflection.MethodInfo Calculator;
 
@@ -54,6 +56,8 @@ namespace Kernel.Description
 		public Entity Entity_2 { get; internal set; }
 		public RelationShipKind Kind { get; internal set; }
 		public bool IsLink { get { return Kind == RelationShipKind.Link; } }
+		/// <summary>A child list that always holds exactly one object, made together with its owner.</summary>
+		public bool Single { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal Type Realisation;
 	}

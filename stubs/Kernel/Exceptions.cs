@@ -127,9 +127,15 @@ namespace Kernel.Data
 			return (rs == null ? aRelationShip : rs.Name) + " is not specified";
 		}
 
-		/// <summary>Throws when the link has no object.</summary>
+		/// <summary>Throws when the link has no object, or the child list (a relationship that is not a link) is empty.</summary>
 		public static void Check(DMObject aObject, string aRelationShip)
 		{
+			if (!aObject.Descriptor.GetRS(aRelationShip).IsLink)
+			{
+				if (aObject.Childs(aRelationShip).Count == 0)
+					throw new ObjectRSNotSpecifiedException(aObject, aRelationShip);
+				return;
+			}
 			Check(aObject.GetLink(aRelationShip));
 		}
 
