@@ -55,7 +55,7 @@ namespace DataModel.Tests
 			double p50 = di.CostP50.Cost;
 
 			draft.SetValue("CostSystem", DMConstants.cs_Standart);
-			Assert.Equal(1, di.CostOptions.Count);
+			Assert.Single(di.CostOptions);
 			Assert.Null(di.GetValue("P10"));
 			Assert.Equal(p50, draft.GetDouble("P50", true).Value, 6);
 
@@ -72,7 +72,7 @@ namespace DataModel.Tests
 			draft.ManualCostEntering = true;
 			CostOption option = di.CostP50;
 			Assert.Null(option.FluidMixing);
-			Assert.Equal(0, option.RecievedFluids.Count);
+			Assert.Empty(option.RecievedFluids);
 			option.SetValue("MMixingCost", 1000.0, true);
 			option.SetValue("MMaintCost", 500.0, true);
 			option.SetValue("MAdditionalCost", 200.0, true);
@@ -98,6 +98,13 @@ namespace DataModel.Tests
 			Assert.Contains("should be not less than zero", p10["TotalVolume"]);
 			Assert.Contains(BusinessRuleChecker.GetFailing(p10), m => m.StartsWith("BR_CostOption_DilutionFactor_NotLessThanZero:"));
 
+			ContingencyMaterial cm = p10.ContingencyMaterials[0] as ContingencyMaterial;
+			cm.sMaxConc = 1;
+			Assert.Contains(BusinessRuleChecker.GetFailing(cm), m => m.StartsWith("BR_ContingencyMaterial_MaxConc_NotLessThanMinConc:"));
+			cm.sUsage = -1;
+			Assert.EndsWith("should be not less than zero", cm["Cost"]);
+			Assert.Equal(0.0, p10.CMCost);
+
 			// an unusable second line of the same product adds nothing to the estimate row; the mixing
 			// detail names the first line it cannot cost (the base oil, whose share needs the additives)
 			FluidMixing mixing = di.CostP50.FluidMixing;
@@ -121,6 +128,7 @@ namespace DataModel.Tests
 			Assert.False(p10.cdTotalCost.IsCalculated);
 			Assert.StartsWith("Impossible to correctly calculate the Total cost.\nImpossible to correctly calculate the Received fluids cost.\n"
 				+ "Impossible to calculate Cost of CostOption_ReceivedFluids 'KCl mud'.\n", p10.cdTotalCost.CalculationErrorMessage);
+			Assert.EndsWith("is not found", p10.cdTotalCost.CalculationErrorMessage);
 			Assert.Contains(BusinessRuleChecker.GetFailing(p10.cdTotalCost), m => m.StartsWith("BR_CostDetail_Cost_IsTotalCorrectlyCalculated: Impossible"));
 			Assert.StartsWith("Impossible to correctly calculate the Total with additional cost.\nImpossible to correctly calculate the Total cost.",
 				p10.cdTotalWithAdditionalCost.CalculationErrorMessage);
