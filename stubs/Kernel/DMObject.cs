@@ -9,7 +9,9 @@
 // - An attribute is calculated when the metadata says so; its value is the result of the
 //   realisation's public `object GetX()`, evaluated through the virtual GetSourceValue and
 //   cached until DataManager.LastModification changes.
-// - obj["X"] gives the error text of reading X ("" when it reads fine).
+// - obj["X"] gives the error text of reading X ("" when it reads fine). Reading the value of a
+//   calculated attribute whose calculation fails gives null (GetSourceValue with aCatchError), as
+//   the code's `X == null` / `this["X"]` pairs expect; GetSourceValue(code) still throws.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -160,7 +162,7 @@ namespace Kernel.Data
 
 		public object GetValue(Attribute aAttribute, bool aSource)
 		{
-			object v = GetSourceValue(aAttribute.Index, false);
+			object v = GetSourceValue(aAttribute.Index, true);
 			if (aAttribute.Type == "file")
 				return new FileData(this, aAttribute, v as byte[]);
 			if (aSource || v == null || !IsNumber(v))
@@ -173,7 +175,7 @@ namespace Kernel.Data
 		public object GetValue(string aCode, long aMeasureUnit)
 		{
 			Attribute attr = Attr(aCode);
-			object v = GetSourceValue(attr.Index, false);
+			object v = GetSourceValue(attr.Index, true);
 			if (v == null)
 				return null;
 			Description.Domain d = GetDomain(attr);
@@ -454,6 +456,14 @@ namespace Kernel.Data
 		protected virtual void InternalFillNewChild(DMObject aChild) { }
 		internal void FillNew() { InternalFillNew(); }
 		internal void FillNewChild(DMObject aChild) { InternalFillNewChild(aChild); }
+
+		/// <summary>Makes the one object of each single child list (RelationShip Single="true") that is still empty.</summary>
+		internal void NewSingleChilds()
+		{
+			foreach (RelationShip rs in Descriptor.AllRelationShips())
+				if (rs.Single && rs.Kind == RelationShipKind.List && Childs(rs.Code).Count == 0)
+					Childs(rs.Code).New();
+		}
 		#endregion
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using Kernel.Description;
+using Attribute = Kernel.Description.Attribute;
 
 namespace Kernel.Data
 {
@@ -57,6 +58,7 @@ namespace Kernel.Data
 				if (a.DefaultValue != null && !a.Calculated)
 					o.LoadValue(a, a.DefaultValue);
 			o.FillNew();
+			o.NewSingleChilds();
 			if (Owner != null)
 				Owner.FillNewChild(o);
 			return o;
@@ -84,7 +86,10 @@ namespace Kernel.Data
 				Remove(o);
 		}
 
-		public string Error { get; internal set; }
+		string fError = "";
+
+		/// <summary>Error text of the last calculation ("" when fine); reading it brings a calculated list up to date.</summary>
+		public string Error { get { Touch(); return fError; } internal set { fError = value ?? ""; } }
 
 		public IEnumerable GetList() { return this; }
 

@@ -134,6 +134,7 @@ namespace Kernel.Data
 				Code = Attr(r, "Code"),
 				Name = Attr(r, "Name", Attr(r, "Code")),
 				Kind = aKind,
+				Single = Attr(r, "Single") == "true",
 				Owner = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
 				Target = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
 			};
@@ -392,6 +393,7 @@ namespace Kernel.Data
 					aLinks.Add(Tuple.Create(o.GetLink(Attr(k, "Code")), long.Parse(Attr(k, "ID"), CultureInfo.InvariantCulture)));
 				foreach (XElement c in x.Elements("List"))
 					LoadList(o.Childs(Attr(c, "Code")), c, aLinks);
+				o.NewSingleChilds();
 			}
 		}
 		#endregion

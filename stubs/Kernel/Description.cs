@@ -62,6 +62,8 @@ namespace Kernel.Description
 		public Entity Entity_2 { get { return IsLink ? Owner : Target; } }
 		public RelationShipKind Kind { get; internal set; }
 		public bool IsLink { get { return Kind == RelationShipKind.Link; } }
+		/// <summary>A child list that always holds exactly one object, made together with its owner.</summary>
+		public bool Single { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal Type Realisation;
 	}
