@@ -137,9 +137,8 @@ namespace DataModel
 
             if (RAObj != null && RAObj.BitRun != null)
             {
-                // The exception is only constructed, never thrown, so a zero TFA reaches the
-                // calculator.
-                if (RAObj.BitRun.Bit.sTFA == 0) new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
+                // A zero TFA is reported instead of reaching the calculator.
+                if (RAObj.BitRun.Bit.sTFA == 0) throw new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
 
                 return CalcLibrary.Hydraulic.Calculator.GetVelocity(this.sFlowRate, RAObj.BitRun.Bit.sTFA / 1000000) / 60;
             }
@@ -151,7 +150,7 @@ namespace DataModel
             RigActivity RAObj = this.CurrentActivity;
             if (RAObj != null && RAObj.BitRun != null && this.MudProperties != null)
             {
-                if (RAObj.BitRun.Bit.sTFA == 0) new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
+                if (RAObj.BitRun.Bit.sTFA == 0) throw new ObjectCustomException(RAObj.BitRun, "TFA of current run eqaul 0.0");
 
                 return CalcLibrary.Hydraulic.Calculator.Bit.JetImpactForce(this.sFlowRate, this.MudProperties.MudWeight, RAObj.BitRun.Bit.sTFA);
             }
@@ -400,7 +399,7 @@ namespace DataModel
                 else
                     return 0.0;
             else
-                return base.GetSourceValue(aIndex, true);
+                return base.GetSourceValue(aIndex, aCatchError);
         }
 
         /// <summary>

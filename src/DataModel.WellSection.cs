@@ -261,7 +261,7 @@ namespace DataModel
       if (Descriptor.Attributes[aIndex].Code.Equals("TopMD") && IsOriginal)
         return AWD.Rig.IsFirstSectionRiser ? AWD.Rig.sRKB : 0;
       else
-        return base.GetSourceValue(aIndex, true);
+        return base.GetSourceValue(aIndex, aCatchError);
     }
     #region Get Branch point
 

@@ -22,7 +22,7 @@ namespace DataModel
 
         public object GetHoleMD()
         {
-	        return (double)0;
+	        return GetInitialHoleMD();
         }
 
         public object GetHoleTVD()

@@ -45,14 +45,16 @@ namespace Kernel.Data
 					throw new ObjectCustomException(Owner, "'" + value + "' cannot be used for " + Descriptor.Name);
 				fObject = value;
 				fPendingID = 0;
-				Owner.DataManager.Modified(() => fObject = old);
+				if (!Owner.IsCalculated)
+					Owner.DataManager.Modified(() => fObject = old);
 				OnLinkChanged(old);
 			}
 		}
 
+		/// <summary>ID of the linked object; -1 for an empty link (0 is a valid ID).</summary>
 		public long ObjectID
 		{
-			get { DMObject o = GetObject(); return o == null ? 0 : o.ID; }
+			get { DMObject o = GetObject(); return o == null ? -1 : o.ID; }
 		}
 
 		/// <summary>Sets the stored object as a copy does: no filter, no reaction.</summary>
@@ -62,7 +64,8 @@ namespace Kernel.Data
 			long oldID = fPendingID;
 			fObject = aObject;
 			fPendingID = 0;
-			Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; });
+			if (!Owner.IsCalculated)
+				Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; });
 		}
 
 		internal void LoadID(long aID) { fPendingID = aID; fObject = null; }

@@ -8,6 +8,8 @@
 //   realisation's public `object GetX()`, evaluated through the virtual GetSourceValue and
 //   cached until DataManager.LastModification changes.
 // - obj["X"] gives the error text of reading X ("" when it reads fine).
+// - Filling a calculated list and setting the values of its objects is no modification (see
+//   IsCalculated), so a calculation does not make other calculations stale.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,6 +56,12 @@ namespace Kernel.Data
 		public DMObject Owner { get { return List == null ? null : List.Owner; } }
 		public int Index { get { return List == null ? -1 : List.IndexOf(this); } }
 		public long ID { get; internal set; }
+
+		/// <summary>
+		/// Part of a calculation result: held in a calculated list (or below an object that is). Its
+		/// changes are no modification of the data: no undo, DataManager.LastModification unchanged.
+		/// </summary>
+		internal bool IsCalculated { get { return List != null && List.IsCalculated; } }
 		public eObjectStatus Status { get; internal set; }
 
 		public DMObject GetParent(string aEntityCode)
@@ -242,7 +250,8 @@ namespace Kernel.Data
 			if (Equals(old, v))
 				return;
 			fValues[attr.Index] = v;
-			DataManager.Modified(() => fValues[attr.Index] = old);
+			if (!IsCalculated)
+				DataManager.Modified(() => fValues[attr.Index] = old);
 			OnValueChange(attr, old);
 		}
 
@@ -315,6 +324,14 @@ namespace Kernel.Data
 				fChilds[aCode] = l;
 			}
 			return l;
+		}
+
+		/// <summary>Makes the one object of each 1:1 child list that is still empty.</summary>
+		internal void NewSingles()
+		{
+			foreach (RelationShip rs in Descriptor.AllRelationShips())
+				if (rs.Single && rs.Kind == RelationShipKind.List && Childs(rs.Code).Items.Count == 0)
+					Childs(rs.Code).New();
 		}
 
 		public DMLink GetLink(string aCode)

@@ -23,6 +23,9 @@ namespace Kernel.Data
 		public DMObject Owner { get; }
 		public RelationShip Descriptor { get; }
 
+		/// <summary>A calculated list, or a list below an object of one (see DMObject.IsCalculated).</summary>
+		internal bool IsCalculated { get { return this is DMCalcObjectList || (Owner != null && Owner.IsCalculated); } }
+
 		/// <summary>Read access: a calculated list brings itself up to date first.</summary>
 		internal virtual void Touch() { }
 
@@ -53,6 +56,7 @@ namespace Kernel.Data
 		{
 			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
 			o.Status = eObjectStatus.New;
+			o.NewSingles();
 			o.FillNew();
 			if (Owner != null)
 				Owner.FillNewChild(o);
@@ -62,7 +66,8 @@ namespace Kernel.Data
 		internal void Insert(int aIndex, DMObject aObject)
 		{
 			Items.Insert(Math.Min(aIndex, Items.Count), aObject);
-			DataManager.Modified(() => Items.Remove(aObject));
+			if (!IsCalculated)
+				DataManager.Modified(() => Items.Remove(aObject));
 		}
 
 		public void Remove(DMObject aObject)
@@ -72,7 +77,8 @@ namespace Kernel.Data
 				return;
 			Items.RemoveAt(i);
 			aObject.Status = eObjectStatus.Deleted;
-			DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; });
+			if (!IsCalculated)
+				DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; });
 		}
 
 		public void Clear()

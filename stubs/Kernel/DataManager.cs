@@ -7,6 +7,7 @@
 //   <Data><List Code="DM_X"><Object Entity="X" ID="1"><Value Code="A">1.5</Value>
 //     <Link Code="X_Y" ID="2"/><List Code="X_Childs"><Object .../></List></Object></List></Data>
 // Values are source values written with the invariant culture (images and files in base64).
+// A 1:1 child list (Single) that a file leaves empty gets its object once the file is loaded.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -126,6 +127,7 @@ namespace Kernel.Data
 				Code = Attr(r, "Code"),
 				Name = Attr(r, "Name", Attr(r, "Code")),
 				Kind = aKind,
+				Single = Attr(r, "Single") == "true",
 				Entity_1 = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
 				Entity_2 = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
 			};
@@ -344,13 +346,16 @@ namespace Kernel.Data
 		public void LoadData(string aFile)
 		{
 			var links = new List<Tuple<DMLink, long>>();
+			var loaded = new List<DMObject>();
 			fLoading = true;
 			try
 			{
 				foreach (XElement l in XDocument.Load(aFile).Root.Elements("List"))
-					LoadList(GetObjects(Attr(l, "Code")), l, links);
+					LoadList(GetObjects(Attr(l, "Code")), l, links, loaded);
 				foreach (var t in links)
 					t.Item1.LoadID(t.Item2);
+				foreach (DMObject o in loaded)
+					o.NewSingles();
 			}
 			finally
 			{
@@ -359,13 +364,14 @@ namespace Kernel.Data
 			LastModification++;
 		}
 
-		void LoadList(DMObjectList aList, XElement aElement, List<Tuple<DMLink, long>> aLinks)
+		void LoadList(DMObjectList aList, XElement aElement, List<Tuple<DMLink, long>> aLinks, List<DMObject> aLoaded)
 		{
 			foreach (XElement x in aElement.Elements("Object"))
 			{
 				Entity entity = Attr(x, "Entity") == null ? aList.Descriptor.Entity_2 : DataModel.GetEntity(Attr(x, "Entity"));
 				DMObject o = CreateObject(aList, entity, aList.Items.Count, Attr(x, "ID") == null ? (long?)null : long.Parse(Attr(x, "ID"), CultureInfo.InvariantCulture));
 				o.Status = eObjectStatus.Normal;
+				aLoaded.Add(o);
 				foreach (XElement v in x.Elements("Value"))
 				{
 					Attribute a = entity.Attributes[Attr(v, "Code")];
@@ -374,7 +380,7 @@ namespace Kernel.Data
 				foreach (XElement k in x.Elements("Link"))
 					aLinks.Add(Tuple.Create(o.GetLink(Attr(k, "Code")), long.Parse(Attr(k, "ID"), CultureInfo.InvariantCulture)));
 				foreach (XElement c in x.Elements("List"))
-					LoadList(o.Childs(Attr(c, "Code")), c, aLinks);
+					LoadList(o.Childs(Attr(c, "Code")), c, aLinks, aLoaded);
 			}
 		}
 		#endregion

@@ -54,6 +54,8 @@ namespace Kernel.Description
 		public Entity Entity_2 { get; internal set; }
 		public RelationShipKind Kind { get; internal set; }
 		public bool IsLink { get { return Kind == RelationShipKind.Link; } }
+		/// <summary>A 1:1 child list (metadata Single="true"): it always holds its one object, made with the owner.</summary>
+		public bool Single { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal Type Realisation;
 	}
