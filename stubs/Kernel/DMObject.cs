@@ -240,19 +240,27 @@ namespace Kernel.Data
 			if (!aSource && v != null && IsNumber(v) && d != null && DataManager.UnitSystem != null)
 				v = DataManager.UnitSystem.GetValueFromUS(d.ID, Convert.ToDouble(v, CultureInfo.InvariantCulture));
 			v = CalculateSource(attr, v);
+			// Setting the value an attribute already has is no change: no rules, no modification.
+			if (Equals(fValues[attr.Index], v))
+				return;
 			foreach (AttachedBusinessRule abr in attr.AttachedBusinessRules)
 			{
 				IAttributeChangingBR br = abr.BusinessRule.GetRealisation() as IAttributeChangingBR;
 				if (br != null && !br.Check(this, attr, v))
 					throw new ObjectValueCustomException(this, aCode, abr.BusinessRule.GetRealisation().GetMessage(abr.BusinessRule, this));
 			}
-			object old = fValues[attr.Index];
-			if (Equals(old, v))
+			Store(attr, v);
+		}
+
+		void Store(Attribute aAttribute, object aValue)
+		{
+			object old = fValues[aAttribute.Index];
+			if (Equals(old, aValue))
 				return;
-			fValues[attr.Index] = v;
+			fValues[aAttribute.Index] = aValue;
 			if (!IsCalculated)
-				DataManager.Modified(() => fValues[attr.Index] = old);
-			OnValueChange(attr, old);
+				DataManager.Modified(() => fValues[aAttribute.Index] = old);
+			OnValueChange(aAttribute, old);
 		}
 
 		internal void LoadValue(Attribute aAttribute, object aValue)
@@ -365,14 +373,22 @@ namespace Kernel.Data
 		#endregion
 
 		#region Copy, delete, find
-		/// <summary>Copies the stored values and links (with aDeep also the child lists) into aTarget.</summary>
+		/// <summary>
+		/// Copies the stored attributes and links (with aDeep also the child lists) into aTarget. An
+		/// attribute is copied as the source presents it (GetSourceValue), and a copy is no edit: no
+		/// attribute-changing rules; CopyComplite of the target settles what must differ.
+		/// </summary>
 		public DMObject CopyTo(DMObject aTarget, bool aDeep = true)
 		{
 			foreach (Attribute a in Descriptor.Attributes)
 			{
 				Attribute ta = aTarget.Descriptor.Attributes.Find(a.Code);
-				if (!a.Calculated && ta != null && !ta.Calculated)
-					aTarget.SetValue(a.Code, fValues[a.Index], true);
+				if (a.Calculated || ta == null || ta.Calculated)
+					continue;
+				object v;
+				try { v = GetSourceValue(a.Index, true); }
+				catch (Exception) { v = fValues[a.Index]; }
+				aTarget.Store(ta, aTarget.CalculateSource(ta, v));
 			}
 			foreach (RelationShip rs in Descriptor.AllRelationShips())
 			{

@@ -52,8 +52,19 @@ namespace Kernel.Data
 			return New(Items.Count);
 		}
 
+		/// <summary>
+		/// Adds a new object at aIndex. The rules attached to the list's relationship are checked
+		/// on the list first: a failing one refuses the addition with its message.
+		/// </summary>
 		public DMObject New(int aIndex)
 		{
+			if (Descriptor != null)
+				foreach (AttachedBusinessRule abr in Descriptor.AttachedBusinessRules)
+				{
+					CustomBusinessRule r = abr.BusinessRule.GetRealisation();
+					if (!(r is IAttributeChangingBR) && !r.Check(abr.BusinessRule, this))
+						throw new ObjectListCustomException(this, r.GetMessage(abr.BusinessRule, this));
+				}
 			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
 			o.Status = eObjectStatus.New;
 			o.NewSingles();
