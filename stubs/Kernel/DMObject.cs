@@ -263,6 +263,14 @@ namespace Kernel.Data
 			OnValueChange(aAttribute, old);
 		}
 
+		/// <summary>Gives a new object the Default values of the metadata.</summary>
+		internal void SetDefaults()
+		{
+			foreach (Attribute a in Descriptor.Attributes)
+				if (a.Default != null && !a.Calculated)
+					fValues[a.Index] = Coerce(a, a.Default);
+		}
+
 		internal void LoadValue(Attribute aAttribute, object aValue)
 		{
 			fValues[aAttribute.Index] = Coerce(aAttribute, aValue);

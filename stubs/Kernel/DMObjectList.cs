@@ -67,6 +67,7 @@ namespace Kernel.Data
 				}
 			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
 			o.Status = eObjectStatus.New;
+			o.SetDefaults();
 			o.NewSingles();
 			o.FillNew();
 			if (Owner != null)

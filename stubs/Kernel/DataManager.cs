@@ -74,7 +74,7 @@ namespace Kernel.Data
 					entity.Parent = DataModel.GetEntity(parent);
 					fill(entity.Parent);
 					foreach (Attribute a in entity.Parent.Attributes)
-						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Entity = entity });
+						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Default = a.Default, Entity = entity });
 				}
 				XElement xe = aRoot.Descendants("Entity").First(x => Attr(x, "Code") == entity.Code);
 				foreach (XElement xa in xe.Elements("Attribute"))
@@ -87,6 +87,7 @@ namespace Kernel.Data
 						Calculated = Attr(xa, "Calculated") == "true",
 						DomainID = long.Parse(Attr(xa, "Domain", "0"), CultureInfo.InvariantCulture),
 						ValueList = Attr(xa, "ValueList") == null ? null : Attr(xa, "ValueList").Split(';'),
+						Default = Attr(xa, "Default"),
 						Entity = entity
 					};
 					if (entity.Attributes.Find(a.Code) == null)
