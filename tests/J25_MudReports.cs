@@ -80,5 +80,51 @@ namespace DataModel.Tests
 			report.CopyTo(copy, false);
 			Assert.Equal(new DateTime(2024, 1, 10, 23, 59, 59), copy.EndDate);
 		}
+
+		[Fact]
+		public void RulesKeepReportsCheckpointsAndDurationsInOrder()
+		{
+			DataManager dm;
+			AWD awd = OpenAWD(out dm);
+			MudReport r2 = MR(awd, 1), r4 = MR(awd, 4);
+
+			var e = Assert.Throws<ObjectValueCustomException>(() => r2.EndDate = new DateTime(2024, 1, 1, 20, 0, 0));
+			Assert.Contains("between the end dates of the neighbouring reports", e.Message);
+			// Report 4 has a checkpoint at 10:00.
+			e = Assert.Throws<ObjectValueCustomException>(() => r4.EndDate = new DateTime(2024, 1, 5, 9, 0, 0));
+			Assert.Contains("later than report time of last checkpoint", e.Message);
+
+			Assert.Equal("", Failing(r4));
+			Checkpoint cp = r4.Checkpoints[0] as Checkpoint;
+			cp.sHoleDepth = 1800;
+			Assert.Contains("Hole depth of a checkpoint must lie between 1200 and 1700", Failing(r4));
+			cp.sHoleDepth = 1500;
+			r4.DataAtReportTime.sHoleDepth = 1400;
+			Assert.Contains("Hole depth at report time must not be less than 1500", Failing(r4));
+
+			// A second checkpoint: the day before (report 3) had one at 12:00.
+			Checkpoint cp2 = r4.Checkpoints.New() as Checkpoint;
+			Assert.Equal(new TimeSpan(12, 0, 0), cp2.Time);
+			e = Assert.Throws<ObjectValueCustomException>(() => cp2.Time = new TimeSpan(9, 0, 0));
+			Assert.Contains("between the times of its neighbours", e.Message);
+
+			// Report 2a runs from 12:00:01 to 23:59:59.
+			Checkpoint cp3 = MR(awd, 2).Checkpoints.New() as Checkpoint;
+			Assert.Equal(new TimeSpan(12, 0, 2), cp3.Time);
+			cp3.Time = new TimeSpan(11, 0, 0);
+			Assert.Contains("inside the time interval of its report", Failing(cp3));
+
+			// Report 2 lasts 12 h; the report of day 1 24 h.
+			WorkDuration wd = r2.WorkDurations.New() as WorkDuration;
+			wd.Activity = dm.GetObjects("DM_Activities")[0] as Activity;
+			wd.Duration = TimeSpan.FromHours(13);
+			Assert.Contains("Duration 13:00:00 of Drilling must not exceed the time interval 12:00:00 of report 2", Failing(wd));
+			MudReport r1 = MR(awd, 0);
+			(r1.WorkDurations.New() as WorkDuration).Duration = TimeSpan.FromHours(20);
+			(r1.WorkDurations.New() as WorkDuration).Duration = TimeSpan.FromHours(5);
+			Assert.Contains("must not add up to more than 24 hours", Failing(r1));
+			Assert.Throws<ObjectListCustomException>(() => r1.WorkDurations.New());
+			Assert.Equal(TimeSpan.FromHours(13), awd.DrillingDuration);
+		}
 	}
 }
