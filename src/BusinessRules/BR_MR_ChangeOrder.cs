@@ -22,10 +22,9 @@ namespace DataModel.BusinessRules
 		/// </summary>
 		public bool Check(DMObject aObject, Kernel.Description.Attribute aAttribute, object aNewValue)
 		{
-			// A non-report or an attribute other than EndDate throws; the exception cites
-			// BR_TI_StartDateEarlyEndDate, not this rule.
+			// A non-report or an attribute other than EndDate throws.
 			if (!(aObject is MudReport) || !aAttribute.Code.Equals("EndDate"))
-				throw new BRCantBeApliedException(aObject.DataManager.DataModel.BusinessRules["BR_TI_StartDateEarlyEndDate"], aObject);
+				throw new BRCantBeApliedException(aObject.DataManager.DataModel.BusinessRules["BR_MR_ChangeOrder"], aObject);
 			
 			// The first and last reports get MinValue and MaxValue as bounds, so they are limited
 			// on one side only.

@@ -69,8 +69,7 @@ namespace DataModel.BusinessRules
         {
             if (!(aObject is ITimeInterval))
             {
-                // Raises the exception with the start-date rule's definition, not this rule's own.
-                throw new BRCantBeApliedException((aObject.DataManager.DataModel.BusinessRules)["BR_TI_StartDateEarlyEndDate"], aObject);
+                throw new BRCantBeApliedException((aObject.DataManager.DataModel.BusinessRules)["BR_TI_EmptyEndDate"], aObject);
             }
 
             // Only the last interval in its list may have an empty end, so the list can have at
