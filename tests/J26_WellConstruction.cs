@@ -71,6 +71,9 @@ namespace DataModel.Tests
 			WellConstruction wc = (MR(awd, 4).Checkpoints[0] as Checkpoint).WellConstruction;
 			Assert.Equal(new double[] { 1190, 1200, 1500 }, Values(wc.HoleSections, "Bottom"));
 			Assert.Equal(1500, wc.sBitPosition);
+			// A current bit without nozzles has no flow area to give a nozzle velocity.
+			(awd.RigActivities[2] as RigActivity).BitRun.Bit.BitNozzles.Clear();
+			Assert.Contains("TFA of current run", MR(awd, 4).Checkpoints[0]["NozzlesVelocity"]);
 
 			// 01-03 12:00, casing being run (cementing starts 18:00): open 12 1/4" hole below the
 			// conductor, the casing hangs to the checkpoint's bit depth, 1000 m.
