@@ -56,13 +56,13 @@ namespace Kernel.Data
 		public DMObject Owner { get { return List == null ? null : List.Owner; } }
 		public int Index { get { return List == null ? -1 : List.IndexOf(this); } }
 		public long ID { get; internal set; }
+		public eObjectStatus Status { get; internal set; }
 
 		/// <summary>
 		/// Part of a calculation result: held in a calculated list (or below an object that is). Its
 		/// changes are no modification of the data: no undo, DataManager.LastModification unchanged.
 		/// </summary>
 		internal bool IsCalculated { get { return List != null && List.IsCalculated; } }
-		public eObjectStatus Status { get; internal set; }
 
 		public DMObject GetParent(string aEntityCode)
 		{
