@@ -57,6 +57,9 @@ namespace DataModel.Tests
 			MudReport report = awd.MudReports.New() as MudReport;
 			Assert.Equal(new DateTime(2024, 1, 9, 23, 59, 59), report.EndDate);
 			Assert.Same(last.DrillingInterval, report.DrillingInterval);
+			// Only an interval with section, hole size, fluid base and type can be chosen.
+			Assert.False(report.DrillingIntervalLink.CanBeUsed(awd.Intervals.New()));
+			Assert.True(report.DrillingIntervalLink.CanBeUsed(awd.Intervals[0]));
 			Assert.Same(staff[0], report.MudEngineer);
 			Assert.Same(staff[1], report.SndMudEngineer);
 			Assert.Same(staff[2], report.TechnicalRepresentative);
