@@ -398,7 +398,7 @@ namespace DataModel
                 else
                     return 0.0;
             else
-                return base.GetSourceValue(aIndex, true);
+                return base.GetSourceValue(aIndex, aCatchError);
         }
 
         /// <summary>

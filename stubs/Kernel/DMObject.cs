@@ -12,6 +12,8 @@
 // - obj["X"] gives the error text of reading X ("" when it reads fine). Reading the value of a
 //   calculated attribute whose calculation fails gives null (GetSourceValue with aCatchError), as
 //   the code's `X == null` / `this["X"]` pairs expect; GetSourceValue(code) still throws.
+// - Filling a calculated list and setting the values of its objects is no modification (see
+//   IsCalculated), so a calculation does not make other calculations stale.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -59,6 +61,12 @@ namespace Kernel.Data
 		public int Index { get { return List == null ? -1 : List.IndexOf(this); } }
 		public long ID { get; internal set; }
 		public eObjectStatus Status { get; internal set; }
+
+		/// <summary>
+		/// Part of a calculation result: held in a calculated list (or below an object that is). Its
+		/// changes are no modification of the data: no undo, DataManager.LastModification unchanged.
+		/// </summary>
+		internal bool IsCalculated { get { return List != null && List.IsCalculated; } }
 
 		public DMObject GetParent(string aEntityCode)
 		{
@@ -239,18 +247,35 @@ namespace Kernel.Data
 			if (attr.Calculated)
 				throw new ObjectValueCustomException(this, aCode, attr.Name + " is calculated and cannot be set");
 			object v = aSource ? CalculateSource(attr, aValue) : CalculateSource(aCode, aValue);
+			// Setting the value an attribute already has is no change: no rules, no modification.
+			if (Equals(fValues[attr.Index], v))
+				return;
 			foreach (AttachedBusinessRule abr in attr.AttachedBusinessRules)
 			{
 				IAttributeChangingBR br = abr.BusinessRule.GetRealisation() as IAttributeChangingBR;
 				if (br != null && !br.Check(this, attr, v))
 					throw new ObjectValueCustomException(this, aCode, abr.BusinessRule.GetRealisation().GetMessage(abr.BusinessRule, this));
 			}
-			object old = fValues[attr.Index];
-			if (Equals(old, v))
+			Store(attr, v);
+		}
+
+		void Store(Attribute aAttribute, object aValue)
+		{
+			object old = fValues[aAttribute.Index];
+			if (Equals(old, aValue))
 				return;
-			fValues[attr.Index] = v;
-			DataManager.Modified(() => fValues[attr.Index] = old);
-			OnValueChange(attr, old);
+			fValues[aAttribute.Index] = aValue;
+			if (!IsCalculated)
+				DataManager.Modified(() => fValues[aAttribute.Index] = old);
+			OnValueChange(aAttribute, old);
+		}
+
+		/// <summary>Gives a new object the Default values of the metadata.</summary>
+		internal void SetDefaults()
+		{
+			foreach (Attribute a in Descriptor.Attributes)
+				if (a.DefaultValue != null && !a.Calculated)
+					fValues[a.Index] = Coerce(a, a.DefaultValue);
 		}
 
 		internal void LoadValue(Attribute aAttribute, object aValue)
@@ -368,14 +393,22 @@ namespace Kernel.Data
 		#endregion
 
 		#region Copy, delete, find
-		/// <summary>Copies the stored values and links (with aDeep also the child lists) into aTarget.</summary>
+		/// <summary>
+		/// Copies the stored attributes and links (with aDeep also the child lists) into aTarget. An
+		/// attribute is copied as the source presents it (GetSourceValue), and a copy is no edit: no
+		/// attribute-changing rules; CopyComplite of the target settles what must differ.
+		/// </summary>
 		public DMObject CopyTo(DMObject aTarget, bool aDeep = true)
 		{
 			foreach (Attribute a in Descriptor.Attributes)
 			{
 				Attribute ta = aTarget.Descriptor.Attributes.Find(a.Code);
-				if (!a.Calculated && ta != null && !ta.Calculated)
-					aTarget.SetValue(a.Code, fValues[a.Index], true);
+				if (a.Calculated || ta == null || ta.Calculated)
+					continue;
+				object v;
+				try { v = GetSourceValue(a.Index, true); }
+				catch (Exception) { v = fValues[a.Index]; }
+				aTarget.Store(ta, aTarget.CalculateSource(ta, v));
 			}
 			foreach (RelationShip rs in Descriptor.AllRelationShips())
 			{

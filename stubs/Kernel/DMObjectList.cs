@@ -24,6 +24,9 @@ namespace Kernel.Data
 		public DMObject Owner { get; }
 		public RelationShip Descriptor { get; }
 
+		/// <summary>A calculated list, or a list below an object of one (see DMObject.IsCalculated).</summary>
+		internal bool IsCalculated { get { return this is DMCalcObjectList || (Owner != null && Owner.IsCalculated); } }
+
 		/// <summary>Read access: a calculated list brings itself up to date first.</summary>
 		internal virtual void Touch() { }
 
@@ -50,15 +53,24 @@ namespace Kernel.Data
 			return New(Items.Count);
 		}
 
+		/// <summary>
+		/// Adds a new object at aIndex. The rules attached to the list's relationship are checked
+		/// on the list first: a failing one refuses the addition with its message.
+		/// </summary>
 		public DMObject New(int aIndex)
 		{
+			if (Descriptor != null)
+				foreach (AttachedBusinessRule abr in Descriptor.AttachedBusinessRules)
+				{
+					CustomBusinessRule r = abr.BusinessRule.GetRealisation();
+					if (!(r is IAttributeChangingBR) && !r.Check(abr.BusinessRule, this))
+						throw new ObjectListCustomException(this, r.GetMessage(abr.BusinessRule, this));
+				}
 			DMObject o = DataManager.CreateObject(this, Descriptor.Target, aIndex, null);
 			o.Status = eObjectStatus.New;
-			foreach (Kernel.Description.Attribute a in o.Descriptor.Attributes)
-				if (a.DefaultValue != null && !a.Calculated)
-					o.LoadValue(a, a.DefaultValue);
-			o.FillNew();
+			o.SetDefaults();
 			o.NewSingleChilds();
+			o.FillNew();
 			if (Owner != null)
 				Owner.FillNewChild(o);
 			return o;
@@ -67,7 +79,8 @@ namespace Kernel.Data
 		internal void Insert(int aIndex, DMObject aObject)
 		{
 			Items.Insert(Math.Min(aIndex, Items.Count), aObject);
-			DataManager.Modified(() => Items.Remove(aObject));
+			if (!IsCalculated)
+				DataManager.Modified(() => Items.Remove(aObject));
 		}
 
 		public void Remove(DMObject aObject)
@@ -77,7 +90,8 @@ namespace Kernel.Data
 				return;
 			Items.RemoveAt(i);
 			aObject.Status = eObjectStatus.Deleted;
-			DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; });
+			if (!IsCalculated)
+				DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; });
 		}
 
 		public void Clear()
