@@ -177,7 +177,7 @@ namespace DataModel
 			}
 			else
 			{
-				return base.GetSourceValue(aIndex, true);
+				return base.GetSourceValue(aIndex, aCatchError);
 			}
 		}
 

@@ -975,25 +975,25 @@ namespace DataModel
         {
             try
             {
-                // This rule is checked without the raiseException flag, so its outcome does not
-                // depend on that argument.
+                // Every rule is checked so that a failure throws; the catch below turns that into
+                // false unless raiseException is set.
                 RigFirstSection.CheckBusinesRulle("BR_RigFirstSection_TypeIsNotSupported");
-                CheckAttributeBusinesRulle("RKB", "BR_Rig_RKB_GreaterThanZero", raiseException);
+                CheckAttributeBusinesRulle("RKB", "BR_Rig_RKB_GreaterThanZero", true);
 
                 // ODm is checked for null before its rules run, so a missing value fails here
                 // rather than inside the rule checks; IDm is checked the same way below.
                 ObjectValueIsNullException.Check(RigFirstSection, "ODm");
-                RigFirstSection.CheckAttributeBusinesRulle("ODm", "BR_RigFirstSection_ODmGreaterThanIDm", raiseException);
-                RigFirstSection.CheckAttributeBusinesRulle("ODm", "BR_RigFirstSection_ODm_GreaterThanZero", raiseException);
+                RigFirstSection.CheckAttributeBusinesRulle("ODm", "BR_RigFirstSection_ODmGreaterThanIDm", true);
+                RigFirstSection.CheckAttributeBusinesRulle("ODm", "BR_RigFirstSection_ODm_GreaterThanZero", true);
 
                 ObjectValueIsNullException.Check(RigFirstSection, "IDm");
-                RigFirstSection.CheckAttributeBusinesRulle("IDm", "BR_RigFirstSection_IDm_GreaterThanZero", raiseException);
+                RigFirstSection.CheckAttributeBusinesRulle("IDm", "BR_RigFirstSection_IDm_GreaterThanZero", true);
 
-                RigFirstSection.CheckAttributeBusinesRulle("Length", "BR_RigFirstSection_RiserLengthGreaterThanZero", raiseException);
-                RigFirstSection.CheckAttributeBusinesRulle("Length", "BR_RigFirstSection_ConductorLengthGreaterThanRKB", raiseException);
+                RigFirstSection.CheckAttributeBusinesRulle("Length", "BR_RigFirstSection_RiserLengthGreaterThanZero", true);
+                RigFirstSection.CheckAttributeBusinesRulle("Length", "BR_RigFirstSection_ConductorLengthGreaterThanRKB", true);
 
-                RigFirstSection.CheckAttributeBusinesRulle("BOPStackLength", "BR_RigFirstSection_BOPStackLengthLessRigRKB", raiseException);
-                RigFirstSection.CheckAttributeBusinesRulle("BOPStackLength", "BR_RigFirstSection_BOPStackLengthGreaterThanZero", raiseException);
+                RigFirstSection.CheckAttributeBusinesRulle("BOPStackLength", "BR_RigFirstSection_BOPStackLengthLessRigRKB", true);
+                RigFirstSection.CheckAttributeBusinesRulle("BOPStackLength", "BR_RigFirstSection_BOPStackLengthGreaterThanZero", true);
             }
             catch
             {

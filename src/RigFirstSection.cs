@@ -99,7 +99,7 @@ namespace DataModel
                     else if (Rig.IsFirstSectionRiser) return Rig.sRKB - sBOPStackLength;
                 }
 
-            return base.GetSourceValue(aIndex, true);
+            return base.GetSourceValue(aIndex, aCatchError);
         }
 
         public bool IsRiser

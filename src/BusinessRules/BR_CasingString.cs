@@ -125,7 +125,8 @@ namespace DataModel.BusinessRules
   public class BR_LinerCasingString_TopMD_NotLessThanBopStackBottom : BR_CasingString
   {
     /// <summary>
-    /// A casing top must sit at or below the first section length when that section is a riser.
+    /// A casing top must sit at or below the bottom of the BOP stack (first section length plus
+    /// BOP stack length) when the first section is a riser.
     /// </summary>
     public override bool DoCheck(CasingString CS)
     {
@@ -140,14 +141,12 @@ namespace DataModel.BusinessRules
           return true;
       }
 
-      return (CS.sMDTop >= rig.RigFirstSection.sLength);
+      return (CS.sMDTop >= rig.RigFirstSection.sLength + rig.RigFirstSection.sBOPStackLength);
     }
 
     public override string DoGetMessage(string brName, CasingString CS)
     {
       Rig rig = CS.CSOwner.Rig;
-      // The reported limit adds the BOP stack length to the section length, so it is larger than
-      // the value Check compares with.
       return string.Format("{0} must be installed below the BOP stack.\n" +
                            "Value of [{0}].[{1}] should be greater or equal {2}({3})",
                             CS.GetAsString("CasingType"),

@@ -96,9 +96,7 @@ namespace DataModel.BusinessRules
                 return true;
             }
             
-            // Compared against the rig's RKB value, while the message names the first rig
-            // section's Length, so the two must describe the same depth.
-            return DWS.sTopMD > DWS.WellDraft.DWD.Rig.sRKB;
+            return DWS.sTopMD > DWS.WellDraft.DWD.Rig.RigFirstSection.sLength;
         }
 
         public override string DoGetMessage(string brName, DesignWellSection DWS)
