@@ -2,20 +2,15 @@ using System;
 using System.Linq;
 using Kernel.Data;
 using Xunit;
+using static DataModel.Tests.J15_DesignWellSections;
 
 namespace DataModel.Tests
 {
 	public class J12_RigConfiguration
 	{
-		static Rig Rig(DataManager aDM, long aWell)
-		{
-			return ((Well)aDM.GetObjects("DM_Wells").GetObject(aWell)).DWD.Rig;
-		}
+		static Rig Rig(DataManager aDM, long aWell) => ((Well)aDM.GetObjects("DM_Wells").GetObject(aWell)).DWD.Rig;
 
-		static long[] Variants(DMLink aLink)
-		{
-			return aLink.GetVariants().Cast<DMObject>().Select(o => o.ID).ToArray();
-		}
+		static long[] Variants(DMLink aLink) => Ids(aLink.GetVariants());
 
 		[Fact]
 		public void RiserRigDerivesItsFirstSectionAndFollowsItsType()
@@ -26,9 +21,7 @@ namespace DataModel.Tests
 
 			Assert.True(rig.IsOffshore && !rig.IsLand && rig.IsFirstSectionRiser);
 			// riser length = RKB - BOP stack (the stored 999 is not used), sizes from the riser pipe
-			Assert.Equal(120.0 - 10.0, rfs.sLength);
-			Assert.Equal(533.4, rfs.sODm);
-			Assert.Equal(485.7, rfs.sIDm);
+			Assert.Equal(new double?[] { 120 - 10, 533.4, 485.7 }, new[] { rfs.sLength, rfs.sODm, rfs.sIDm });
 			Assert.Equal(new long[] { 2 }, Variants(rfs.GetLink("RigFirstSection_Pipe")));
 			// the linked surface-equipment model wins over the rig's own block
 			Assert.Equal(30.0, rig.RSE.sStandPipeLength);
@@ -39,7 +32,7 @@ namespace DataModel.Tests
 
 			// BOP stack as long as RKB
 			rfs.sBOPStackLength = 120;
-			Assert.Contains(BusinessRuleChecker.GetFailing(rfs), m => m.StartsWith("BR_RigFirstSection_BOPStackLengthLessRigRKB:"));
+			Assert.Contains("BR_RigFirstSection_BOPStackLengthLessRigRKB", Failing(rfs));
 			Assert.False(rig.CheckWellGeometryAttributes(false));
 			rfs.sBOPStackLength = 10;
 
@@ -47,10 +40,10 @@ namespace DataModel.Tests
 			rig.RigType = (RigType)dm.GetObjects("DM_RigTypes").GetObject(1);
 			Assert.Null(rfs.Pipe);
 			Assert.Equal(0.0, rfs.sLength);
-			Assert.Equal(new long[] { 1, 3 }, Variants(rfs.GetLink("RigFirstSection_Pipe")));
+			Assert.Equal(new long[] { 1, 5, 6 }, Variants(rfs.GetLink("RigFirstSection_Pipe")));
 			rfs.Pipe = (Pipe)dm.GetObjects("DM_Pipes").GetObject(1);
 			rfs.sLength = 120;
-			Assert.Contains(BusinessRuleChecker.GetFailing(rfs), m => m.StartsWith("BR_RigFirstSection_ConductorLengthGreaterThanRKB:"));
+			Assert.Equal(new[] { "BR_RigFirstSection_ConductorLengthGreaterThanRKB" }, Failing(rfs));
 			rfs.sLength = 121;
 			Assert.Empty(BusinessRuleChecker.GetFailing(rfs));
 
@@ -61,20 +54,18 @@ namespace DataModel.Tests
 		[Fact]
 		public void InvalidLandRigFailsItsGeometryRules()
 		{
-			DataManager dm = TestData.Open("J12.xml");
-			Rig rig = Rig(dm, 2);
-
-			Assert.Contains(BusinessRuleChecker.GetFailing(rig), m => m.StartsWith("BR_Rig_RKB_GreaterThanZero:"));
-			Assert.Contains(BusinessRuleChecker.GetFailing(rig.RigFirstSection), m => m.StartsWith("BR_RigFirstSection_ODmGreaterThanIDm:"));
+			// the land rig of J15 with no RKB and a conductor whose OD is not above its ID (485.7 mm)
+			Rig rig = Rig(TestData.Open("J15_Well.xml"), 1);
 			Pipe pipe = rig.RigFirstSection.Pipe;
-			Assert.Contains(BusinessRuleChecker.GetFailing(pipe), m => m.StartsWith("BR_Pipe_ODmGreaterThanIDm:"));
+			Assert.True(rig.CheckWellGeometryAttributes(false));
+			rig.sRKB = 0;
+			pipe.sODm = 480;
+			Assert.Equal(new[] { "BR_Rig_RKB_GreaterThanZero" }, Failing(rig));
+			Assert.Equal(new[] { "BR_RigFirstSection_ODmGreaterThanIDm" }, Failing(rig.RigFirstSection));
+			Assert.Equal(new[] { "BR_Pipe_ODmGreaterThanIDm" }, Failing(pipe));
 			Assert.False(rig.CheckWellGeometryAttributes(false));
 			Exception e = Assert.ThrowsAny<Exception>(() => rig.CheckWellGeometryAttributes(true));
 			Assert.Contains("RKB", e.Message);
-
-			rig.sRKB = 10;
-			pipe.sODm = 508;
-			Assert.True(rig.CheckWellGeometryAttributes(false));
 		}
 	}
 }

@@ -2,12 +2,13 @@ using System;
 using System.Linq;
 using Kernel.Data;
 using Xunit;
+using static DataModel.Tests.J15_DesignWellSections;
 
 namespace DataModel.Tests
 {
 	public class J13_MudPumpOutput
 	{
-		/// <summary>Displacement in L/stroke: cylinders x (piston area [+ annulus area if double acting]) x stroke x efficiency.</summary>
+		// L/stroke: cylinders x (piston area [+ piston less rod area if double acting]) x stroke x efficiency
 		static double Displacement(double aLinerMm, double aStrokeCm, double aRodMm, int aCylinders, bool aDouble, double aEffPercent)
 		{
 			double a = Math.PI / 4 * Math.Pow(aLinerMm / 1000, 2), r = Math.PI / 4 * Math.Pow(aRodMm / 1000, 2);
@@ -37,25 +38,20 @@ namespace DataModel.Tests
 			// a new mode offers only the rig's pump that no mode uses; without a model it has no output
 			PumpMode pm = (PumpMode)modes.New();
 			Assert.Equal(4, pm.GetLink("PumpMode_Pump").GetList().Count);
-			Assert.Equal(new long[] { 4 }, pm.GetLink("PumpMode_Pump").GetVariants().Cast<DMObject>().Select(o => o.ID).ToArray());
+			Assert.Equal(new long[] { 4 }, Ids(pm.GetLink("PumpMode_Pump").GetVariants()));
 			pm.Pump = (Pump)awd.Rig.Pumps[3];
 			Assert.Contains("Pump_PumpModel", pm["VolumePerStroke"]);
 			pm.sRate = 0;
 			Assert.False(pm.Active);
-		}
 
-		[Fact]
-		public void PumpModelRulesNeedStrokeAndRodForDoubleActing()
-		{
-			DataManager dm = TestData.Open("J13.xml");
+			// model rules: a stroke, and a rod for a double-acting pump
 			PumpModel duplex = (PumpModel)dm.GetObjects("DM_PumpModels").GetObject(2), triplex = (PumpModel)dm.GetObjects("DM_PumpModels").GetObject(1);
-			Assert.Empty(BusinessRuleChecker.GetFailing(duplex));
-			Assert.Empty(BusinessRuleChecker.GetFailing(triplex));
+			Assert.Empty(Failing(duplex).Concat(Failing(triplex)));
 
 			duplex.sRodDiameter = 0;
 			triplex.sStrokeLength = 0;
-			Assert.Equal(new[] { "BR_PumpModel_RodDiameter_GreaterThanZero" }, BusinessRuleChecker.GetFailing(duplex).Select(m => m.Split(':')[0]).ToArray());
-			Assert.Equal(new[] { "BR_PumpModel_StrokeLength_GreaterThanZero" }, BusinessRuleChecker.GetFailing(triplex).Select(m => m.Split(':')[0]).ToArray());
+			Assert.Equal(new[] { "BR_PumpModel_RodDiameter_GreaterThanZero" }, Failing(duplex));
+			Assert.Equal(new[] { "BR_PumpModel_StrokeLength_GreaterThanZero" }, Failing(triplex));
 		}
 	}
 }

@@ -47,7 +47,7 @@ namespace DataModel.Tests
 
 			a.SetValue("CostSystem", DMConstants.cs_Standart);
 			Assert.Equal(CostSystemType.Standart, a.CostSystemType);
-			Assert.Equal(new[] { p50 }, di.CostOptions.Cast<CostOption>().ToArray());
+			Assert.Same(p50, Assert.Single(di.CostOptions));
 			// a new interval of a standard draft starts with its single P50 option
 			DesignInterval di2 = (DesignInterval)a.DesignIntervals.New();
 			Assert.Equal(CostOptionType.P50, ((CostOption)di2.CostOptions.First).CostOptionType);

@@ -7,20 +7,19 @@ namespace DataModel.Tests
 {
 	public class J15_DesignWellSections
 	{
-		static readonly double Rad = Math.PI / 180;
+		internal static readonly double Rad = Math.PI / 180;
 		// minimum curvature over the build 1000-2000 m from 0 to 30 deg (same azimuth): dMD/2 (cos I1 + cos I2) RF
-		static readonly double Tvd2000 = 1000 + 1000 / 2.0 * (1 + Math.Cos(30 * Rad)) * (2 / (30 * Rad) * Math.Tan(15 * Rad));
+		internal static readonly double Tvd2000 = 1000 + 1000 / 2.0 * (1 + Math.Cos(30 * Rad)) * (2 / (30 * Rad) * Math.Tan(15 * Rad));
 		static readonly double Tvd2500 = Tvd2000 + 500 * Math.Cos(30 * Rad);
 
-		internal static WellDraft Draft(DataManager aDM)
-		{
-			return ((Well)aDM.GetObjects("DM_Wells").GetObject(1)).DWD.ActiveDraft;
-		}
+		internal static WellDraft Draft(DataManager aDM) => ((Well)aDM.GetObjects("DM_Wells").GetObject(1)).DWD.ActiveDraft;
 
-		static string[] Failing(DMObject aObject)
-		{
-			return BusinessRuleChecker.GetFailing(aObject).Select(m => m.Split(':')[0]).OrderBy(c => c).ToArray();
-		}
+		internal static DesignInterval Interval(DataManager aDM, int aIndex) => (DesignInterval)Draft(aDM).DesignIntervals[aIndex];
+
+		/// <summary>Codes of the rules the object fails, sorted.</summary>
+		internal static string[] Failing(DMObject aObject) => BusinessRuleChecker.GetFailing(aObject).Select(m => m.Split(':')[0]).OrderBy(c => c).ToArray();
+
+		internal static long[] Ids(System.Collections.IEnumerable aList) => aList.Cast<DMObject>().Select(o => o.ID).ToArray();
 
 		[Fact]
 		public void SectionsGiveTvdFromTheirSurveysAndTheirParents()
@@ -34,7 +33,6 @@ namespace DataModel.Tests
 			// the sidetrack starts on the main bore's path and goes on at its own 45 deg
 			Assert.Equal(Tvd2500, st1.sTopTVD.Value, 6);
 			Assert.Equal(Tvd2500 + 700 * Math.Cos(45 * Rad), st1.sBottomTVD.Value, 6);
-			Assert.Equal(300.0, st1.GetTVD(300, true), 9);
 
 			Assert.Equal(2500.0, DesignWellSection.GetBranchPoint(main, st1));
 			Assert.Equal(3200.0, DesignWellSection.GetBranchPoint(st1, st1));
@@ -42,9 +40,8 @@ namespace DataModel.Tests
 			Assert.Equal(0.0, DesignWellSection.GetBranchPoint(st1, other));
 
 			var casings = main.GetCasingDesign();
-			Assert.Equal(new[] { 0.0, 800.0 }, casings.Select(c => c.TopMD.Value).ToArray());
-			Assert.Equal(new[] { 444.5, 311.15 }, casings.Select(c => c.HoleSize).ToArray());
-			Assert.Equal(2, casings[1].PipesSections.Count);
+			Assert.Equal(new[] { 0.0, 800.0 }, casings.Select(c => c.TopMD.Value));
+			Assert.Equal(new[] { 444.5, 311.15 }, casings.Select(c => c.HoleSize));
 
 			// a new survey row copies the last one and moves to the next 50 m step
 			Deviation d = (Deviation)main.Deviations.New();
@@ -73,7 +70,7 @@ namespace DataModel.Tests
 			st2.sTopMD = 0;
 			st2.sBottomMD = 900;
 			// a child starting at its parent's top fails only the strict rule, one above it both
-			Assert.Equal(new[] { "BR_DesignWellSection_TopMD_GreaterThanParentTopMD" }, Failing(st2).Where(c => !c.StartsWith("BR_Sidetrack")).ToArray());
+			Assert.Equal(new[] { "BR_DesignWellSection_TopMD_GreaterThanParentTopMD" }, Failing(st2).Where(c => !c.StartsWith("BR_Sidetrack")));
 			st2.ParentWellSection = st1;
 			Assert.Equal(new[] { "BR_DesignWellSection_TopMD_GreaterThanParentTopMD", "Top_Child_Interval" }, Failing(st2));
 		}

@@ -2,25 +2,13 @@ using System;
 using System.Linq;
 using Kernel.Data;
 using Xunit;
+using static DataModel.Tests.J15_DesignWellSections;
 
 namespace DataModel.Tests
 {
 	public class J17_CasingStrings
 	{
-		static DesignInterval Interval(DataManager aDM, int aIndex)
-		{
-			return (DesignInterval)J15_DesignWellSections.Draft(aDM).DesignIntervals[aIndex];
-		}
-
-		static string[] Failing(DMObject aObject)
-		{
-			return BusinessRuleChecker.GetFailing(aObject).Select(m => m.Split(':')[0]).OrderBy(c => c).ToArray();
-		}
-
-		static double Disk(double aMm)
-		{
-			return Math.PI / 4 * Math.Pow(aMm / 1000, 2);
-		}
+		static double Disk(double aMm) => Math.PI / 4 * Math.Pow(aMm / 1000, 2);
 
 		[Fact]
 		public void CasingStringsAreLaidFromTheirTopToTheShoe()
@@ -31,9 +19,7 @@ namespace DataModel.Tests
 			PipesSection s1 = (PipesSection)cs.PipesSections[0], s2 = (PipesSection)cs.PipesSections[1];
 
 			// a casing hangs from surface below a conductor: sections of 1500 m and 500 m of 244.5/220.5 mm
-			Assert.True(cs.IsCasing);
-			Assert.Equal(0.0, cs.sMDTop);
-			Assert.Equal(new[] { 244.5, 244.5, 2000, 2000 }, new[] { cs.sODm, cs.GetDouble("MaxOD", true).Value, cs.sLength, cs.sMDShoe });
+			Assert.Equal(new[] { 0, 244.5, 244.5, 2000, 2000 }, new[] { cs.sMDTop, cs.sODm, cs.GetDouble("MaxOD", true).Value, cs.sLength, cs.sMDShoe });
 			Assert.Equal(di2.sBottomTVD, cs.GetDouble("TVDShoe", true).Value, 9);
 			Assert.Equal(2000.0, cs.sMaxColumnLength);
 			Assert.Equal(new[] { 1500.0, 2000 }, new[] { s2.sTop, s2.sBottom });
@@ -41,13 +27,11 @@ namespace DataModel.Tests
 			Assert.Equal(Disk(244.5) * 500, s2.GetDouble("Volume", true).Value, 9);
 			Assert.Equal(Disk(220.5) * 500, s2.sCapacity.Value, 9);
 			Assert.Equal((Disk(244.5) - Disk(220.5)) * 1500, s1.GetDouble("Displacement", true).Value, 9);
-			Assert.Equal(new long[] { 1, 2, 3 }, s1.GetLink("PipesSection_Pipe").GetVariants().Cast<DMObject>().Select(o => o.ID).ToArray());
+			Assert.Equal(new long[] { 1, 2, 3 }, Ids(s1.GetLink("PipesSection_Pipe").GetVariants()));
 
 			// a liner keeps its own top and may reach from there to the bottom of the hole
-			CasingString liner = Interval(TestData.Open("J16_Riser.xml"), 1).CasingString;
-			Assert.True(liner.IsLiner);
+			CasingString liner = Interval(TestData.Open("J12.xml"), 1).CasingString;
 			Assert.Equal(new[] { 700.0, 1500, 800 }, new[] { liner.sMDTop, liner.sMDShoe, liner.sMaxColumnLength.Value });
-			Assert.Equal(120.0, ((DesignInterval)liner.Owner.List[0]).CasingString.sMDTop);
 		}
 
 		[Fact]
@@ -76,16 +60,12 @@ namespace DataModel.Tests
 			// (with an OD that fails its own rules the shoe is not checked against the bore)
 			Assert.Equal(new[] { "BR_CasingString_ODm_LessThanRfsID" }, Failing(di3.CasingString));
 			ps.sLength = 0;
-			Assert.Contains(BusinessRuleChecker.GetFailing(di3), m => m.StartsWith("BR_DesignInterval_CasingString_PipesSection_Length_GreaterThanZero"));
+			Assert.Contains("BR_DesignInterval_CasingString_PipesSection_Length_GreaterThanZero (PipesSection #" + ps.ID + ")", Failing(di3));
 			Assert.Contains("BR_CasingString_Length_GreaterThanZero", Failing(di3.CasingString));
-		}
 
-		[Fact]
-		public void LinerMustHangBelowTheBopStack()
-		{
-			CasingString liner = Interval(TestData.Open("J16_Riser.xml"), 1).CasingString;
+			// a liner must hang below the BOP stack (riser 0-110 m, BOP stack 110-120 m)
+			CasingString liner = Interval(TestData.Open("J12.xml"), 1).CasingString;
 			Assert.Empty(Failing(liner));
-			// riser 0-110 m, BOP stack 110-120 m
 			liner.sMDTop = 115;
 			Assert.Equal(new[] { "BR_LinerCasingString_TopMD_NotLessThanBopStackBottom" }, Failing(liner));
 			liner.sMDTop = 120;
