@@ -30,8 +30,8 @@ namespace DataModel.Tests
 			Assert.Equal(v3 * 80 / 1000, modes[2].GetDouble("FlowRate", true).Value, 9);
 			Assert.Equal("2. Duplex 16in", ((PumpMode)modes[1]).Pump.Name);
 			// the checkpoint's flow rate and standpipe pressure leave the booster out
-			Assert.Equal((v1 * 100 + v2 * 50) / 1000, cp.GetDouble("FlowRate", true).Value, 9);
-			Assert.Equal(39000.0, cp.GetDouble("SPPressure", true).Value);
+			Assert.Equal((v1 * 100 + v2 * 50) / 1000, cp.GetFlowRate(), 9);
+			Assert.Equal(39000.0, cp.GetSPPressure());
 			Assert.Equal((v1 * 100 + v2 * 50 + v3 * 80) / 1000, PumpMode.GetFR(modes, true), 9);
 			Assert.Equal((v1 * 100 + v2 * 50 + v3 * 80) / 230, PumpMode.GetVPS(modes), 9);
 
