@@ -143,7 +143,7 @@ namespace DataModel
                     }
 
                     if (pObj.PitTypeLink.ObjectID == 8000) // Line Pit
-                        LinePitVol = LinePitVol - pObj.Capacity;
+                        LinePitVol = LinePitVol - pObj.sCapacity;
 
                     // Cost is split with the same ratio as the products.
                     pObj.Cost = ActiveSytem.Cost * LevelRatio;

@@ -128,13 +128,14 @@ namespace DataModel.CalcLists
 					{
 						aCS.ActiveSytem.Products.Clear();
 						aCS.ActiveSytem.Cost = 0; 
-						aCS.ActiveSytem.sCapacity = aCS.sWellVolume;
 					}
+					aCS.ActiveSytem.sCapacity = aCS.sWellVolume;
 					
 					if (aCS.UnholdVolumes == null)
 						aCS.Childs("CirculationSystem_UnholdVolumes").New();
 					else
 						aCS.UnholdVolumes.Clear();
+					aCS.UnholdedProducts.Clear();
 					
 					// Pits are matched to rig pits by position; extra rows are created and surplus
 					// rows deleted so both lists end the same length.
@@ -148,6 +149,8 @@ namespace DataModel.CalcLists
 						(aCS.Pits[i] as Pit).PitType = (Owner.AWD.Rig.Pits[i] as Pit).PitType;
 						(aCS.Pits[i] as Pit).Name = (Owner.AWD.Rig.Pits[i] as Pit).Name;
 						(aCS.Pits[i] as Pit).Products.Clear();
+						(aCS.Pits[i] as Pit).HoldProducts.Clear();
+						(aCS.Pits[i] as Pit).Childs("Pit_HoldVolume").Clear();
 						// Pits with status 1000 count toward the active system's capacity on top
 						// of the well volume.
 						if ((aCS.Pits[i] as Pit).PitStatus.ID == 1000)

@@ -122,8 +122,8 @@ namespace DataModel.Links
             if (lStart == null || lEnd == null) return null;
 			RigActivity lResult = null;
 			// The loop stops at the first activity that starts after the interval's end, so
-			// RigActivities must be sorted by start date. The last casing run that starts on or
-			// after the interval's start is returned.
+			// RigActivities must be sorted by start date. The casing string of the last casing run
+			// that starts on or after the interval's start is returned.
 			foreach (RigActivity lItem in Owner.Owner.RigActivities)
 			{
 				if (lItem.StartDate > (DateTime)lEnd)
@@ -134,7 +134,7 @@ namespace DataModel.Links
 					lResult = lItem as RigActivity;
 			}
 
-			return lResult;
+			return lResult == null ? null : lResult.RunCasing.CasingString;
         }
     }
 

@@ -246,6 +246,14 @@ namespace Kernel.Data
 			OnValueChange(attr, old);
 		}
 
+		/// <summary>A new object (made or loaded) starts with the metadata defaults of its stored attributes.</summary>
+		internal void SetDefaults()
+		{
+			foreach (Attribute a in Descriptor.Attributes)
+				if (a.Default != null && !a.Calculated)
+					fValues[a.Index] = Coerce(a, a.Default);
+		}
+
 		internal void LoadValue(Attribute aAttribute, object aValue)
 		{
 			fValues[aAttribute.Index] = Coerce(aAttribute, aValue);
@@ -422,7 +430,9 @@ namespace Kernel.Data
 
 		#region Rules on links
 
-		protected virtual bool CanBeUsed(DMLink aLink, DMObject aObject) { return true; }
+		/// <summary>Whether aObject may be linked by aLink of this object or of a descendant; unless
+		/// overridden, the owner decides (the top object allows all).</summary>
+		protected virtual bool CanBeUsed(DMLink aLink, DMObject aObject) { return Owner == null || Owner.CanBeUsed(aLink, aObject); }
 		internal bool InternalCanBeUsedBy(DMLink aLink, DMObject aObject) { return CanBeUsed(aLink, aObject); }
 
 		protected virtual void InternalFillNew() { }

@@ -88,12 +88,15 @@ namespace Kernel.Data
 		/// <summary>Brings the list's rows up to date (a calculated list calculates).</summary>
 		public void ReadData() { Touch(); }
 
-		/// <summary>Copies the objects into aTarget by position, adding rows that are missing.</summary>
+		/// <summary>Copies the objects into aTarget by position, adding rows that are missing and
+		/// deleting surplus ones, so that aTarget ends with the same rows.</summary>
 		public void CopyTo(DMObjectList aTarget, bool aDeep = true)
 		{
 			DMObject[] source = Items.ToArray();
 			for (int i = 0; i < source.Length; i++)
 				source[i].CopyTo(i < aTarget.Items.Count ? aTarget.Items[i] : aTarget.New(), aDeep);
+			while (aTarget.Items.Count > source.Length)
+				aTarget.Remove(aTarget.Items[aTarget.Items.Count - 1]);
 		}
 
 		/// <summary>Sum of the attribute over the rows aFrom..aTo; with aCatchError a failing value counts as 0.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the Kernel host framework (not available): the data manager. It loads the plain
 // XML metadata file, binds each code to the class that carries its [RealisationOf], keeps the
 // objects, the top-level lists, the modification journal and the current unit system, and
-// loads data files (reference data and the user's data).
+// loads data files (reference data and the user's data). A metadata attribute may carry
+// Default="…": the value every new object (made or loaded) starts with, as a database default.
 //
 // Data-file format (the stand-in's own):
 //   <Data><List Code="DM_X"><Object Entity="X" ID="1"><Value Code="A">1.5</Value>
@@ -73,7 +74,7 @@ namespace Kernel.Data
 					entity.Parent = DataModel.GetEntity(parent);
 					fill(entity.Parent);
 					foreach (Attribute a in entity.Parent.Attributes)
-						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Entity = entity });
+						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Default = a.Default, Entity = entity });
 				}
 				XElement xe = aRoot.Descendants("Entity").First(x => Attr(x, "Code") == entity.Code);
 				foreach (XElement xa in xe.Elements("Attribute"))
@@ -86,6 +87,7 @@ namespace Kernel.Data
 						Calculated = Attr(xa, "Calculated") == "true",
 						DomainID = long.Parse(Attr(xa, "Domain", "0"), CultureInfo.InvariantCulture),
 						ValueList = Attr(xa, "ValueList") == null ? null : Attr(xa, "ValueList").Split(';'),
+						Default = Attr(xa, "Default"),
 						Entity = entity
 					};
 					if (entity.Attributes.Find(a.Code) == null)
@@ -223,6 +225,7 @@ namespace Kernel.Data
 			{
 				DMObject.PendingEntity = null;
 			}
+			o.SetDefaults();
 			Entity root = Root(aEntity);
 			long max;
 			fMaxID.TryGetValue(root, out max);

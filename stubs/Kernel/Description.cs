@@ -29,6 +29,8 @@ namespace Kernel.Description
 		public bool Calculated { get; internal set; }
 		public long DomainID { get; internal set; }
 		public string[] ValueList { get; internal set; }
+		/// <summary>The value a new object starts with (metadata Default="…"), or null.</summary>
+		public string Default { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal System.Reflection.MethodInfo Calculator;
 
