@@ -155,14 +155,20 @@ namespace Kernel.Data
 
 		protected virtual void InternalCalculate() { }
 
+		/// <summary>Calculates the list now (a read calculates it only when Recalculate says so).</summary>
 		public void Calculate()
+		{
+			Calculate(true);
+		}
+
+		void Calculate(bool aForce)
 		{
 			if (fCalculating)
 				return;
 			fCalculating = true;
 			try
 			{
-				if (Recalculate())
+				if (aForce || Recalculate())
 				{
 					if (ClearOld)
 						Clear();
@@ -189,7 +195,7 @@ namespace Kernel.Data
 		{
 			if (fCalculating || fStamp == DataManager.LastModification)
 				return;
-			try { Calculate(); }
+			try { Calculate(false); }
 			catch (CalcObjectListException) { }
 		}
 	}

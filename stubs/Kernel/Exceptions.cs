@@ -31,15 +31,15 @@ namespace Kernel.Data
 	public class ObjectListCustomException : Exception
 	{
 		public ObjectListCustomException(DMObjectList aList, string aMessage) : base(aMessage) { List = aList; }
+		public ObjectListCustomException(DMObjectList aList, string aMessage, Exception aInner) : base(aMessage, aInner) { List = aList; }
 		public DMObjectList List { get; }
 	}
 
+	/// <summary>A calculated list failed; InnerException (also through Exception) is the cause.</summary>
 	public class CalcObjectListException : ObjectListCustomException
 	{
 		public CalcObjectListException(DMObjectList aList, Exception aInner)
-			: base(aList, aInner.Message) { fInner = aInner; }
-		readonly Exception fInner;
-		public new Exception InnerException { get { return fInner; } }
+			: base(aList, aInner.Message, aInner) { }
 	}
 
 	public class ObjectValueCustomException : ObjectCustomException
