@@ -19,7 +19,7 @@ namespace DataModel.CalcLists
 		/// Order matters: AddValue indexes rows by position in this array, so inserting or moving
 		/// an entry shifts every index used below.
 		/// </summary>
-		private static long[] Parameters = {6000, 1000, 8000, 22000, 2000, 3000, 9000, 10000, 77000, 4000, 5000, 13000, 76000, 14000, 15000, 16000, 21000, 43000, 27000, 61000, 29000, 30000, 31000, 32000, 33000, 59000, 26000, 24000, 25000, 23000, 12000, 11000, 62000, 51000, 52000, 54000, 55000, 45000, 46000, 58000};
+		private static long[] Parameters = {6000, 1000, 8000, 22000, 2000, 3000, 9000, 10000, 77000, 4000, 5000, 13000, 76000, 14000, 15000, 16000, 21000, 43000, 27000, 35000, 29000, 30000, 31000, 32000, 33000, 59000, 26000, 68000, 25000, 23000, 12000, 11000, 62000, 51000, 52000, 47000, 28000, 45000, 46000, 58000};
 
 		public AI_MudProperties(DataManager aDatamanger, DMObject aOwner, RelationShip aDescriptor) : 
 			base (aDatamanger, aOwner, aDescriptor)
