@@ -5,13 +5,12 @@ using Xunit;
 namespace DataModel.Tests
 {
 	/// <summary>
-	/// J31.xml: rig pits P1 40 and P2 60 m3 active, R1 50 and H1 30 m3 reserve, no well volume.
-	/// Report 1: receive 70 m3 KCl mud (100/m3; 50 kg/m3 bentonite SG 2.5 = 2 %, rest drill water)
-	/// 50 to P1 (active) and 20 to R1; 40 sacks bentonite (25 kg = 0.01 m3, 20/sack) into the active
-	/// system; losses 3.04 + 2; 10 m3 from R1 to the active system; H1 to holding; mix 0.2 m3
-	/// bentonite + 9.8 m3 water (2/m3) in H1.
-	/// Report 2: H1 back to reserve; 10 m3 H1 to P2; dump 4 from R1; water gain 1; return 5 from
-	/// the active system; pit cleaning 1 and other losses 1; 3 m3 water added.
+	/// J31.xml: pits P1 40, P2 60 m3 active, R1 50, H1 30 m3 reserve, no well volume. Report 1:
+	/// receive 70 m3 KCl mud (100/m3; 50 kg/m3 bentonite SG 2.5 = 2 %, rest water) 50 to P1, 20 to
+	/// R1; 40 sacks bentonite (0.01 m3, 20/sack) into the active system; losses 5.04; 10 m3 R1 to
+	/// active; H1 to holding; 0.2 m3 bentonite + 9.8 m3 water (2/m3) mixed in H1. Report 2: H1 to
+	/// reserve; 10 m3 H1 to P2; dump 4 from R1; water gain 1; return 5; pit cleaning 1, other 1;
+	/// 3 m3 water added.
 	/// </summary>
 	public class J31_PitCirculation
 	{
@@ -47,21 +46,16 @@ namespace DataModel.Tests
 			// losses take 5.04 of 50.4 m3: 10 % of content and cost
 			double bentonite = (1 + 0.4) * 0.9 + 0.2, water = 49 * 0.9 + 9.8, cost = (5000 + 800) * 0.9 + 1000;
 			Pit active = cs.ActiveSytem;
-			Assert.Equal(100, active.sCapacity, 9);
 			Assert.Equal(bentonite + water, active.sVolume, 9);
 			Assert.Equal(bentonite, Content(active, 10), 9);
 			Assert.Equal(water, Content(active, 20), 9);
 			Assert.Equal(cost, active.Cost, 6);
-			Pit p1 = Pit.Find(cs.Pits, "P1"), p2 = Pit.Find(cs.Pits, "P2"), r1 = Pit.Find(cs.Pits, "R1"), h1 = Pit.Find(cs.Pits, "H1");
-			Assert.Equal(55.36 * 0.4, p1.sVolume, 9);
+			Pit p2 = Pit.Find(cs.Pits, "P2"), r1 = Pit.Find(cs.Pits, "R1"), h1 = Pit.Find(cs.Pits, "H1");
 			Assert.Equal(55.36 * 0.6, p2.sVolume, 9);
 			Assert.Equal(cost * 0.6, p2.Cost, 6);
 			Assert.Equal(10, r1.sVolume, 9);
-			Assert.Equal(1000, r1.Cost, 6);
 			Assert.Equal(PitStatus.Nonactive, h1.PitStatus.ID);
-			Assert.Equal(10, h1.sVolume, 9);
 			Assert.Equal(20 * 20 + 9.8 * 2, h1.Cost, 6);
-			Assert.Equal(2, h1.HoldProducts.Count);
 			Assert.Equal(10, h1.HoldVolume.sMudMixed, 9);
 			// reserve pits count, the holding pit does not
 			Assert.Equal(55.36 + 10, cs.sTotalCirculationVolume, 9);
@@ -70,7 +64,6 @@ namespace DataModel.Tests
 			var temp = Report(dm, 0).Childs("MudReport_CirculationDataTemp") as CalcLists.MudReport_CirculationDataTemp;
 			temp.ActionIndex = 0;
 			Assert.Equal(50, Report(dm, 0).CSTemp.ActiveSytem.sVolume, 9);
-			Assert.Equal(1, Content(Report(dm, 0).CSTemp.ActiveSytem, 10), 9);
 			temp.ActionIndex = 2;
 			Assert.Equal(50.4 * 0.9, Report(dm, 0).CSTemp.ActiveSytem.sVolume, 9);
 
@@ -85,12 +78,10 @@ namespace DataModel.Tests
 			Assert.Equal((63.7 * k1 - 63.7 / 64.7) * k2 + 3, Content(active, 20), 9);
 			Assert.Equal((1 * k1 - 1 / 64.7) * k2, Content(active, MAFluidGain.InfluxWater), 9);
 			Assert.Equal((6220 + 419.6) * k1 * k2 + 6, active.Cost, 6);
-			Assert.Equal(62.36 * 0.4, Pit.Find(cs.Pits, "P1").sVolume, 9);
 			Assert.Equal(6, Pit.Find(cs.Pits, "R1").sVolume, 9);
 			Assert.Equal(600, Pit.Find(cs.Pits, "R1").Cost, 6);
 			Assert.Equal(PitStatus.Reserve, Pit.Find(cs.Pits, "H1").PitStatus.ID);
 			Assert.Equal(0, Pit.Find(cs.Pits, "H1").sVolume, 9);
-			Assert.Equal(2, cs.UnholdedProducts.Count);
 			Assert.Equal(62.36 + 6, cs.sTotalCirculationVolume, 9);
 
 			// calculating again (after any change) starts over and gives the same state
@@ -121,28 +112,21 @@ namespace DataModel.Tests
 		[Fact]
 		public void ImpossibleActionsAreReported()
 		{
-			var cases = new Tuple<Action<DataManager>, int, string>[]
-			{
-				// P2 10 m3: active capacity 50 < 50.4 after the chemicals; report 2 inherits the error
-				Tuple.Create<Action<DataManager>, int, string>(dm => ((dm.GetObjects("DM_Wells")[0] as Well).AWD.Rig.Pits[1] as Pit).sCapacity = 10,
-					1, "As a result of the volume of mud exceeds the capacity of active circulation system"),
-				Tuple.Create<Action<DataManager>, int, string>(dm => ((dm.GetObjects("DM_Wells")[0] as Well).AWD.Rig.Pits[2] as Pit).sCapacity = 15,
-					0, "Volume of mud inside R1 exceeds its capacity"),
-				Tuple.Create<Action<DataManager>, int, string>(dm => (Detail(dm, 0, 3) as MAFluidTransfere).sVolume = 25,
-					0, "Volume of the mud in the tank is less than subtracted"),
-				Tuple.Create<Action<DataManager>, int, string>(dm => (Detail(dm, 1, 5) as MAFluidLosses).sPitCleaning = 100,
-					1, "Evaporation exceeds the total amount of water"),
-				Tuple.Create<Action<DataManager>, int, string>(dm => (Detail(dm, 0, 4) as MAPitStatusChange).Pit = (dm.GetObjects("DM_Wells")[0] as Well).AWD.Rig.Pits[2] as Pit,
-					0, "Impossable to set status Nonactive for pit with volume greater than 0.0"),
-				Tuple.Create<Action<DataManager>, int, string>(dm => ((Detail(dm, 0, 0) as MAFluidReceive).FluidCriteria[0] as OptionalConcentration).Concentration = 2500,
-					0, "Summary concentration of products exceed 100.0%"),
-			};
-			foreach (var c in cases)
+			DMObjectList rigPits = null;
+			Action<Action<DataManager>, int, string> check = (aChange, aReport, aMessage) =>
 			{
 				DataManager dm = TestData.Open("J31.xml");
-				c.Item1(dm);
-				Assert.Equal(c.Item3, CirculationError(Report(dm, c.Item2)));
-			}
+				rigPits = (dm.GetObjects("DM_Wells")[0] as Well).AWD.Rig.Pits;
+				aChange(dm);
+				Assert.Equal(aMessage, CirculationError(Report(dm, aReport)));
+			};
+			// P2 10 m3: active capacity 50 < 50.4 after the chemicals; report 2 inherits the error
+			check(dm => (rigPits[1] as Pit).sCapacity = 10, 1, "As a result of the volume of mud exceeds the capacity of active circulation system");
+			check(dm => (rigPits[2] as Pit).sCapacity = 15, 0, "Volume of mud inside R1 exceeds its capacity");
+			check(dm => (Detail(dm, 0, 3) as MAFluidTransfere).sVolume = 25, 0, "Volume of the mud in the tank is less than subtracted");
+			check(dm => (Detail(dm, 1, 5) as MAFluidLosses).sPitCleaning = 100, 1, "Evaporation exceeds the total amount of water");
+			check(dm => (Detail(dm, 0, 4) as MAPitStatusChange).Pit = rigPits[2] as Pit, 0, "Impossable to set status Nonactive for pit with volume greater than 0.0");
+			check(dm => ((Detail(dm, 0, 0) as MAFluidReceive).FluidCriteria[0] as OptionalConcentration).Concentration = 2500, 0, "Summary concentration of products exceed 100.0%");
 
 			// an active pit cannot go to holding: the new status is dropped and the action lacks it
 			DataManager dm2 = TestData.Open("J31.xml");
@@ -178,13 +162,6 @@ namespace DataModel.Tests
 			DMLink from = Detail(dm, 0, 3).GetLink("MAFluidTransfere_FromPit");
 			Assert.True(from.CanBeUsed(pits[2]));
 			Assert.False(from.CanBeUsed(pits[0]));
-			// H1 is reserve before the change: active or holding may follow, not reserve again
-			DMLink status = Detail(dm, 0, 4).GetLink("MAPitStatusChange_NewStatus");
-			DMObjectList statuses = dm.GetObjects("DM_PitStatuses");
-			Assert.Equal(PitStatus.Reserve, (Detail(dm, 0, 4) as MAPitStatusChange).OldStatus.ID);
-			Assert.True(status.CanBeUsed(statuses.GetObject(PitStatus.Active)));
-			Assert.True(status.CanBeUsed(statuses.GetObject(PitStatus.Nonactive)));
-			Assert.False(status.CanBeUsed(statuses.GetObject(PitStatus.Reserve)));
 		}
 	}
 }

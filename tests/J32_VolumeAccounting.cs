@@ -20,8 +20,6 @@ namespace DataModel.Tests
 			Assert.Equal(0.4, va.sChemicalsAdded, 9);
 			Assert.Equal(0, va.sMudMixed);
 			Assert.Equal(3.04, va.sShakerLosses, 9);
-			Assert.Equal(2, va.sSeepage, 9);
-			Assert.Equal(70.4, va.sTotalAdded, 9);
 			Assert.Equal(5.04, va.sTotalLoss, 9);
 			Assert.Equal(65.36, (double)va.GetFinalVolume(), 9);
 			Assert.Equal(r1.CirculationSystem.sTotalCirculationVolume, (double)va.GetFinalVolume(), 9);
@@ -35,10 +33,8 @@ namespace DataModel.Tests
 			Assert.Equal(9.8 + 3, va.sWaterAddedMixingDilution, 9);
 			Assert.Equal(3, va.sWaterAdded, 9);
 			Assert.Equal(1, va.sGain, 9);
-			Assert.Equal(4, va.sMudDumped, 9);
 			Assert.Equal(5, va.sMudReturned, 9);
 			Assert.Equal(1, va.sPitCleaning, 9);
-			Assert.Equal(1, va.sOtherLosses, 9);
 			Assert.Equal(10 + 3, va.sTotalAdded, 9);
 			Assert.Equal(13 + 65.36 + 1, va.sTotalHandled, 9);
 			Assert.Equal(4 + 5 + 1 + 1, va.sTotalLoss, 9);

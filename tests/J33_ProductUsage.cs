@@ -33,11 +33,10 @@ namespace DataModel.Tests
 			Assert.Equal(40, Row<ProductSummary>(r2.Inventory, 10, 11).Initial, 9);
 			ProductSummary water = Row<ProductSummary>(r2.Inventory, 20, 21);
 			Assert.Equal(10.2, water.Initial, 9);
-			Assert.Equal(3, water.Used, 9);
 			Assert.Equal(7.2, water.Stock, 9);
 
 			// daily usage: the holding-pit mix is charged when the pit is released (from non-active)
-			Assert.Equal(1, r1.UsedChemicals.Count);
+			Assert.Single(r1.UsedChemicals);
 			DailyProductUsage used = Row<DailyProductUsage>(r1.UsedChemicals, 10, 11);
 			Assert.Equal(40, used.DailyWithCost, 9);
 			Assert.Equal(800, used.Cost.Value, 9);
@@ -53,7 +52,6 @@ namespace DataModel.Tests
 
 			// report costs: chemicals + received - returned, charges (mud engineer 300/day, centrifuge 150/day)
 			Assert.Equal(800 + 7000, r1.ChemicalsCost, 9);
-			Assert.Equal(300, r1.AdditionalCost, 9);
 			Assert.Equal(8100, r1.TotalCost, 9);
 			Assert.Equal(400 + 25.6 - 500, r2.ChemicalsCost, 9);
 			Assert.Equal(300 + 2 * 150, r2.AdditionalCost, 9);

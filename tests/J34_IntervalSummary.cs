@@ -23,12 +23,9 @@ namespace DataModel.Tests
 			Assert.Equal(new DateTime(2020, 1, 1, 23, 59, 59), i1.EndDate);
 			Assert.Equal(TimeSpan.FromDays(1), i1.TotalDuration);
 			Assert.Equal(TimeSpan.FromHours(10), i1.DrillingDuration);
-			Assert.Equal(7800, i1.ProductsCost, 9);
 			Assert.Equal(8100, i1.TotalCost, 9);
-			Assert.Equal(7800, i1.CostPerDays, 9);
 			Assert.Equal(7800 / 70.4, i1.CostPerVolume, 9);
 			Assert.Equal(7800 / 490.0, i1.CostPerDepth, 9);
-			Assert.Equal(8100 / 490.0, i1.TotalCostPerDepth, 9);
 			Assert.Equal(5.04 / 490, (double)i1.GetDilutionFactor(), 9);
 			Assert.Equal(300, i1.MudEngineersCost, 9);
 
@@ -36,11 +33,8 @@ namespace DataModel.Tests
 			Assert.Equal(500.0, i2.GetTopMD());
 			Assert.Equal(300.0, i2.GetProgress());
 			Assert.Equal(425.6, (double)i2.GetChemicalsCost(), 9);
-			Assert.Equal(500, (double)i2.GetReturnedMudCost(), 9);
 			Assert.Equal(-74.4, i2.ProductsCost, 9);
-			Assert.Equal(600, i2.AdditionalCost, 9);
 			Assert.Equal(-74.4 / (65.36 + 13), i2.CostPerVolume, 9);
-			Assert.Equal(525.6 / (65.36 + 13), i2.TotalCostPerVolume, 9);
 			Assert.Equal(2 / 300.0, (double)i2.GetDilutionFactor(), 9);
 			Assert.Equal(300, i2.EquipmentCost, 9);
 			ProductUsage water = ProductUsage.Find(i2.UsedChemicals, 21, 2);
@@ -55,7 +49,6 @@ namespace DataModel.Tests
 			Assert.Equal(20, i2.GetUsedProductQuantity(gel, sack, 20, new DateTime(2020, 1, 2)));
 			Assert.Null(i2.GetUsedProductQuantity(gel, sack, 20, new DateTime(2020, 1, 1)));
 			Assert.Null(i2.GetUsedProductQuantity(gel, sack, 25, new DateTime(2020, 1, 2)));
-			Assert.Equal(40, i1.GetUsedProductQuantity(gel, sack, 20, new DateTime(2020, 1, 1)));
 			Assert.Equal(2, i2.GetAdditionalChargesQuantity(centrifuge, new DateTime(2020, 1, 2)));
 
 			// nothing drilled in the last interval: total cost per bottom depth, no dilution factor

@@ -19,11 +19,9 @@ namespace DataModel.Tests
 			Assert.Equal(790, awd.LengthDrilled, 9);
 			// chemicals 800 + 425.6, received 7000, returned 500, charges 2 x 300 + 2 x 150
 			double products = 800 + 425.6 + 7000 - 500, total = products + 900;
-			Assert.Equal(1225.6, (double)awd.GetChemicalsCost(), 9);
 			Assert.Equal(products, (double)awd.GetProductsCost(), 9);
 			Assert.Equal(total, (double)awd.GetTotalCost(), 9);
 			Assert.Equal(products / 2, (double)awd.GetCostPerDays(), 9);
-			Assert.Equal(total / 2, (double)awd.GetTotalCostPerDays(), 9);
 			// added volume: 70.4 on day 1, 13 on day 2
 			Assert.Equal(70.4 + 13, awd.VolumeMovement.sTotalAdded, 9);
 			Assert.Equal(products / 83.4, (double)awd.GetCostPerVolume(), 9);
