@@ -9,7 +9,7 @@ namespace Kernel.Data
 	public class DMLink
 	{
 		DMObject fObject;
-		long fPendingID;
+		long? fPendingID;	// id of a loaded link not yet resolved (0 is a valid id, e.g. pckt_None)
 
 		public DMLink(DMObject aOwner, RelationShip aDescriptor)
 		{
@@ -23,10 +23,10 @@ namespace Kernel.Data
 		/// <summary>The linked object; a realisation may compute it instead of storing it.</summary>
 		protected virtual DMObject GetObject()
 		{
-			if (fObject == null && fPendingID != 0)
+			if (fObject == null && fPendingID != null)
 			{
-				fObject = Owner.DataManager.FindObject(Descriptor.Entity_2, fPendingID);
-				fPendingID = 0;
+				fObject = Owner.DataManager.FindObject(Descriptor.Target, fPendingID.Value);
+				fPendingID = null;
 			}
 			if (fObject != null && fObject.Status == eObjectStatus.Deleted)
 				fObject = null;
@@ -44,25 +44,26 @@ namespace Kernel.Data
 				if (value != null && !CanBeUsed(value))
 					throw new ObjectCustomException(Owner, "'" + value + "' cannot be used for " + Descriptor.Name);
 				fObject = value;
-				fPendingID = 0;
-				Owner.DataManager.Modified(() => fObject = old);
+				fPendingID = null;
+				Owner.DataManager.Modified(() => fObject = old, Owner.IsCalculated);
 				OnLinkChanged(old);
 			}
 		}
 
+		/// <summary>ID of the linked object; -1 for an empty link (0 is a valid ID).</summary>
 		public long ObjectID
 		{
-			get { DMObject o = GetObject(); return o == null ? 0 : o.ID; }
+			get { DMObject o = GetObject(); return o == null ? -1 : o.ID; }
 		}
 
 		/// <summary>Sets the stored object as a copy does: no filter, no reaction.</summary>
 		internal void Assign(DMObject aObject)
 		{
 			DMObject old = fObject;
-			long oldID = fPendingID;
+			long? oldID = fPendingID;
 			fObject = aObject;
-			fPendingID = 0;
-			Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; });
+			fPendingID = null;
+			Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; }, Owner.IsCalculated);
 		}
 
 		internal void LoadID(long aID) { fPendingID = aID; fObject = null; }
@@ -72,29 +73,37 @@ namespace Kernel.Data
 		/// <summary>All candidates: the objects of the target entity.</summary>
 		public virtual DMObjectList GetList()
 		{
-			return Owner.DataManager.GetAllObjects(Descriptor.Entity_2);
+			return Owner.DataManager.GetAllObjects(Descriptor.Target);
 		}
 
 		protected virtual bool InternalCanBeUsed(DMObject aObject) { return true; }
 
+		/// <summary>The link's own filter, then the link owner and each of its owners up the chain may refuse.</summary>
 		public bool CanBeUsed(DMObject aObject)
 		{
-			return aObject.Descriptor.IsKindOf(Descriptor.Entity_2) && InternalCanBeUsed(aObject) && Owner.InternalCanBeUsedBy(this, aObject);
+			if (!aObject.Descriptor.IsKindOf(Descriptor.Target) || !InternalCanBeUsed(aObject))
+				return false;
+			for (DMObject o = Owner; o != null; o = o.Owner)
+				if (!o.InternalCanBeUsedBy(this, aObject))
+					return false;
+			return true;
 		}
 
-		/// <summary>The candidates that can be used.</summary>
+		/// <summary>The candidates that can be used; none when GetList gives no list.</summary>
 		public DMObjectList GetVariants()
 		{
 			DMObjectList result = new DMObjectList(Owner.DataManager, null, Descriptor);
-			foreach (DMObject o in GetList())
-				if (CanBeUsed(o))
-					result.Items.Add(o);
+			DMObjectList list = GetList();
+			if (list != null)
+				foreach (DMObject o in list)
+					if (CanBeUsed(o))
+						result.Items.Add(o);
 			return result;
 		}
 
 		public virtual string GetErrorObjectSearching()
 		{
-			return "No " + Descriptor.Entity_2.Name + " found for " + Descriptor.Name;
+			return "No " + Descriptor.Target.Name + " found for " + Descriptor.Name;
 		}
 	}
 }

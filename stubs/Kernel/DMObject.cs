@@ -4,10 +4,16 @@
 // - Values are stored in source (base, SI-like) units. The bool of GetDouble/GetValue/SetValue
 //   (aSource) tells whether the caller reads or writes source units (true) or the units of the
 //   DataManager's current UnitSystem for the attribute's domain (false, the default).
+//   CalculateSource(code, value) likewise takes a value in the current unit system's unit and
+//   gives the stored source value (the virtual CalculateSource(Attribute, value) only coerces).
 // - An attribute is calculated when the metadata says so; its value is the result of the
 //   realisation's public `object GetX()`, evaluated through the virtual GetSourceValue and
 //   cached until DataManager.LastModification changes.
-// - obj["X"] gives the error text of reading X ("" when it reads fine).
+// - obj["X"] gives the error text of reading X ("" when it reads fine). Reading the value of a
+//   calculated attribute whose calculation fails gives null (GetSourceValue with aCatchError), as
+//   the code's `X == null` / `this["X"]` pairs expect; GetSourceValue(code) still throws.
+// - Filling a calculated list and setting the values of its objects is no modification (see
+//   IsCalculated), so a calculation does not make other calculations stale.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,7 +41,7 @@ namespace Kernel.Data
 		{
 			List = aList;
 			DataManager = aList.DataManager;
-			Descriptor = PendingEntity ?? aList.Descriptor.Entity_2;
+			Descriptor = PendingEntity ?? aList.Descriptor.Target;
 			PendingEntity = null;
 			int n = Descriptor.Attributes.Count;
 			fValues = new object[n];
@@ -55,6 +61,13 @@ namespace Kernel.Data
 		public int Index { get { return List == null ? -1 : List.IndexOf(this); } }
 		public long ID { get; internal set; }
 		public eObjectStatus Status { get; internal set; }
+
+		/// <summary>
+		/// Part of a calculation result: held in a calculated list (or below an object that is). Its
+		/// changes are no modification of the data: no undo, LastDataModification unchanged (only the
+		/// attribute caches, kept by LastModification, go stale).
+		/// </summary>
+		internal bool IsCalculated { get { return List != null && List.IsCalculated; } }
 
 		public DMObject GetParent(string aEntityCode)
 		{
@@ -131,11 +144,14 @@ namespace Kernel.Data
 			return GetSourceValue(Attr(aCode).Index, false);
 		}
 
-		/// <summary>Error text of reading the attribute: "" when it reads fine.</summary>
+		/// <summary>Error text of reading the attribute (or of searching the object of the link) with that code: "" when it reads fine.</summary>
 		public string this[string aCode]
 		{
 			get
 			{
+				RelationShip rs = Descriptor.Attributes.Find(aCode) == null ? Descriptor.FindRS(aCode) : null;
+				if (rs != null && rs.IsLink)
+					return GetLink(rs).Object == null ? GetLink(rs).GetErrorObjectSearching() : "";
 				Attribute attr = Attr(aCode);
 				fErrors[attr.Index] = null;
 				try
@@ -155,7 +171,7 @@ namespace Kernel.Data
 
 		public object GetValue(Attribute aAttribute, bool aSource)
 		{
-			object v = GetSourceValue(aAttribute.Index, false);
+			object v = GetSourceValue(aAttribute.Index, true);
 			if (aAttribute.Type == "file")
 				return new FileData(this, aAttribute, v as byte[]);
 			if (aSource || v == null || !IsNumber(v))
@@ -168,7 +184,7 @@ namespace Kernel.Data
 		public object GetValue(string aCode, long aMeasureUnit)
 		{
 			Attribute attr = Attr(aCode);
-			object v = GetSourceValue(attr.Index, false);
+			object v = GetSourceValue(attr.Index, true);
 			if (v == null)
 				return null;
 			Description.Domain d = GetDomain(attr);
@@ -206,6 +222,10 @@ namespace Kernel.Data
 			object v = GetValue(aCode, false);
 			if (v == null)
 				return "";
+			// An attribute with a value list shows the text of the item its value indexes.
+			string[] items = Attr(aCode).ValueList;
+			if (items != null && (v is byte || v is int || v is long) && Convert.ToInt64(v) >= 0 && Convert.ToInt64(v) < items.Length)
+				return items[Convert.ToInt64(v)];
 			return v is IFormattable ? ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture) : v.ToString();
 		}
 
@@ -227,31 +247,35 @@ namespace Kernel.Data
 			Attribute attr = Attr(aCode);
 			if (attr.Calculated)
 				throw new ObjectValueCustomException(this, aCode, attr.Name + " is calculated and cannot be set");
-			object v = aValue;
-			Description.Domain d = GetDomain(attr);
-			if (!aSource && v != null && IsNumber(v) && d != null && DataManager.UnitSystem != null)
-				v = DataManager.UnitSystem.GetValueFromUS(d.ID, Convert.ToDouble(v, CultureInfo.InvariantCulture));
-			v = CalculateSource(attr, v);
+			object v = aSource ? CalculateSource(attr, aValue) : CalculateSource(aCode, aValue);
+			// Setting the value an attribute already has is no change: no rules, no modification.
+			if (Equals(fValues[attr.Index], v))
+				return;
 			foreach (AttachedBusinessRule abr in attr.AttachedBusinessRules)
 			{
 				IAttributeChangingBR br = abr.BusinessRule.GetRealisation() as IAttributeChangingBR;
 				if (br != null && !br.Check(this, attr, v))
 					throw new ObjectValueCustomException(this, aCode, abr.BusinessRule.GetRealisation().GetMessage(abr.BusinessRule, this));
 			}
-			object old = fValues[attr.Index];
-			if (Equals(old, v))
-				return;
-			fValues[attr.Index] = v;
-			DataManager.Modified(() => fValues[attr.Index] = old);
-			OnValueChange(attr, old);
+			Store(attr, v);
 		}
 
-		/// <summary>A new object (made or loaded) starts with the metadata defaults of its stored attributes.</summary>
+		void Store(Attribute aAttribute, object aValue)
+		{
+			object old = fValues[aAttribute.Index];
+			if (Equals(old, aValue))
+				return;
+			fValues[aAttribute.Index] = aValue;
+			DataManager.Modified(() => fValues[aAttribute.Index] = old, IsCalculated);
+			OnValueChange(aAttribute, old);
+		}
+
+		/// <summary>Gives a new object the Default values of the metadata.</summary>
 		internal void SetDefaults()
 		{
 			foreach (Attribute a in Descriptor.Attributes)
-				if (a.Default != null && !a.Calculated)
-					fValues[a.Index] = Coerce(a, a.Default);
+				if (a.DefaultValue != null && !a.Calculated)
+					fValues[a.Index] = Coerce(a, a.DefaultValue);
 		}
 
 		internal void LoadValue(Attribute aAttribute, object aValue)
@@ -265,9 +289,15 @@ namespace Kernel.Data
 			return Coerce(aAttribute, aValue);
 		}
 
+		/// <summary>The stored (source) value of a value given as the user sees it: a number in the
+		/// current unit system's unit of the attribute's domain is converted to the domain's source unit.</summary>
 		public object CalculateSource(string aCode, object aValue)
 		{
-			return CalculateSource(Attr(aCode), aValue);
+			Attribute attr = Attr(aCode);
+			Description.Domain d = GetDomain(attr);
+			if (aValue != null && IsNumber(aValue) && d != null && DataManager.UnitSystem != null)
+				aValue = DataManager.UnitSystem.GetValueFromUS(d.ID, Convert.ToDouble(aValue, CultureInfo.InvariantCulture));
+			return CalculateSource(attr, aValue);
 		}
 
 		public virtual Description.Domain GetDomain(Attribute aAttribute)
@@ -299,7 +329,14 @@ namespace Kernel.Data
 					case "DateTime": return v is string ? DateTime.Parse((string)v, CultureInfo.InvariantCulture) : Convert.ToDateTime(v, CultureInfo.InvariantCulture);
 					case "TimeSpan": return v is string ? TimeSpan.Parse((string)v, CultureInfo.InvariantCulture) : (TimeSpan)v;
 					case "image":
-					case "file": return v is string ? Convert.FromBase64String((string)v) : v;
+					case "file":
+						if (v is System.Drawing.Image)	// a picture set in code is stored as its PNG bytes
+						{
+							var ms = new System.IO.MemoryStream();
+							((System.Drawing.Image)v).Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+							return ms.ToArray();
+						}
+						return v is string ? Convert.FromBase64String((string)v) : v;
 					default: return v;
 				}
 			}
@@ -356,14 +393,22 @@ namespace Kernel.Data
 		#endregion
 
 		#region Copy, delete, find
-		/// <summary>Copies the stored values and links (with aDeep also the child lists) into aTarget.</summary>
+		/// <summary>
+		/// Copies the stored attributes and links (with aDeep also the child lists) into aTarget. An
+		/// attribute is copied as the source presents it (GetSourceValue), and a copy is no edit: no
+		/// attribute-changing rules; CopyComplite of the target settles what must differ.
+		/// </summary>
 		public DMObject CopyTo(DMObject aTarget, bool aDeep = true)
 		{
 			foreach (Attribute a in Descriptor.Attributes)
 			{
 				Attribute ta = aTarget.Descriptor.Attributes.Find(a.Code);
-				if (!a.Calculated && ta != null && !ta.Calculated)
-					aTarget.SetValue(a.Code, fValues[a.Index], true);
+				if (a.Calculated || ta == null || ta.Calculated)
+					continue;
+				object v;
+				try { v = GetSourceValue(a.Index, true); }
+				catch (Exception) { v = fValues[a.Index]; }
+				aTarget.Store(ta, aTarget.CalculateSource(ta, v));
 			}
 			foreach (RelationShip rs in Descriptor.AllRelationShips())
 			{
@@ -383,8 +428,15 @@ namespace Kernel.Data
 		/// <summary>Called on the target once a copy is complete.</summary>
 		protected virtual void CopyComplite(DMObject aSource) { }
 
+		/// <summary>Removes the object from its list; a failing delete rule of its entity refuses it.</summary>
 		public void Delete()
 		{
+			foreach (AttachedBusinessRule abr in Descriptor.AttachedBusinessRules)
+			{
+				CustomBusinessRule br = abr.BusinessRule.GetRealisation();
+				if (abr.OnDelete && !br.Check(abr.BusinessRule, this))
+					throw new ObjectCustomException(this, br.GetMessage(abr.BusinessRule, this));
+			}
 			if (List != null)
 				List.Remove(this);
 		}
@@ -430,15 +482,21 @@ namespace Kernel.Data
 
 		#region Rules on links
 
-		/// <summary>Whether aObject may be linked by aLink of this object or of a descendant; unless
-		/// overridden, the owner decides (the top object allows all).</summary>
-		protected virtual bool CanBeUsed(DMLink aLink, DMObject aObject) { return Owner == null || Owner.CanBeUsed(aLink, aObject); }
+		protected virtual bool CanBeUsed(DMLink aLink, DMObject aObject) { return true; }
 		internal bool InternalCanBeUsedBy(DMLink aLink, DMObject aObject) { return CanBeUsed(aLink, aObject); }
 
 		protected virtual void InternalFillNew() { }
 		protected virtual void InternalFillNewChild(DMObject aChild) { }
 		internal void FillNew() { InternalFillNew(); }
 		internal void FillNewChild(DMObject aChild) { InternalFillNewChild(aChild); }
+
+		/// <summary>Makes the one object of each single child list (RelationShip Single="true") that is still empty.</summary>
+		internal void NewSingleChilds()
+		{
+			foreach (RelationShip rs in Descriptor.AllRelationShips())
+				if (rs.Single && rs.Kind == RelationShipKind.List && Childs(rs.Code).Count == 0)
+					Childs(rs.Code).New();
+		}
 		#endregion
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using Kernel.Description;
+using Attribute = Kernel.Description.Attribute;
 
 namespace Kernel.Data
 {
@@ -22,6 +23,9 @@ namespace Kernel.Data
 		public DataManager DataManager { get; }
 		public DMObject Owner { get; }
 		public RelationShip Descriptor { get; }
+
+		/// <summary>A calculated list, or a list below an object of one (see DMObject.IsCalculated).</summary>
+		internal bool IsCalculated { get { return this is DMCalcObjectList || (Owner != null && Owner.IsCalculated); } }
 
 		/// <summary>Read access: a calculated list brings itself up to date first.</summary>
 		internal virtual void Touch() { }
@@ -49,10 +53,23 @@ namespace Kernel.Data
 			return New(Items.Count);
 		}
 
+		/// <summary>
+		/// Adds a new object at aIndex. The rules attached to the list's relationship are checked
+		/// on the list first: a failing one refuses the addition with its message.
+		/// </summary>
 		public DMObject New(int aIndex)
 		{
-			DMObject o = DataManager.CreateObject(this, Descriptor.Entity_2, aIndex, null);
+			if (Descriptor != null)
+				foreach (AttachedBusinessRule abr in Descriptor.AttachedBusinessRules)
+				{
+					CustomBusinessRule r = abr.BusinessRule.GetRealisation();
+					if (!(r is IAttributeChangingBR) && !r.Check(abr.BusinessRule, this))
+						throw new ObjectListCustomException(this, r.GetMessage(abr.BusinessRule, this));
+				}
+			DMObject o = DataManager.CreateObject(this, Descriptor.Target, aIndex, null);
 			o.Status = eObjectStatus.New;
+			o.SetDefaults();
+			o.NewSingleChilds();
 			o.FillNew();
 			if (Owner != null)
 				Owner.FillNewChild(o);
@@ -62,7 +79,7 @@ namespace Kernel.Data
 		internal void Insert(int aIndex, DMObject aObject)
 		{
 			Items.Insert(Math.Min(aIndex, Items.Count), aObject);
-			DataManager.Modified(() => Items.Remove(aObject));
+			DataManager.Modified(() => Items.Remove(aObject), IsCalculated);
 		}
 
 		public void Remove(DMObject aObject)
@@ -72,7 +89,7 @@ namespace Kernel.Data
 				return;
 			Items.RemoveAt(i);
 			aObject.Status = eObjectStatus.Deleted;
-			DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; });
+			DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; }, IsCalculated);
 		}
 
 		public void Clear()
@@ -81,7 +98,10 @@ namespace Kernel.Data
 				Remove(o);
 		}
 
-		public string Error { get; internal set; }
+		string fError = "";
+
+		/// <summary>Error text of the last calculation ("" when fine); reading it brings a calculated list up to date.</summary>
+		public string Error { get { Touch(); return fError; } internal set { fError = value ?? ""; } }
 
 		public IEnumerable GetList() { return this; }
 
@@ -147,10 +167,10 @@ namespace Kernel.Data
 		/// <summary>Whether the old rows are dropped before InternalCalculate.</summary>
 		public virtual bool ClearOld { get { return true; } }
 
-		/// <summary>Whether the list must be calculated again; by default when anything changed since.</summary>
+		/// <summary>Whether the list must be calculated again; by default when data changed since.</summary>
 		protected virtual bool Recalculate()
 		{
-			return fStamp != DataManager.LastModification;
+			return fStamp != DataManager.LastDataModification;
 		}
 
 		protected virtual void InternalCalculate() { }
@@ -166,6 +186,7 @@ namespace Kernel.Data
 			if (fCalculating)
 				return;
 			fCalculating = true;
+			DataManager.CalculatingLists++;
 			try
 			{
 				if (aForce || Recalculate())
@@ -186,14 +207,15 @@ namespace Kernel.Data
 			}
 			finally
 			{
-				fStamp = DataManager.LastModification;
+				fStamp = DataManager.LastDataModification;
 				fCalculating = false;
+				DataManager.CalculatingLists--;
 			}
 		}
 
 		internal override void Touch()
 		{
-			if (fCalculating || fStamp == DataManager.LastModification)
+			if (fCalculating || fStamp == DataManager.LastDataModification)
 				return;
 			try { Calculate(false); }
 			catch (CalcObjectListException) { }

@@ -1,13 +1,13 @@
 // Stand-in for the Kernel host framework (not available): the data manager. It loads the plain
 // XML metadata file, binds each code to the class that carries its [RealisationOf], keeps the
 // objects, the top-level lists, the modification journal and the current unit system, and
-// loads data files (reference data and the user's data). A metadata attribute may carry
-// Default="…": the value every new object (made or loaded) starts with, as a database default.
+// loads data files (reference data and the user's data).
 //
 // Data-file format (the stand-in's own):
 //   <Data><List Code="DM_X"><Object Entity="X" ID="1"><Value Code="A">1.5</Value>
 //     <Link Code="X_Y" ID="2"/><List Code="X_Childs"><Object .../></List></Object></List></Data>
 // Values are source values written with the invariant culture (images and files in base64).
+// A 1:1 child list (Single) that a file leaves empty gets its object once the file is loaded.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,13 +32,20 @@ namespace Kernel.Data
 		public DataManager(string aMetadataFile)
 		{
 			DataModel = new DataModelDescription();
-			Modifications = new ModificationList(() => LastModification++);
+			Modifications = new ModificationList(() => { LastModification++; LastDataModification++; });
 			LoadMetadata(XDocument.Load(aMetadataFile).Root);
 			Bind(typeof(DataManager).Assembly);
 		}
 
 		public DataModelDescription DataModel { get; }
 		public int LastModification { get; private set; }
+		/// <summary>
+		/// Grows only with changes made outside the calculation of a calculated list: the rows a
+		/// calculation writes are its result, not a change of the data it is worked out from, so
+		/// calculated lists compare against this stamp (attribute caches keep LastModification).
+		/// </summary>
+		internal int LastDataModification { get; private set; }
+		internal int CalculatingLists;
 		public ModificationList Modifications { get; }
 		public DataSourceInfo DataSource { get; } = new DataSourceInfo();
 
@@ -74,7 +81,7 @@ namespace Kernel.Data
 					entity.Parent = DataModel.GetEntity(parent);
 					fill(entity.Parent);
 					foreach (Attribute a in entity.Parent.Attributes)
-						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, Default = a.Default, Entity = entity });
+						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, DefaultValue = a.DefaultValue, Entity = entity });
 				}
 				XElement xe = aRoot.Descendants("Entity").First(x => Attr(x, "Code") == entity.Code);
 				foreach (XElement xa in xe.Elements("Attribute"))
@@ -87,7 +94,7 @@ namespace Kernel.Data
 						Calculated = Attr(xa, "Calculated") == "true",
 						DomainID = long.Parse(Attr(xa, "Domain", "0"), CultureInfo.InvariantCulture),
 						ValueList = Attr(xa, "ValueList") == null ? null : Attr(xa, "ValueList").Split(';'),
-						Default = Attr(xa, "Default"),
+						DefaultValue = Attr(xa, "Default"),
 						Entity = entity
 					};
 					if (entity.Attributes.Find(a.Code) == null)
@@ -109,7 +116,7 @@ namespace Kernel.Data
 				DataModel.BusinessRules.Items[br.Code] = br;
 				foreach (XElement at in b.Elements("Attach"))
 				{
-					var abr = new AttachedBusinessRule { BusinessRule = br };
+					var abr = new AttachedBusinessRule { BusinessRule = br, OnDelete = Attr(at, "Event") == "Delete" };
 					Entity entity = DataModel.GetEntity(Attr(at, "Entity"));
 					if (Attr(at, "Attribute") != null)
 						entity.Attributes[Attr(at, "Attribute")].AttachedBusinessRules.Items.Add(abr);
@@ -128,12 +135,18 @@ namespace Kernel.Data
 				Code = Attr(r, "Code"),
 				Name = Attr(r, "Name", Attr(r, "Code")),
 				Kind = aKind,
-				Entity_1 = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
-				Entity_2 = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
+				Single = Attr(r, "Single") == "true",
+				Owner = Attr(r, "Entity_1") == null ? null : DataModel.GetEntity(Attr(r, "Entity_1")),
+				Target = DataModel.GetEntity(Attr(r, "Entity_2", Attr(r, "Entity")))
 			};
-			if (rs.Entity_1 != null)
-				rs.Entity_1.RelationShips.Add(rs);
-			DataModel.RelationShips[rs.Code] = rs;
+			if (rs.Owner != null && rs.Owner.RelationShips.Exists(x => x.Code == rs.Code))
+				throw new InvalidOperationException("Relationship " + rs.Code + " is declared twice for " + rs.Owner.Code);
+			if (rs.Owner != null)
+				rs.Owner.RelationShips.Add(rs);
+			List<RelationShip> same;
+			if (!DataModel.RelationShips.TryGetValue(rs.Code, out same))
+				DataModel.RelationShips[rs.Code] = same = new List<RelationShip>();
+			same.Add(rs);
 			return rs;
 		}
 
@@ -144,12 +157,13 @@ namespace Kernel.Data
 				foreach (RealisationOfAttribute r in t.GetCustomAttributes(typeof(RealisationOfAttribute), false))
 				{
 					Entity e;
-					RelationShip rs;
+					List<RelationShip> rss;
 					BusinessRule br;
 					if (DataModel.Entities.TryGetValue(r.Code, out e))
 						e.Realisation = t;
-					if (DataModel.RelationShips.TryGetValue(r.Code, out rs))
-						rs.Realisation = t;
+					if (DataModel.RelationShips.TryGetValue(r.Code, out rss))
+						foreach (RelationShip rs in rss)
+							rs.Realisation = t;
 					if (DataModel.BusinessRules.Items.TryGetValue(r.Code, out br))
 						br.Realisation = t;
 				}
@@ -225,7 +239,6 @@ namespace Kernel.Data
 			{
 				DMObject.PendingEntity = null;
 			}
-			o.SetDefaults();
 			Entity root = Root(aEntity);
 			long max;
 			fMaxID.TryGetValue(root, out max);
@@ -257,9 +270,14 @@ namespace Kernel.Data
 			return result;
 		}
 
-		internal void Modified(Action aUndo)
+		/// <summary>A change; one of a calculation result (aCalculated) only makes attribute caches stale.</summary>
+		internal void Modified(Action aUndo, bool aCalculated = false)
 		{
 			LastModification++;
+			if (aCalculated)
+				return;
+			if (CalculatingLists == 0)
+				LastDataModification++;
 			if (!fLoading)
 				Modifications.Add(aUndo);
 		}
@@ -278,7 +296,7 @@ namespace Kernel.Data
 					fUnitSystem = GetObjects("DM_UnitSystems").First as UnitSystem;
 				return fUnitSystem;
 			}
-			set { fUnitSystem = value; LastModification++; }
+			set { fUnitSystem = value; LastModification++; LastDataModification++; }
 		}
 
 		public Domain GetDomain(long aID)
@@ -347,28 +365,33 @@ namespace Kernel.Data
 		public void LoadData(string aFile)
 		{
 			var links = new List<Tuple<DMLink, long>>();
+			var loaded = new List<DMObject>();
 			fLoading = true;
 			try
 			{
 				foreach (XElement l in XDocument.Load(aFile).Root.Elements("List"))
-					LoadList(GetObjects(Attr(l, "Code")), l, links);
+					LoadList(GetObjects(Attr(l, "Code")), l, links, loaded);
 				foreach (var t in links)
 					t.Item1.LoadID(t.Item2);
+				foreach (DMObject o in loaded)
+					o.NewSingleChilds();
 			}
 			finally
 			{
 				fLoading = false;
 			}
 			LastModification++;
+			LastDataModification++;
 		}
 
-		void LoadList(DMObjectList aList, XElement aElement, List<Tuple<DMLink, long>> aLinks)
+		void LoadList(DMObjectList aList, XElement aElement, List<Tuple<DMLink, long>> aLinks, List<DMObject> aLoaded)
 		{
 			foreach (XElement x in aElement.Elements("Object"))
 			{
-				Entity entity = Attr(x, "Entity") == null ? aList.Descriptor.Entity_2 : DataModel.GetEntity(Attr(x, "Entity"));
+				Entity entity = Attr(x, "Entity") == null ? aList.Descriptor.Target : DataModel.GetEntity(Attr(x, "Entity"));
 				DMObject o = CreateObject(aList, entity, aList.Items.Count, Attr(x, "ID") == null ? (long?)null : long.Parse(Attr(x, "ID"), CultureInfo.InvariantCulture));
 				o.Status = eObjectStatus.Normal;
+				aLoaded.Add(o);
 				foreach (XElement v in x.Elements("Value"))
 				{
 					Attribute a = entity.Attributes[Attr(v, "Code")];
@@ -377,7 +400,7 @@ namespace Kernel.Data
 				foreach (XElement k in x.Elements("Link"))
 					aLinks.Add(Tuple.Create(o.GetLink(Attr(k, "Code")), long.Parse(Attr(k, "ID"), CultureInfo.InvariantCulture)));
 				foreach (XElement c in x.Elements("List"))
-					LoadList(o.Childs(Attr(c, "Code")), c, aLinks);
+					LoadList(o.Childs(Attr(c, "Code")), c, aLinks, aLoaded);
 			}
 		}
 		#endregion

@@ -29,8 +29,8 @@ namespace Kernel.Description
 		public bool Calculated { get; internal set; }
 		public long DomainID { get; internal set; }
 		public string[] ValueList { get; internal set; }
-		/// <summary>The value a new object starts with (metadata Default="…"), or null.</summary>
-		public string Default { get; internal set; }
+		/// <summary>The stored value a new object starts with (metadata Default), else null.</summary>
+		public string DefaultValue { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal System.Reflection.MethodInfo Calculator;
 
@@ -52,10 +52,18 @@ namespace Kernel.Description
 
 	public class RelationShip : CustomDescription
 	{
-		public Entity Entity_1 { get; internal set; }
-		public Entity Entity_2 { get; internal set; }
+		/// <summary>The entity that holds the relationship: a list's or a link's owner.</summary>
+		public Entity Owner { get; internal set; }
+		/// <summary>The entity of the objects held: a list's rows, a link's object.</summary>
+		public Entity Target { get; internal set; }
+		/// <summary>The "one" side: a list's owner, a link's target.</summary>
+		public Entity Entity_1 { get { return IsLink ? Target : Owner; } }
+		/// <summary>The "many" side: a list's rows, a link's owner.</summary>
+		public Entity Entity_2 { get { return IsLink ? Owner : Target; } }
 		public RelationShipKind Kind { get; internal set; }
 		public bool IsLink { get { return Kind == RelationShipKind.Link; } }
+		/// <summary>A child list that always holds exactly one object, made together with its owner.</summary>
+		public bool Single { get; internal set; }
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
 		internal Type Realisation;
 	}
@@ -80,6 +88,8 @@ namespace Kernel.Description
 	public class AttachedBusinessRule
 	{
 		public BusinessRule BusinessRule { get; internal set; }
+		/// <summary>Checked when an object is deleted (metadata Event="Delete") instead of on its values.</summary>
+		public bool OnDelete { get; internal set; }
 	}
 
 	public class AttachedBusinessRules : IEnumerable
@@ -204,7 +214,8 @@ namespace Kernel.Description
 	{
 		public BusinessRuleCollection BusinessRules { get; } = new BusinessRuleCollection();
 		public readonly Dictionary<string, Entity> Entities = new Dictionary<string, Entity>();
-		public readonly Dictionary<string, RelationShip> RelationShips = new Dictionary<string, RelationShip>();
+		/// <summary>Relationships by code; one code may be declared for several owners.</summary>
+		public readonly Dictionary<string, List<RelationShip>> RelationShips = new Dictionary<string, List<RelationShip>>();
 		public readonly List<RelationShip> Lists = new List<RelationShip>();
 
 		public Entity GetEntity(string aCode)

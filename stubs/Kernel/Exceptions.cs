@@ -17,11 +17,14 @@ namespace Kernel.Data
 		Greater = Exclusive,
 		ExcludeMinBound = Exclusive,
 		ExcludeStart = Exclusive,
-		inNotEq = Exclusive,
-		GreaterOrEqual = Inclusive
+		GreaterOrEqual = Inclusive,
+		// The only user (HERecord.TimePoint) is asked for at the 0-stroke first row of every
+		// killsheet schedule: the bound is included.
+		inNotEq = Inclusive
 	}
 
-	public class ObjectCustomException : Exception
+	/// <summary>An error about an object; an ApplicationException, as callers that catch only those expect.</summary>
+	public class ObjectCustomException : ApplicationException
 	{
 		public ObjectCustomException(DMObject aObject, string aMessage) : base(aMessage) { Object = aObject; }
 		public ObjectCustomException(DMObject aObject, string aMessage, Exception aInner) : base(aMessage, aInner) { Object = aObject; }
@@ -127,9 +130,15 @@ namespace Kernel.Data
 			return (rs == null ? aRelationShip : rs.Name) + " is not specified";
 		}
 
-		/// <summary>Throws when the link has no object.</summary>
+		/// <summary>Throws when the link has no object, or the child list (a relationship that is not a link) is empty.</summary>
 		public static void Check(DMObject aObject, string aRelationShip)
 		{
+			if (!aObject.Descriptor.GetRS(aRelationShip).IsLink)
+			{
+				if (aObject.Childs(aRelationShip).Count == 0)
+					throw new ObjectRSNotSpecifiedException(aObject, aRelationShip);
+				return;
+			}
 			Check(aObject.GetLink(aRelationShip));
 		}
 
