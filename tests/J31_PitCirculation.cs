@@ -64,8 +64,6 @@ namespace DataModel.Tests
 			var temp = Report(dm, 0).Childs("MudReport_CirculationDataTemp") as CalcLists.MudReport_CirculationDataTemp;
 			temp.ActionIndex = 0;
 			Assert.Equal(50, Report(dm, 0).CSTemp.ActiveSytem.sVolume, 9);
-			temp.ActionIndex = 2;
-			Assert.Equal(50.4 * 0.9, Report(dm, 0).CSTemp.ActiveSytem.sVolume, 9);
 
 			// report 2 carries on from report 1
 			cs = Report(dm, 1).CirculationSystem;

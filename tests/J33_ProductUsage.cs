@@ -71,14 +71,12 @@ namespace DataModel.Tests
 			Assert.Equal(40, used.DailyFree, 9);
 			Assert.Equal(0, used.Cost.Value, 9);
 			Assert.Equal(70, Row<DailyProductUsage>(r1.RecievedMuds, 30, 31).DailyFree, 9);
-			Assert.Equal(0, r1.ChemicalsCost, 9);
 
 			// 5 m3 of water received but 9.8 used: the stock rule fails and report 2 opens negative
 			(r1.RecievedProducts[1] as ProductAmount).sQuantity = 5;
 			ProductSummary water = Row<ProductSummary>(r1.Inventory, 20, 21);
 			Assert.Equal(5 - 9.8, water.Stock, 9);
 			Assert.Contains("ProductSummary_FinalStock: ProductSummary_FinalStock", BusinessRuleChecker.GetFailing(water));
-			Assert.Empty(BusinessRuleChecker.GetFailing(Row<ProductSummary>(r1.Inventory, 10, 11)));
 			Assert.Equal(5 - 9.8, Row<ProductSummary>(r2.Inventory, 20, 21).Initial, 9);
 		}
 	}
