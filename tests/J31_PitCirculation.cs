@@ -135,6 +135,20 @@ namespace DataModel.Tests
 		}
 
 		[Fact]
+		public void ActionTypeChoosesTheDetail()
+		{
+			DataManager dm = TestData.Open("J31.xml");
+			MudAction action = Report(dm, 1).MudOperations.New() as MudAction;
+			Assert.IsType<MAFluidPreparation>(action.Detail);
+			action.ActionType = 5;
+			Assert.IsType<MAFluidDump>(action.Detail);
+			Assert.Null(action.Childs("MudAction_FluidPreparation").First);
+			(action.Detail as MAFluidDump).sVolume = 2;
+			Assert.Equal(4 + 2, Report(dm, 1).DailyVolumeAccounting.sMudDumped, 9);
+			Assert.Equal(62.36 - 2, Report(dm, 1).CirculationSystem.ActiveSytem.sVolume, 9);
+		}
+
+		[Fact]
 		public void LinksOfActionsOfferOnlyFittingObjects()
 		{
 			DataManager dm = TestData.Open("J31.xml");
