@@ -45,8 +45,7 @@ namespace Kernel.Data
 					throw new ObjectCustomException(Owner, "'" + value + "' cannot be used for " + Descriptor.Name);
 				fObject = value;
 				fPendingID = null;
-				if (!Owner.IsCalculated)
-					Owner.DataManager.Modified(() => fObject = old);
+				Owner.DataManager.Modified(() => fObject = old, Owner.IsCalculated);
 				OnLinkChanged(old);
 			}
 		}
@@ -64,8 +63,7 @@ namespace Kernel.Data
 			long? oldID = fPendingID;
 			fObject = aObject;
 			fPendingID = null;
-			if (!Owner.IsCalculated)
-				Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; });
+			Owner.DataManager.Modified(() => { fObject = old; fPendingID = oldID; }, Owner.IsCalculated);
 		}
 
 		internal void LoadID(long aID) { fPendingID = aID; fObject = null; }

@@ -64,7 +64,8 @@ namespace Kernel.Data
 
 		/// <summary>
 		/// Part of a calculation result: held in a calculated list (or below an object that is). Its
-		/// changes are no modification of the data: no undo, DataManager.LastModification unchanged.
+		/// changes are no modification of the data: no undo, LastDataModification unchanged (only the
+		/// attribute caches, kept by LastModification, go stale).
 		/// </summary>
 		internal bool IsCalculated { get { return List != null && List.IsCalculated; } }
 
@@ -265,8 +266,7 @@ namespace Kernel.Data
 			if (Equals(old, aValue))
 				return;
 			fValues[aAttribute.Index] = aValue;
-			if (!IsCalculated)
-				DataManager.Modified(() => fValues[aAttribute.Index] = old);
+			DataManager.Modified(() => fValues[aAttribute.Index] = old, IsCalculated);
 			OnValueChange(aAttribute, old);
 		}
 

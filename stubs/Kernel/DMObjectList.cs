@@ -79,8 +79,7 @@ namespace Kernel.Data
 		internal void Insert(int aIndex, DMObject aObject)
 		{
 			Items.Insert(Math.Min(aIndex, Items.Count), aObject);
-			if (!IsCalculated)
-				DataManager.Modified(() => Items.Remove(aObject));
+			DataManager.Modified(() => Items.Remove(aObject), IsCalculated);
 		}
 
 		public void Remove(DMObject aObject)
@@ -90,8 +89,7 @@ namespace Kernel.Data
 				return;
 			Items.RemoveAt(i);
 			aObject.Status = eObjectStatus.Deleted;
-			if (!IsCalculated)
-				DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; });
+			DataManager.Modified(() => { Items.Insert(i, aObject); aObject.Status = eObjectStatus.Normal; }, IsCalculated);
 		}
 
 		public void Clear()
@@ -110,12 +108,15 @@ namespace Kernel.Data
 		/// <summary>Brings the list's rows up to date (a calculated list calculates).</summary>
 		public void ReadData() { Touch(); }
 
-		/// <summary>Copies the objects into aTarget by position, adding rows that are missing.</summary>
+		/// <summary>Copies the objects into aTarget by position, adding rows that are missing and
+		/// deleting surplus ones, so that aTarget ends with the same rows.</summary>
 		public void CopyTo(DMObjectList aTarget, bool aDeep = true)
 		{
 			DMObject[] source = Items.ToArray();
 			for (int i = 0; i < source.Length; i++)
 				source[i].CopyTo(i < aTarget.Items.Count ? aTarget.Items[i] : aTarget.New(), aDeep);
+			while (aTarget.Items.Count > source.Length)
+				aTarget.Remove(aTarget.Items[aTarget.Items.Count - 1]);
 		}
 
 		/// <summary>Sum of the attribute over the rows aFrom..aTo; with aCatchError a failing value counts as 0.</summary>
@@ -174,7 +175,13 @@ namespace Kernel.Data
 
 		protected virtual void InternalCalculate() { }
 
+		/// <summary>Calculates the list now (a read calculates it only when Recalculate says so).</summary>
 		public void Calculate()
+		{
+			Calculate(true);
+		}
+
+		void Calculate(bool aForce)
 		{
 			if (fCalculating)
 				return;
@@ -182,7 +189,7 @@ namespace Kernel.Data
 			DataManager.CalculatingLists++;
 			try
 			{
-				if (Recalculate())
+				if (aForce || Recalculate())
 				{
 					if (ClearOld)
 						Clear();
@@ -210,7 +217,7 @@ namespace Kernel.Data
 		{
 			if (fCalculating || fStamp == DataManager.LastDataModification)
 				return;
-			try { Calculate(); }
+			try { Calculate(false); }
 			catch (CalcObjectListException) { }
 		}
 	}

@@ -270,9 +270,12 @@ namespace Kernel.Data
 			return result;
 		}
 
-		internal void Modified(Action aUndo)
+		/// <summary>A change; one of a calculation result (aCalculated) only makes attribute caches stale.</summary>
+		internal void Modified(Action aUndo, bool aCalculated = false)
 		{
 			LastModification++;
+			if (aCalculated)
+				return;
 			if (CalculatingLists == 0)
 				LastDataModification++;
 			if (!fLoading)
