@@ -62,7 +62,7 @@ namespace DataModel.Tests
 			DMObjectList bases = dm.GetObjects("DM_FluidBaseTypes");
 			di1.FluidBase = (FluidBaseType)bases.GetObject(2000);
 			Assert.Equal(new[] { 2L }, Ids(di1.GetLink("DesignInterval_FluidType").GetVariants()));
-			di1.FluidType = (Product)dm.GetObjects("DM_Products")[1];
+			di1.FluidType = (Product)dm.GetObjects("DM_Products").GetObject(2);
 			di1.FluidBase = (FluidBaseType)bases.GetObject(1000);
 			Assert.Null(di1.FluidType);
 			Assert.Equal(new[] { 1L }, Ids(di1.GetLink("DesignInterval_FluidType").GetVariants()));
