@@ -28,6 +28,8 @@ namespace Kernel.Data
 	public class DMObject : IComparable
 	{
 		[ThreadStatic] internal static Entity PendingEntity;
+		/// <summary>The error of the first calculation read as null inside the calculation running now.</summary>
+		[ThreadStatic] static string tInnerFailure;
 
 		readonly object[] fValues;
 		readonly string[] fErrors;
@@ -110,6 +112,8 @@ namespace Kernel.Data
 			if (fCalculating[aIndex])
 				throw new ObjectValueCustomException(this, attr.Code, "Circular calculation of " + attr.Name);
 			fCalculating[aIndex] = true;
+			string outerFailure = tInnerFailure;
+			tInnerFailure = null;
 			try
 			{
 				MethodInfo m = DataManager.GetCalculator(this, attr);
@@ -125,9 +129,17 @@ namespace Kernel.Data
 			catch (Exception e)
 			{
 				Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-				fErrors[aIndex] = inner.Message;
+				// A calculation that fails only because a value it read was null through a failed
+				// calculation reports that calculation's error.
+				bool fromInner = inner is InvalidOperationException && tInnerFailure != null;
+				fErrors[aIndex] = fromInner ? tInnerFailure : inner.Message;
 				if (aCatchError)
+				{
+					outerFailure = outerFailure ?? fErrors[aIndex];
 					return null;
+				}
+				if (fromInner)
+					throw new ObjectValueCustomException(this, attr.Code, fErrors[aIndex], inner);
 				if (inner == e)
 					throw;
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(inner).Throw();
@@ -136,6 +148,7 @@ namespace Kernel.Data
 			finally
 			{
 				fCalculating[aIndex] = false;
+				tInnerFailure = outerFailure;
 			}
 		}
 
