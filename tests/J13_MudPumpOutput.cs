@@ -53,5 +53,17 @@ namespace DataModel.Tests
 			Assert.Equal(new[] { "BR_PumpModel_RodDiameter_GreaterThanZero" }, Failing(duplex));
 			Assert.Equal(new[] { "BR_PumpModel_StrokeLength_GreaterThanZero" }, Failing(triplex));
 		}
+
+		[Fact]
+		public void CheckpointVolumesGiveStrokesAndTimeToPumpThem()
+		{
+			DataManager dm = TestData.Open("J27_J30.xml");
+			DMObject hole = J27_Hydraulics.Get(dm, "Checkpoint", 1).Childs("Checkpoint_Volumes").First;
+			double volume = hole.GetDouble("Volume", true).Value;
+			// triplex, 6 in liner, 12 in stroke, full efficiency: m3 per stroke; the checkpoint's flow rate is 2 m3/min
+			double perStroke = 3 * Math.PI / 4 * 0.1524 * 0.1524 * 0.3048;
+			Assert.Equal(Math.Ceiling(volume / perStroke), hole.GetDouble("Strokes", true).Value, 6);
+			Assert.Equal(TimeSpan.FromSeconds(Math.Ceiling(volume / 2 * 60)), hole.GetValue("FlowTime", true));
+		}
 	}
 }
