@@ -12,8 +12,9 @@
 // - obj["X"] gives the error text of reading X ("" when it reads fine). Reading the value of a
 //   calculated attribute whose calculation fails gives null (GetSourceValue with aCatchError), as
 //   the code's `X == null` / `this["X"]` pairs expect; GetSourceValue(code) still throws.
-// - Filling a calculated list and setting the values of its objects is no modification (see
-//   IsCalculated), so a calculation does not make other calculations stale.
+// - Filling a calculated list and setting the values of its objects is no change of the data (see
+//   IsCalculated): no undo, and calculated lists do not recalculate for it; only the attribute
+//   caches go stale.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
