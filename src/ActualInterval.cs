@@ -452,10 +452,11 @@ namespace DataModel
 			double? res = null;
 			foreach(MudReport report in Owner.MudReports)
 			{
-				if (report.EndDate.Date > aDate)
-					break;
 				if (report.EndDate.Date == aDate.Date && report.DrillingIntervalLink.ObjectID == ID)
 				{
+					if (report.EndDate.Date > aDate)
+						break;
+				
 					DailyProductUsage usage = ProductPackagePair.Find(report.UsedChemicals, aProduct.ID, aPackage.ID) as DailyProductUsage;	
 					if (usage != null && usage._Price == aPrice)
 						res = (res ?? 0) + usage.DailyWithCost + usage.FromNAWithCost;
@@ -469,10 +470,11 @@ namespace DataModel
 			double? res = null;
 			foreach(MudReport report in Owner.MudReports)
 			{
-				if (report.EndDate.Date > aDate)
-					break;
 				if (report.EndDate.Date == aDate.Date && report.DrillingIntervalLink.ObjectID == ID)
 				{
+					if (report.EndDate.Date > aDate)
+						break;
+				
 					DailyProductUsage usage = ProductPackagePair.Find(report.RecievedMuds, aProduct.ID, aPackage.ID) as DailyProductUsage;	
 					if (usage != null && usage._Price == aPrice)
 						res = (res ?? 0) + usage.DailyWithCost + usage.FromNAWithCost;
@@ -486,10 +488,11 @@ namespace DataModel
 			double? res = null;
 			foreach(MudReport report in Owner.MudReports)
 			{
-				if (report.EndDate.Date > aDate)
-					break;
 				if (report.EndDate.Date == aDate.Date && report.DrillingIntervalLink.ObjectID == ID)
 				{
+					if (report.EndDate.Date > aDate)
+						break;
+				
 					DailyProductUsage usage = ProductPackagePair.Find(report.ReturnedMuds, aProduct.ID, aPackage.ID) as DailyProductUsage;	
 					if (usage != null && usage._Price == aPrice)
 						res = (res ?? 0) + usage.DailyWithCost + usage.FromNAWithCost;
@@ -507,10 +510,11 @@ namespace DataModel
 			double? res = null;
 			foreach(MudReport report in Owner.MudReports)
 			{
-				if (report.EndDate.Date > aDate)
-					break;
 				if (report.EndDate.Date == aDate.Date && report.DrillingIntervalLink.ObjectID == ID)
 				{
+					if (report.EndDate.Date > aDate)
+						break;
+				
 					AdditionalChargeAmount ac = AdditionalChargeAmount.Find(report.AdditionalCosts, aCharge);
 					if (ac != null)
 						res = (res ?? 0) + ac.Quantity;

@@ -151,8 +151,8 @@ namespace DataModel {
 		public static Int64 rl_Offshore { get { return 2000; } }
 		public static Int64 uss_Default { get { return 1000; } }
 		public static Int64 sa_wbm_type_Typical { get { return 0; } }
-		public static Int64 sa_wbm_type_FMW { get { return 2; } }
-		public static Int64 sa_wbm_type_FMUW { get { return 1; } }
+		public static Int64 sa_wbm_type_FMW { get { return 1; } }
+		public static Int64 sa_wbm_type_FMUW { get { return 2; } }
 		/// <exclude/>
 		public DMConstants() { }
 	}

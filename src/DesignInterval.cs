@@ -423,7 +423,7 @@ namespace DataModel
         }
 
         /// <summary>
-        /// Standart (single value) keeps exactly one P50 option and drops all others. Any other system drops
+        /// Single-value keeps exactly one P50 option and drops all others. Any other system drops
         /// options of type Unknown and makes sure there is exactly one each of P10, P50 and P90,
         /// keeping existing ones and their values.
         /// </summary>

@@ -54,9 +54,10 @@ namespace DataModel
         #region MPA Data
 
         /// <summary>
-        /// The na_ properties share their storage keys with WMSG, BOSG and DSSG, so a write through
-        /// either name changes the same value (DSSG itself is calculated; its setter writes the
-        /// water-base record). Unlike BOSG, na_BOSG returns the raw null when unset.
+        /// The na_ properties share their storage keys with WMSG and BOSG, so a write through
+        /// either name changes the same value. DSSG is calculated: its setter writes the
+        /// water-base record, and na_DSSG only reads it. Unlike BOSG, na_BOSG returns the raw null
+        /// when unset.
         /// </summary>
         public double? na_DSSG
         {

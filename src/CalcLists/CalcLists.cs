@@ -43,7 +43,7 @@ namespace DataModel.CalcLists
 			lWC.FillIntervals();
 
 			
-			foreach (CalcLibrary.WellDesign.WCDetail lItem in lWC.Intervals)
+			foreach (WCDetail lItem in lWC.Intervals)
 			{
 				DMObject lObject = New();
 				lObject.SetValue("Top", lItem.Top ,true);
@@ -103,17 +103,17 @@ namespace DataModel.CalcLists
 			System.Collections.ArrayList holeSections = new System.Collections.ArrayList();
 			foreach (HoleSection holeSection in (Owner as DataModel.WellConstruction).HoleSections)
 			{
-				CalcLibrary.WellDesign.WCDetail hole = new CalcLibrary.WellDesign.WCDetail(holeSection.sTop, holeSection.sBottom, 0, holeSection.sDiameter, null, (WCDetailType)holeSection.sHSType);
+				WCDetail hole = new WCDetail(holeSection.sTop, holeSection.sBottom, 0, holeSection.sDiameter, null, (WCDetailType)holeSection.sHSType);
 				holeSections.Add(hole);
 			}
 
 			System.Collections.ArrayList pipesSections = new System.Collections.ArrayList();
 			foreach (PipesSection pipeSection in (Owner as DataModel.WellConstruction).PipeSections)
 			{
-				CalcLibrary.WellDesign.WCDetail pipe = new CalcLibrary.WellDesign.WCDetail(pipeSection.sTop, pipeSection.sBottom, pipeSection.Pipe.sODm, pipeSection.Pipe.sIDm, null, WCDetailType.Pipe);
+				WCDetail pipe = new WCDetail(pipeSection.sTop, pipeSection.sBottom, pipeSection.Pipe.sODm, pipeSection.Pipe.sIDm, null, WCDetailType.Pipe);
 				pipesSections.Add(pipe);
 			}
-			System.Collections.Generic.List<CalcLibrary.WellDesign.WCDetail> annularSections = CalcLibrary.WellDesign.WellConstruction.BuildAnnulars(holeSections, pipesSections);
+			System.Collections.Generic.List<WCDetail> annularSections = CalcLibrary.WellDesign.WellConstruction.BuildAnnulars(holeSections, pipesSections);
 			// With no annular sections the list stays empty and no child records are made.
 			if (annularSections.Count == 0) return;
 
@@ -121,7 +121,7 @@ namespace DataModel.CalcLists
 			// they must be visited in the order BuildAnnulars returns.
 			double lTVDi = 0.0;
 			double lMWi = 0.0;
-			foreach (CalcLibrary.WellDesign.WCDetail lItem in annularSections)
+			foreach (WCDetail lItem in annularSections)
 			{
 				AnnularSection lSection = New() as AnnularSection;
 				lSection.sODm = lItem.OD;
