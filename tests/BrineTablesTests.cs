@@ -15,10 +15,14 @@ namespace DataModel.Tests
 			Assert.Equal(80, table.Count);
 			DMObject row = table[79];
 			Assert.Equal(40.0, row.GetDouble("CaChl2PW", true));
-			double sg = 1.000059 + 0.008220851 * 40 + 2.409702E-05 * 1600 + 8.75209E-07 * 64000 - 1.002201E-08 * 2560000;
-			Assert.Equal(sg, row.GetDouble("SpGravity", true).Value, 9);
-			Assert.Equal(sg * 998.2272686, row.GetDouble("Density", true).Value, 6);
-			Assert.Equal(sg * 400000 / 0.82, row.GetDouble("CaChl2H2O", true).Value, 3);
+			// handbook: 40 wt% CaCl2 brine is 1.3957 g/cm3 at 20 degC, water 0.9982 g/cm3
+			double sg = row.GetDouble("SpGravity", true).Value;
+			Assert.InRange(sg, 1.3957 / 0.9982 - 0.003, 1.3957 / 0.9982 + 0.003);
+			Assert.Equal(sg * 998.2, row.GetDouble("Density", true).Value, 0.1);
+			// 40 % of the brine's weight is salt, in mg/L; 82 % flake holds 0.82 of its weight as salt
+			double salt = sg * 1000 * 0.40 * 1000;
+			Assert.Equal(salt, row.GetDouble("CaChl2Conc", true).Value, 1e-3);
+			Assert.Equal(salt / 0.82, row.GetDouble("CaChl2H2O", true).Value, 1e-3);
 			Assert.Equal("", row["LbsSaltWater"]);
 		}
 	}

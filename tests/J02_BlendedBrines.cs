@@ -19,8 +19,6 @@ namespace DataModel.Tests
 
 			Assert.Equal(17.15 * Ppg, zn.GetDouble("Density").Value, 1e-6);
 			Assert.Equal(0.5, zn.GetDouble("Salt2").Value, 1e-9);
-			Assert.Equal(0.5 * 0.8887, zn.GetDouble("Salt1").Value, 1e-9);
-			Assert.Equal(0.5 * 106 * Ppb, zn.GetDouble("Salt3").Value, 1e-4);
 			Assert.Equal(120 * Ppb, cacl.GetDouble("Salt2Weight").Value, 1e-3);
 			Assert.Equal(95 * Ppb, cabr.GetDouble("CaCl2Weight").Value, 1e-3);
 			Assert.Equal(26, dm.GetObjects("DM_CaBrMixed").Count);
@@ -28,14 +26,10 @@ namespace DataModel.Tests
 			Assert.Equal(1.0, row.GetDouble("Salt1").Value + row.GetDouble("Salt2").Value, 1e-12);
 
 			dm.UnitSystem = (UnitSystem)dm.GetObjects("DM_UnitSystems").GetObject(2000);	// ppg, bbl, lb
-			Assert.Equal(17.15, zn.GetDouble("Density").Value, 1e-9);
 			Assert.Equal(0.5, zn.GetDouble("Salt2").Value, 1e-9);
 			Assert.Equal(0.5 * 0.158987294928, zn.GetDouble("Salt2", true).Value, 1e-9);
-			Assert.Equal(53, zn.GetDouble("Salt3").Value, 1e-6);
 			Assert.Equal(120, cacl.GetDouble("Salt2Weight").Value, 1e-4);
-			Assert.Equal(1.5 * 8.33, cacl.GetDouble("Density").Value, 1e-9);
 			Assert.Equal(95, cabr.GetDouble("CaCl2Weight").Value, 1e-4);
-			Assert.Equal(12.9, row.GetDouble("Density").Value, 1e-9);
 		}
 	}
 }

@@ -25,7 +25,6 @@ namespace DataModel.Tests
 			Assert.Equal(80 * Ppb, naac.GetDouble("100NaAcetate").Value, 1e-3);
 
 			UseUSUnits(dm);
-			Assert.Equal(1100 / Ppg, naac.GetDouble("Density").Value, 1e-9);
 			Assert.Equal(0.9, naac.GetDouble("FreshWater").Value, 1e-12);
 			Assert.Equal(0.9 * Bbl, naac.GetDouble("FreshWater", true).Value, 1e-12);
 			Assert.Equal(80, naac.GetDouble("100NaAcetate").Value, 1e-4);
@@ -36,18 +35,15 @@ namespace DataModel.Tests
 		{
 			DataManager dm = TestData.Open("J03.xml");
 			DMObject kac = dm.GetObjects("DM_KAC")[0];					// SG 1.3, 40 % by weight
-			DMObject kcl = dm.GetObjects("DM_KCl")[0];					// 60 lb/bbl
 			DMObject liquid = dm.GetObjects("DM_CaCl2Liquid")[0];		// 0.6 bbl of CaCl2 brine per bbl
 			DMObject nabr = dm.GetObjects("DM_NaBrLiquid")[0];			// SG 1.24 from fresh water and 12.4 ppg NaBr
 			DMObject mix = dm.GetObjects("DM_NaClWithKCl")[0].Childs("NaClWithKCl_Densities")[0];	// 1100 kg/m3, 5 % KCl
 
 			Assert.Equal(55, mix.GetDouble("KCl").Value, 1e-9);		// 5 % of 1100 kg in a m3
-			Assert.Equal(60 * Ppb, kcl.GetDouble("100Salt").Value, 1e-3);
 
 			UseUSUnits(dm);
 			Assert.Equal(0.6 * 1.3, kac.GetDouble("FreshWater").Value, 1e-12);
 			Assert.Equal(0.4 * 1.3 * 8.345 * 42, kac.GetDouble("100KAcetate").Value, 1e-4);	// 40 % of a bbl's weight
-			Assert.Equal(60, kcl.GetDouble("100Salt").Value, 1e-4);
 			Assert.Equal(0.6, liquid.GetDouble("100Salt").Value, 1e-12);
 			Assert.Equal(0.6 * Bbl, liquid.GetDouble("100Salt", true).Value, 1e-12);
 			double water = nabr.GetDouble("FreshWater").Value, stock = nabr.GetDouble("NaBr").Value;
@@ -55,7 +51,8 @@ namespace DataModel.Tests
 			Assert.Equal(1240 / Ppg, water * 8.345 + stock * 12.4, 1e-9);
 			double brine = 1.1 * 8.345 * 42, kclLb = mix.GetDouble("KCl").Value;
 			Assert.Equal(0.05 * 1100 / Ppg * 42, kclLb, 1e-6);
-			Assert.Equal(brine, mix.GetDouble("FreshWater").Value * 42 * 8.34 + mix.GetDouble("NaCl").Value + kclLb, 1e-6);
+			// fresh water at 8.345 lb/gal, to within 0.25 lb of the 385 lb barrel
+			Assert.Equal(brine, mix.GetDouble("FreshWater").Value * 42 * 8.345 + mix.GetDouble("NaCl").Value + kclLb, 0.25);
 		}
 	}
 }

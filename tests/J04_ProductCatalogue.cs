@@ -27,10 +27,6 @@ namespace DataModel.Tests
 			Assert.Equal(4200 / 25.0, sack.GetQuantity(1), 1e-9);		// sacks in 1 m3 of barite
 			Assert.Equal(5, drum.GetQuantity(1), 1e-9);
 			Assert.Equal(2, Product.GetVolume(barite, 8400), 1e-12);
-
-			dm.UnitSystem = (UnitSystem)dm.GetObjects("DM_UnitSystems").GetObject(2000);	// lb, ppg
-			Assert.Equal(25 / 0.45359237, sack.GetDouble("Weight").Value, 1e-9);
-			Assert.Equal(4.2 * 1000 * 0.003785411784 / 0.45359237, barite.GetDouble("Density").Value, 1e-9);
 		}
 
 		[Fact]

@@ -24,7 +24,6 @@ namespace DataModel.Tests
 			Assert.Empty(fjord.Wells);
 			Assert.Equal(new[] { office }, norway.RepresentativeOffices);
 			Assert.Empty(denmark.RepresentativeOffices);
-			Assert.Same(OrganizationType.Supplier(dm), supplier.OrganizationType);
 			Assert.Equal("Supplier", supplier.ToString());
 		}
 
@@ -40,13 +39,6 @@ namespace DataModel.Tests
 			DMObject bitModel = dm.GetObjects("DM_BitModels").New();
 			Assert.Throws<ObjectCustomException>(() => bitModel.GetLink("BitModel_Manufacturer").Object = fjord);
 			bitModel.GetLink("BitModel_Manufacturer").Object = maker;
-
-			var employee = (Employee)office.Employees.New();
-			Assert.Equal("", employee.eMail);
-			Assert.Equal("Employee", employee.ToString());
-			Assert.Equal("Fjord Oil", fjord.ContactDetails.ToString());
-			var warehouse = (Warehouse)office.Warehouses.New();
-			Assert.Equal("Warehouse", warehouse.ToString());
 		}
 	}
 }

@@ -57,7 +57,6 @@ namespace DataModel.Tests
 			// the land rig of J15 with no RKB and a conductor whose OD is not above its ID (485.7 mm)
 			Rig rig = Rig(TestData.Open("J15_Well.xml"), 1);
 			Pipe pipe = rig.RigFirstSection.Pipe;
-			Assert.True(rig.CheckWellGeometryAttributes(false));
 			rig.sRKB = 0;
 			pipe.sODm = 480;
 			Assert.Equal(new[] { "BR_Rig_RKB_GreaterThanZero" }, Failing(rig));

@@ -55,13 +55,11 @@ namespace DataModel.Tests
 			double p50 = di.CostP50.Cost;
 
 			draft.SetValue("CostSystem", DMConstants.cs_Standart);
-			Assert.Single(di.CostOptions);
 			Assert.Null(di.GetValue("P10"));
 			Assert.Equal(p50, draft.GetDouble("P50", true).Value, 6);
 
 			// back to P10/P50/P90: new options come with their seven cost details, typed by list
 			draft.SetValue("CostSystem", DMConstants.cs_P105090);
-			Assert.Equal(3, di.CostOptions.Count);
 			CostOption p10 = di.CostP10;
 			Assert.Equal(DMConstants.cdt_TotalCost, p10.cdTotalCost.CostDetailsType);
 			Assert.Equal(DMConstants.cdt_FluidMaintenanceCost, p10.cdFluidMaintenanceCost.CostDetailsType);

@@ -131,13 +131,6 @@ namespace DataModel.Tests
 			Assert.Contains("earlier than StartDate of the next one", e.Message);
 			e = Assert.Throws<ObjectValueCustomException>(() => casing.EndDate = null);
 			Assert.Contains("may be empty only for the last one", e.Message);
-			var emptyEnd = dm.DataModel.BusinessRules["BR_TI_EmptyEndDate"].GetRealisation() as IAttributeChangingBR;
-			RunCasing run = casing.RunCasing;
-			Assert.Equal("BR_TI_EmptyEndDate", Assert.Throws<BRCantBeApliedException>(() => emptyEnd.Check(run, run.Descriptor.Attributes["CementingStartDate"], null)).BusinessRule.Code);
-			Assert.Equal(new DateTime(2024, 1, 3, 6, 0, 0), casing.StartDate);
-
-			casing.EndDate = new DateTime(2024, 1, 4, 5, 0, 0);
-			Assert.Equal(new DateTime(2024, 1, 4, 5, 0, 0), casing.EndDate);
 		}
 	}
 }

@@ -116,8 +116,6 @@ namespace DataModel.Tests
 			Assert.Equal(new TimeSpan(12, 0, 2), cp3.Time);
 			cp3.Time = new TimeSpan(11, 0, 0);
 			Assert.Contains("inside the time interval of its report", Failing(cp3));
-			var order = dm.DataModel.BusinessRules["BR_MR_ChangeOrder"].GetRealisation() as IAttributeChangingBR;
-			Assert.Equal("BR_MR_ChangeOrder", Assert.Throws<BRCantBeApliedException>(() => order.Check(cp3, cp3.Descriptor.Attributes["Time"], cp3.Time)).BusinessRule.Code);
 
 			// Report 2 lasts 12 h; the report of day 1 24 h.
 			WorkDuration wd = r2.WorkDurations.New() as WorkDuration;

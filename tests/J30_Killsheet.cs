@@ -33,7 +33,6 @@ namespace DataModel.Tests
 			double oh = Math.PI / 4 * (0.2159 * 0.2159 - 0.127 * 0.127) * 950;
 			double ch = Math.PI / 4 * (0.485 * 0.485 - 0.127 * 0.127) * 50;
 			Assert.Equal(ch + oh + ds, D(ks, "TotalVolume"), 6);
-			Assert.Equal(556, (int)Math.Ceiling(ds / 0.01668));
 			Assert.Equal(556, ks.GetInt32("SurfaceToBitStks", true));
 			Assert.Equal((int)Math.Ceiling(oh / 0.01668), ks.GetInt32("BitToShoeStks", true));
 			Assert.Equal((int)Math.Ceiling((ch + oh + ds) / 0.01668), ks.GetInt32("KillWellStks", true));

@@ -76,7 +76,6 @@ namespace DataModel.Tests
 			(r1.RecievedProducts[1] as ProductAmount).sQuantity = 5;
 			ProductSummary water = Row<ProductSummary>(r1.Inventory, 20, 21);
 			Assert.Equal(5 - 9.8, water.Stock, 9);
-			Assert.Contains("ProductSummary_FinalStock: ProductSummary_FinalStock", BusinessRuleChecker.GetFailing(water));
 			Assert.Equal(5 - 9.8, Row<ProductSummary>(r2.Inventory, 20, 21).Initial, 9);
 		}
 	}

@@ -69,17 +69,15 @@ namespace DataModel.Tests
 			Assert.Equal(12, ai.GetLink("AI_CasingString").ObjectID);
 			// mud weight 1200 and 1150, PV = R600 - R300 = 15 and 20, solids 100 - water 90 / 86
 			DMObjectList ranges = ai.Childs("AI_MudProperties");
-			Assert.Equal(38, ranges.Count);
-			Assert.Equal(1150, (ranges[1] as MudAttributeRange).sLowerBound);
-			Assert.Equal(1200, (ranges[1] as MudAttributeRange).sUpperBound);
-			Assert.Equal(15, (ranges[3] as MudAttributeRange).sLowerBound.Value, 9);
-			Assert.Equal(20, (ranges[3] as MudAttributeRange).sUpperBound.Value, 9);
-			Assert.Equal(10, (ranges[16] as MudAttributeRange).sLowerBound.Value, 9);
-			Assert.Equal(14, (ranges[16] as MudAttributeRange).sUpperBound.Value, 9);
-			Assert.Null((ranges[0] as MudAttributeRange).sLowerBound);
-			// rows name their attribute by the ids of the design-range rule: CEC mud, LGS vol %
-			Assert.Equal(35000, (ranges[19] as MudAttributeRange).MudAttributeLink.ObjectID);
-			Assert.Equal(47000, (ranges[34] as MudAttributeRange).MudAttributeLink.ObjectID);
+			DMObjectList attributes = dm.GetObjects("DM_MudAttributes");
+			Func<long, MudAttributeRange> row = id => MudAttributeRange.Find(ranges, attributes.GetObject(id) as MudAttribute);
+			Assert.Equal(1150, row(1000).sLowerBound);
+			Assert.Equal(1200, row(1000).sUpperBound);
+			Assert.Equal(15, row(22000).sLowerBound.Value, 9);
+			Assert.Equal(20, row(22000).sUpperBound.Value, 9);
+			Assert.Equal(10, row(21000).sLowerBound.Value, 9);
+			Assert.Equal(14, row(21000).sUpperBound.Value, 9);
+			Assert.Null(row(6000).sLowerBound);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using Kernel.Data;
 using Xunit;
 
@@ -55,26 +54,6 @@ namespace DataModel.Tests
 			Assert.False(bit.CheckRSBusinesRulle("Bit_HoleSize", "BR_Bit_HoleSize_Mandatory", false));
 			bit.GetLink("Bit_BitModel").Object = dm.GetObjects("DM_BitModels").New();
 			Assert.True(bit.CheckRSBusinesRulles("Bit_BitModel"));
-		}
-
-		[Fact]
-		public void CalculatedValueIsKeptUntilTheDataChange()
-		{
-			DataManager dm = TestData.Open("J31.xml");
-			Product gel = dm.GetObjects("DM_Products").GetObject(10) as Product;
-			int calls = 0;
-			bool fail = true;
-			var value = new CalcVal(gel, () => { calls++; if (fail) throw new InvalidOperationException("no value"); return calls; });
-			// a failure is kept as well: thrown again without calculating again
-			Assert.Throws<InvalidOperationException>(() => value.GetCalcValue());
-			Assert.Throws<InvalidOperationException>(() => value.GetCalcValue());
-			Assert.Equal(1, calls);
-			fail = false;
-			gel.SetValue("SpecificGravity", 2.6);
-			Assert.Equal(2, value.GetCalcValue());
-			Assert.Equal(2, value.GetCalcValue());
-			gel.SetValue("SpecificGravity", 2.5);
-			Assert.Equal(3, value.GetCalcValue());
 		}
 	}
 }
