@@ -11,10 +11,10 @@ namespace DataModel.Tests
 	/// </summary>
 	public class J23_WellSections
 	{
-		static readonly double R = 1000 / (Math.PI / 6);
-		static double Tvd(double aDeg) { return 1000 + R * Math.Sin(aDeg * Math.PI / 180); }
+		internal static readonly double R = 1000 / (Math.PI / 6);
+		internal static double Tvd(double aDeg) { return 1000 + R * Math.Sin(aDeg * Math.PI / 180); }
 
-		static AWD OpenAWD(out DataManager aDM)
+		internal static AWD OpenAWD(out DataManager aDM)
 		{
 			aDM = TestData.Open("J23_well.xml");
 			return (aDM.GetObjects("DM_Wells")[0] as Well).AWD;

@@ -1,6 +1,7 @@
 using System;
 using Kernel.Data;
 using Xunit;
+using static DataModel.Tests.J23_WellSections;
 
 namespace DataModel.Tests
 {
@@ -10,15 +11,6 @@ namespace DataModel.Tests
 	/// </summary>
 	public class J24_RigActivities
 	{
-		static readonly double R = 1000 / (Math.PI / 6);
-		static double Tvd(double aDeg) { return 1000 + R * Math.Sin(aDeg * Math.PI / 180); }
-
-		static AWD OpenAWD(out DataManager aDM)
-		{
-			aDM = TestData.Open("J23_well.xml");
-			return (aDM.GetObjects("DM_Wells")[0] as Well).AWD;
-		}
-
 		static RigActivity RA(AWD aAWD, int aIndex) { return aAWD.RigActivities[aIndex] as RigActivity; }
 
 		[Fact]
