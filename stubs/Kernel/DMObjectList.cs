@@ -186,7 +186,6 @@ namespace Kernel.Data
 			if (fCalculating)
 				return;
 			fCalculating = true;
-			DataManager.CalculatingLists++;
 			try
 			{
 				if (aForce || Recalculate())
@@ -209,7 +208,6 @@ namespace Kernel.Data
 			{
 				fStamp = DataManager.LastDataModification;
 				fCalculating = false;
-				DataManager.CalculatingLists--;
 			}
 		}
 

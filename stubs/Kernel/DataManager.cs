@@ -40,12 +40,11 @@ namespace Kernel.Data
 		public DataModelDescription DataModel { get; }
 		public int LastModification { get; private set; }
 		/// <summary>
-		/// Grows only with changes made outside the calculation of a calculated list: the rows a
-		/// calculation writes are its result, not a change of the data it is worked out from, so
-		/// calculated lists compare against this stamp (attribute caches keep LastModification).
+		/// Grows only with changes of the data, not of calculation results (objects held in calculated
+		/// lists, see DMObject.IsCalculated): calculated lists compare against this stamp (attribute
+		/// caches keep LastModification).
 		/// </summary>
 		internal int LastDataModification { get; private set; }
-		internal int CalculatingLists;
 		public ModificationList Modifications { get; }
 		public DataSourceInfo DataSource { get; } = new DataSourceInfo();
 
@@ -276,8 +275,7 @@ namespace Kernel.Data
 			LastModification++;
 			if (aCalculated)
 				return;
-			if (CalculatingLists == 0)
-				LastDataModification++;
+			LastDataModification++;
 			if (!fLoading)
 				Modifications.Add(aUndo);
 		}
