@@ -81,7 +81,7 @@ namespace Kernel.Data
 		/// <summary>The link's own filter, then the link owner and each of its owners up the chain may refuse.</summary>
 		public bool CanBeUsed(DMObject aObject)
 		{
-			if (!aObject.Descriptor.IsKindOf(Descriptor.Target) || !InternalCanBeUsed(aObject))
+			if (aObject.Descriptor != Descriptor.Target || !InternalCanBeUsed(aObject))
 				return false;
 			for (DMObject o = Owner; o != null; o = o.Owner)
 				if (!o.InternalCanBeUsedBy(this, aObject))

@@ -75,7 +75,7 @@ namespace Kernel.Data
 		public DMObject GetParent(string aEntityCode)
 		{
 			for (DMObject o = Owner; o != null; o = o.Owner)
-				if (o.Descriptor.IsKindOf(DataManager.DataModel.GetEntity(aEntityCode)))
+				if (o.Descriptor.Code == aEntityCode)
 					return o;
 			return null;
 		}
@@ -289,7 +289,7 @@ namespace Kernel.Data
 		{
 			foreach (Attribute a in Descriptor.Attributes)
 				if (a.DefaultValue != null && !a.Calculated)
-					fValues[a.Index] = Coerce(a, a.DefaultValue);
+					LoadValue(a, a.DefaultValue);
 		}
 
 		internal void LoadValue(Attribute aAttribute, object aValue)

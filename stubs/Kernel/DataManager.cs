@@ -57,33 +57,13 @@ namespace Kernel.Data
 
 		void LoadMetadata(XElement aRoot)
 		{
-			var parents = new Dictionary<Entity, string>();
 			foreach (XElement e in aRoot.Descendants("Entity"))
 			{
 				var entity = new Entity { Code = Attr(e, "Code"), Name = Attr(e, "Name", Attr(e, "Code")), DataManager = this };
 				DataModel.Entities.Add(entity.Code, entity);
 				if (Attr(e, "Key") != null)
 					entity.Key = Attr(e, "Key").Split(',');
-				if (Attr(e, "Parent") != null)
-					parents[entity] = Attr(e, "Parent");
-			}
-			// Attributes: a child entity holds its parent's attributes first.
-			var done = new HashSet<Entity>();
-			Action<Entity> fill = null;
-			fill = entity =>
-			{
-				if (!done.Add(entity))
-					return;
-				string parent;
-				if (parents.TryGetValue(entity, out parent))
-				{
-					entity.Parent = DataModel.GetEntity(parent);
-					fill(entity.Parent);
-					foreach (Attribute a in entity.Parent.Attributes)
-						entity.Attributes.Add(new Attribute { Code = a.Code, Name = a.Name, Type = a.Type, Calculated = a.Calculated, DomainID = a.DomainID, ValueList = a.ValueList, DefaultValue = a.DefaultValue, Entity = entity });
-				}
-				XElement xe = aRoot.Descendants("Entity").First(x => Attr(x, "Code") == entity.Code);
-				foreach (XElement xa in xe.Elements("Attribute"))
+				foreach (XElement xa in e.Elements("Attribute"))
 				{
 					var a = new Attribute
 					{
@@ -99,9 +79,7 @@ namespace Kernel.Data
 					if (entity.Attributes.Find(a.Code) == null)
 						entity.Attributes.Add(a);
 				}
-			};
-			foreach (Entity entity in DataModel.Entities.Values.ToList())
-				fill(entity);
+			}
 
 			foreach (XElement r in aRoot.Descendants("RelationShip"))
 				AddRelationShip(r, Attr(r, "Kind", "link") == "link" ? RelationShipKind.Link
@@ -184,13 +162,6 @@ namespace Kernel.Data
 		#endregion
 
 		#region Objects and lists
-		static Entity Root(Entity e)
-		{
-			while (e.Parent != null)
-				e = e.Parent;
-			return e;
-		}
-
 		/// <summary>The top-level list of the metadata with this code.</summary>
 		public DMObjectList GetObjects(string aCode)
 		{
@@ -238,14 +209,13 @@ namespace Kernel.Data
 			{
 				DMObject.PendingEntity = null;
 			}
-			Entity root = Root(aEntity);
 			long max;
-			fMaxID.TryGetValue(root, out max);
+			fMaxID.TryGetValue(aEntity, out max);
 			o.ID = aID ?? max + 1;
-			fMaxID[root] = Math.Max(max, o.ID);
+			fMaxID[aEntity] = Math.Max(max, o.ID);
 			List<DMObject> all;
-			if (!fObjects.TryGetValue(root, out all))
-				fObjects[root] = all = new List<DMObject>();
+			if (!fObjects.TryGetValue(aEntity, out all))
+				fObjects[aEntity] = all = new List<DMObject>();
 			all.Add(o);
 			aList.Insert(aIndex, o);
 			return o;
@@ -254,9 +224,9 @@ namespace Kernel.Data
 		public DMObject FindObject(Entity aEntity, long aID)
 		{
 			List<DMObject> all;
-			if (!fObjects.TryGetValue(Root(aEntity), out all))
+			if (!fObjects.TryGetValue(aEntity, out all))
 				return null;
-			return all.Find(o => o.ID == aID && o.Status != eObjectStatus.Deleted && o.Descriptor.IsKindOf(aEntity));
+			return all.Find(o => o.ID == aID && o.Status != eObjectStatus.Deleted);
 		}
 
 		/// <summary>Every live object of the entity, wherever it is held.</summary>
@@ -264,8 +234,8 @@ namespace Kernel.Data
 		{
 			var result = new DMObjectList(this, null, null);
 			List<DMObject> all;
-			if (fObjects.TryGetValue(Root(aEntity), out all))
-				result.Items.AddRange(all.Where(o => o.Status != eObjectStatus.Deleted && o.Descriptor.IsKindOf(aEntity)));
+			if (fObjects.TryGetValue(aEntity, out all))
+				result.Items.AddRange(all.Where(o => o.Status != eObjectStatus.Deleted));
 			return result;
 		}
 

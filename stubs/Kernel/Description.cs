@@ -149,7 +149,6 @@ namespace Kernel.Description
 	public class Entity : CustomDescription
 	{
 		public DataManager DataManager { get; internal set; }
-		public Entity Parent { get; internal set; }
 		public string[] Key { get; internal set; }
 		public AttributeCollection Attributes { get; } = new AttributeCollection();
 		public AttachedBusinessRules AttachedBusinessRules { get; } = new AttachedBusinessRules();
@@ -166,31 +165,13 @@ namespace Kernel.Description
 
 		public RelationShip FindRS(string aCode)
 		{
-			for (Entity e = this; e != null; e = e.Parent)
-			{
-				RelationShip rs = e.RelationShips.Find(x => x.Code == aCode);
-				if (rs != null)
-					return rs;
-			}
-			return null;
+			return RelationShips.Find(x => x.Code == aCode);
 		}
 
+		/// <summary>The entity's relationships in metadata order.</summary>
 		public IEnumerable<RelationShip> AllRelationShips()
 		{
-			var chain = new List<Entity>();
-			for (Entity e = this; e != null; e = e.Parent)
-				chain.Insert(0, e);
-			foreach (Entity e in chain)
-				foreach (RelationShip rs in e.RelationShips)
-					yield return rs;
-		}
-
-		public bool IsKindOf(Entity aEntity)
-		{
-			for (Entity e = this; e != null; e = e.Parent)
-				if (e == aEntity)
-					return true;
-			return false;
+			return RelationShips;
 		}
 	}
 
