@@ -106,9 +106,11 @@ namespace Host
 				{
 					object v = aObject.GetValue(a, false);
 					text = v == null ? "(none)" : v is byte[] ? "(" + ((byte[])v).Length + " bytes)" : Format(v);
-					MeasureUnit mu = aObject.DataManager.GetDomainMeasureUnit(a.DomainID);
-					if (v != null && mu != null && mu.Abbreviaty != "")
-						text += " " + mu.Abbreviaty;
+					// a number is shown in the unit of the object's domain for the attribute, as GetValue converted it
+					Kernel.Description.Domain d = v is double || v is int || v is long || v is byte ? aObject.GetDomain(a) : null;
+					string mu = d == null ? "" : aObject.DataManager.GetMUAbreviation(d.ID);
+					if (mu != "")
+						text += " " + mu;
 				}
 				Console.WriteLine(aIndent + "  " + a.Code + (a.Calculated ? " := " : " = ") + text);
 			}
