@@ -280,8 +280,7 @@ namespace Kernel.Data
 				Domain data = GetDomain(aID);
 				if (data == null)
 					return null;
-				Measure m = data.Measure;
-				d = new Description.Domain { ID = aID, Code = data.GetAsString("Code"), Name = data.GetAsString("Name"), MeasureID = m == null ? 0 : m.ID };
+				d = new Description.Domain { ID = aID, Code = data.GetAsString("Code"), Name = data.GetAsString("Name") };
 				fDomains[aID] = d;
 			}
 			return d;
@@ -294,11 +293,6 @@ namespace Kernel.Data
 				return null;
 			MeasureUnit mu = UnitSystem == null ? null : UnitSystem.GetMeasureUnit(aDomain);
 			return mu ?? GetSourceUnit(aDomain);
-		}
-
-		internal MeasureUnit GetDomainMeasureUnit(Description.Domain aDomain)
-		{
-			return aDomain == null ? null : GetDomainMeasureUnit(aDomain.ID);
 		}
 
 		/// <summary>The unit that source values of the domain are in.</summary>

@@ -18,7 +18,6 @@ namespace Kernel.Description
 	public class Domain : CustomDescription
 	{
 		public long ID { get; internal set; }
-		public long MeasureID { get; internal set; }
 	}
 
 	public class Attribute : CustomDescription

@@ -36,7 +36,6 @@ namespace Kernel.Data
 
 		/// <summary>The unit that source values of this domain are in.</summary>
 		public MeasureUnit SourceUnit { get { return GetLink("Domain_MeasureUnit").Object as MeasureUnit; } }
-		public Measure Measure { get { return SourceUnit == null ? null : SourceUnit.Owner as Measure; } }
 
 		/// <summary>The description of this domain, as attributes name it.</summary>
 		public Description.Domain _Domain { get { return DataManager.GetDescriptionDomain(ID); } }
