@@ -25,6 +25,11 @@ namespace DataModel.Tests
 			a.Active = false;
 			Assert.Null(well.DWD.ActiveDraft);
 			Assert.Null(well.AWD.ProgramData);
+			// a new draft starts inactive, standard and costed automatically
+			WellDraft c = (WellDraft)well.DWD.WellDrafts.New();
+			Assert.Null(WellDraft.FindActive(well.DWD.WellDrafts));
+			DesignInterval di = (DesignInterval)c.DesignIntervals.New();
+			Assert.Equal(0, ((CostOption)Assert.Single(di.CostOptions)).GetDouble("Cost"));
 
 			// the calculation date keeps the day only
 			a.CalculationDate = new DateTime(2024, 5, 6, 14, 30, 0);

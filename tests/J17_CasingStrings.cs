@@ -55,6 +55,7 @@ namespace DataModel.Tests
 			Assert.Equal(new[] { "BR_PipesSection_IsUsedInColumn" }, Failing(ps));
 			Assert.Equal("Not specified sections of casing string", di3.CasingString["ODm"]);
 			ps.Pipe = (Pipe)dm.GetObjects("DM_Pipes").GetObject(2);
+			Assert.Equal("", ps["Name"]);
 			Assert.Equal(new[] { "BR_CasingString_ShoeMD_CanBeAchieved" }, Failing(di3.CasingString));
 			ps.Pipe = (Pipe)dm.GetObjects("DM_Pipes").GetObject(1);
 			// (with an OD that fails its own rules the shoe is not checked against the bore)
@@ -67,7 +68,7 @@ namespace DataModel.Tests
 			CasingString liner = Interval(TestData.Open("J12.xml"), 1).CasingString;
 			Assert.Empty(Failing(liner));
 			liner.sMDTop = 115;
-			Assert.Equal(new[] { "BR_LinerCasingString_TopMD_NotLessThanBopStackBottom" }, Failing(liner));
+			Assert.StartsWith("BR_LinerCasingString_TopMD_NotLessThanBopStackBottom: Liner must be installed below the BOP stack", Assert.Single(BusinessRuleChecker.GetFailing(liner)));
 			liner.sMDTop = 120;
 			Assert.Empty(Failing(liner));
 		}

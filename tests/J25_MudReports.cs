@@ -48,6 +48,10 @@ namespace DataModel.Tests
 			DMObjectList staff = dm.GetObjects("DM_Organizations")[0].Childs("Organization_Employees");
 			last.MudEngineer = staff[0] as Employee;
 			last.SndMudEngineer = staff[1] as Employee;
+			// clearing the first engineer, or choosing one again, keeps a valid second one
+			last.MudEngineer = null;
+			last.MudEngineer = staff[0] as Employee;
+			Assert.Same(staff[1], last.SndMudEngineer);
 			last.TechnicalRepresentative = staff[2] as Employee;
 			Assert.Throws<ObjectCustomException>(() => last.TechnicalRepresentative = staff[0] as Employee);
 			Assert.Equal(2, last.MudEngineerLink.GetVariants().Count);

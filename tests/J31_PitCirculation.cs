@@ -121,6 +121,8 @@ namespace DataModel.Tests
 			// P2 10 m3: active capacity 50 < 50.4 after the chemicals; report 2 inherits the error
 			check(dm => (rigPits[1] as Pit).sCapacity = 10, 1, "As a result of the volume of mud exceeds the capacity of active circulation system");
 			check(dm => (rigPits[2] as Pit).sCapacity = 15, 0, "Volume of mud inside R1 exceeds its capacity");
+			// H1 filled to its 2.3 m3 with 0.2 of bentonite and 2.1 of water (2.3000000000000003) passes
+			check(dm => { (rigPits[3] as Pit).sCapacity = 2.3; ((Detail(dm, 0, 5) as MAFluidPreparation).Fluids[0] as DMObject).SetValue("Quantity", 2.1, true); }, 0, "");
 			check(dm => (Detail(dm, 0, 3) as MAFluidTransfere).sVolume = 25, 0, "Volume of the mud in the tank is less than subtracted");
 			check(dm => (Detail(dm, 1, 5) as MAFluidLosses).sPitCleaning = 100, 1, "Evaporation exceeds the total amount of water");
 			check(dm => (Detail(dm, 0, 4) as MAPitStatusChange).Pit = rigPits[2] as Pit, 0, "Impossable to set status Nonactive for pit with volume greater than 0.0");

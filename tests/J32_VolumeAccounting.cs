@@ -38,7 +38,7 @@ namespace DataModel.Tests
 			Assert.Equal(10 + 3, va.sTotalAdded, 9);
 			Assert.Equal(13 + 65.36 + 1, va.sTotalHandled, 9);
 			Assert.Equal(4 + 5 + 1 + 1, va.sTotalLoss, 9);
-			Assert.Equal(2, va.GetLosses(), 9);
+			Assert.Equal(2, va.sLosses, 9);
 			Assert.Equal(68.36, (double)va.GetFinalVolume(), 9);
 			Assert.Equal(r2.CirculationSystem.sTotalCirculationVolume, (double)va.GetFinalVolume(), 9);
 

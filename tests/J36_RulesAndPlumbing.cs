@@ -14,7 +14,7 @@ namespace DataModel.Tests
 			// entity rule: stock may not go negative (5 m3 water received, 9.8 used)
 			(r1.RecievedProducts[1] as ProductAmount).sQuantity = 5;
 			ProductSummary water = ProductPackagePair.Find(r1.Inventory, 20, 21) as ProductSummary;
-			Assert.Equal("ProductSummary_FinalStock", Assert.Throws<ObjectValueCustomException>(() => water.CheckBusinesRulles()).Message);
+			Assert.Equal("Final stock of a product must not be negative", Assert.Throws<ObjectValueCustomException>(() => water.CheckBusinesRulles()).Message);
 			Assert.Throws<ObjectValueCustomException>(() => water.CheckBusinesRulle("ProductSummary_FinalStock"));
 			(ProductPackagePair.Find(r1.Inventory, 10, 11) as ProductSummary).CheckBusinesRulles();
 

@@ -203,7 +203,7 @@ namespace DataModel.CalcLists
 				if (aCS.ActiveSytem.Volume > aCS.ActiveSytem.Capacity)
 					throw new ObjectCustomException(Owner.MudOperations[i], "As a result of the volume of mud exceeds the capacity of active circulation system");
 				foreach(Pit p in aCS.Pits)
-					if (p.Capacity < p.Volume)
+					if (p.Volume - p.Capacity > 1e-9)	// a pit filled to its capacity passes despite rounding
 						throw new ObjectCustomException(Owner.MudOperations[i], string.Format("Volume of mud inside {0} exceeds its capacity", p.Name));
 			}
 		}

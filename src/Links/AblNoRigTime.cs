@@ -248,7 +248,7 @@ namespace DataModel.Links
 		/// </summary>
 		protected override void OnLinkChanged( DMObject aOldValue )
 		{
-			if ( !Owner.GetLink( "MR_SndMudEngineer" ).CanBeUsed( Object ) )
+			if ( !Owner.GetLink( "MR_SndMudEngineer" ).CanBeUsed( Owner.GetLink( "MR_SndMudEngineer" ).Object ) )
 				Owner.GetLink( "MR_SndMudEngineer" ).Object = null;
 		}
 

@@ -78,9 +78,11 @@ namespace Kernel.Data
 
 		protected virtual bool InternalCanBeUsed(DMObject aObject) { return true; }
 
-		/// <summary>The link's own filter, then the link owner and each of its owners up the chain may refuse.</summary>
+		/// <summary>An empty value can always be used; else the link's own filter, then the link owner and each of its owners up the chain may refuse.</summary>
 		public bool CanBeUsed(DMObject aObject)
 		{
+			if (aObject == null)
+				return true;
 			if (aObject.Descriptor != Descriptor.Target || !InternalCanBeUsed(aObject))
 				return false;
 			for (DMObject o = Owner; o != null; o = o.Owner)

@@ -243,9 +243,10 @@ namespace Kernel.Data
 			return v is IFormattable ? ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture) : v.ToString();
 		}
 
+		/// <summary>The display text of the attribute's value (an item of its value list).</summary>
 		public string GetLabel(string aCode)
 		{
-			return Attr(aCode).GetNameWithMU(DataManager);
+			return GetAsString(aCode);
 		}
 
 		public System.Drawing.Image GetImage(string aCode)
