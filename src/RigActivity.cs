@@ -166,10 +166,10 @@ namespace DataModel
         //Общий код для Activity
         protected override void CopyComplite(DMObject aSource)
         {
-            // The copy starts one hour after the last activity in the list and keeps the source's
-            // duration: last start 08:00 and a 6.5 h source give 09:00 to 15:30. The source must
-            // have an EndDate.
-            StartDate = ((RigActivity)this.List.Last).StartDate.AddHours(1);
+            // The copy starts one hour after the end of the last activity in the list and keeps the
+            // source's duration: last end 08:00 and a 6.5 h source give 09:00 to 15:30. The source
+            // must have an EndDate.
+            StartDate = ((RigActivity)this.List.Last).EndDate.Value.AddHours(1);
 
             EndDate = StartDate.AddHours((((RigActivity)aSource).EndDate.Value - ((RigActivity)aSource).StartDate).TotalHours);
         }

@@ -53,6 +53,7 @@ namespace DataModel.Tests
 			lube.SpecificGravity = 0;
 			Assert.Equal("SpecificGravity of product 'Lubricant' should be greater than zero", lube["Density"]);
 			Assert.Throws<ObjectCustomException>(() => barite.ProductType = (ProductType)dm.GetObjects("DM_ProductTypes").GetObject(2000));
+			Assert.True(barite.IsDry);
 		}
 	}
 }

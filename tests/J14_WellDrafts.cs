@@ -28,6 +28,11 @@ namespace DataModel.Tests
 			// a new draft starts inactive, standard and costed automatically
 			WellDraft c = (WellDraft)well.DWD.WellDrafts.New();
 			Assert.Null(WellDraft.FindActive(well.DWD.WellDrafts));
+			// without a cost system a new interval cannot be filled, and none is left behind
+			c.SetValue("CostSystem", null);
+			Assert.Throws<InvalidOperationException>(() => c.DesignIntervals.New());
+			Assert.Empty(c.DesignIntervals);
+			c.SetValue("CostSystem", DMConstants.cs_Standart);
 			DesignInterval di = (DesignInterval)c.DesignIntervals.New();
 			Assert.Equal(0, ((CostOption)Assert.Single(di.CostOptions)).GetDouble("Cost"));
 

@@ -77,6 +77,12 @@ namespace DataModel.Tests
 			Assert.Equal("", fm["FinalDensity"]);
 			fm.sOilRatio = 50;
 			Assert.Equal("FluidMixing_BaseOil is not specified", fm["FinalDensity"]);
+
+			// a new mixing starts with one weighting-material row
+			CostOption option = fm.Owner as CostOption;
+			option.DeleteFluidMixing();
+			option.AddFluidMixing();
+			Assert.Single(option.FluidMixing.Childs("FluidMixing_WeightingMaterial"));
 		}
 	}
 }

@@ -66,6 +66,11 @@ namespace DataModel.Tests
 			Assert.EndsWith("'Water' should be not less than zero", fm["FinalVolume"]);
 			fm.sInitialVolume = -1;
 			Assert.EndsWith("should be not less than zero", fm["FinalVolume"]);
+
+			// a new maintenance starts with one weighting-material row
+			option.DeleteFluidMaintenance();
+			option.AddFluidMaintenance();
+			Assert.Single(option.FluidMaintenance.Childs("FluidMaintenance_WeightingMaterial"));
 		}
 	}
 }

@@ -47,8 +47,15 @@ namespace DataModel.Tests
 			Assert.Contains("only after the last one has ended", e.Message);
 			Assert.Equal(5, awd.RigActivities.Count);
 			Assert.Equal(count, dm.Modifications.Count);
+			// an open last activity is the normal state while drilling, no failure of the well
+			Assert.Equal("", Failing(awd));
 
 			RA(awd, 4).EndDate = new DateTime(2024, 1, 9);
+			// the host's Copy of the 18 h casing run starts an hour after the last end
+			RigActivity copy = (RigActivity)awd.RigActivities.Copy(RA(awd, 1));
+			Assert.Equal(new DateTime(2024, 1, 9, 1, 0, 0), copy.StartDate);
+			Assert.Equal(new DateTime(2024, 1, 9, 19, 0, 0), copy.EndDate);
+			Assert.Same(copy, awd.RigActivities.Last);
 			RigActivity run = RigActivity.NewBitRun(dm, awd);
 			Assert.True(run.IsBitRun);
 			Assert.NotNull(run.BitRun.Bit);

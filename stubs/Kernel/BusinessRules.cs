@@ -95,6 +95,8 @@ namespace Kernel.Data
 				foreach (AttachedBusinessRule abr in rs.AttachedBusinessRules)
 					Run(abr.BusinessRule, result, r =>
 					{
+						if (abr.OnAdd)
+							return;
 						object source = rs.IsLink ? (object)aObject.GetLink(rs) : aObject.Childs(rs.Code);
 						if (!r.Check(abr.BusinessRule, source))
 							result.Add(abr.BusinessRule.Code + ": " + r.GetMessage(abr.BusinessRule, source));

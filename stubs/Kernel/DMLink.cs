@@ -43,10 +43,20 @@ namespace Kernel.Data
 					return;
 				if (value != null && !CanBeUsed(value))
 					throw new ObjectCustomException(Owner, "'" + value + "' cannot be used for " + Descriptor.Name);
+				int mark = Owner.DataManager.Modifications.Count;
 				fObject = value;
 				fPendingID = null;
 				Owner.DataManager.Modified(() => fObject = old, Owner.IsCalculated);
-				OnLinkChanged(old);
+				try
+				{
+					OnLinkChanged(old);
+				}
+				catch
+				{
+					// a change that its own reaction refuses is undone with what the reaction did
+					Owner.DataManager.Modifications.UndoTo(mark);
+					throw;
+				}
 			}
 		}
 

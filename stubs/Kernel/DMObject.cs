@@ -39,6 +39,10 @@ namespace Kernel.Data
 		readonly bool[] fCalculating;
 		readonly Dictionary<string, DMObjectList> fChilds = new Dictionary<string, DMObjectList>();
 		readonly Dictionary<string, DMLink> fLinks = new Dictionary<string, DMLink>();
+		/// <summary>InternalFillNew is running: filling a new object runs no value-change reaction.</summary>
+		bool fFilling;
+		/// <summary>The host's Copy is filling and settling this copy: no attribute-changing rules.</summary>
+		internal bool Copying;
 
 		public DMObject(DMObjectList aList)
 		{
@@ -268,6 +272,8 @@ namespace Kernel.Data
 				return;
 			foreach (AttachedBusinessRule abr in attr.AttachedBusinessRules)
 			{
+				if (Copying)
+					break;
 				IAttributeChangingBR br = abr.BusinessRule.GetRealisation() as IAttributeChangingBR;
 				if (br != null && !br.Check(this, attr, v))
 					throw new ObjectValueCustomException(this, aCode, abr.BusinessRule.GetRealisation().GetMessage(abr.BusinessRule, this));
@@ -282,7 +288,8 @@ namespace Kernel.Data
 				return;
 			fValues[aAttribute.Index] = aValue;
 			DataManager.Modified(() => fValues[aAttribute.Index] = old, IsCalculated);
-			OnValueChange(aAttribute, old);
+			if (!fFilling)
+				OnValueChange(aAttribute, old);
 		}
 
 		/// <summary>Gives a new object the Default values of the metadata.</summary>
@@ -502,7 +509,12 @@ namespace Kernel.Data
 
 		protected virtual void InternalFillNew() { }
 		protected virtual void InternalFillNewChild(DMObject aChild) { }
-		internal void FillNew() { InternalFillNew(); }
+		internal void FillNew()
+		{
+			fFilling = true;
+			try { InternalFillNew(); }
+			finally { fFilling = false; }
+		}
 		internal void FillNewChild(DMObject aChild) { InternalFillNewChild(aChild); }
 
 		/// <summary>Makes the one object of each single child list (RelationShip Single="true") that is still empty.</summary>

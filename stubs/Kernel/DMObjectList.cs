@@ -59,6 +59,36 @@ namespace Kernel.Data
 		/// </summary>
 		public DMObject New(int aIndex)
 		{
+			return Add(aIndex, Descriptor.Target, o =>
+			{
+				o.SetDefaults();
+				o.NewSingleChilds();
+				o.FillNew();
+				if (Owner != null)
+					Owner.FillNewChild(o);
+			});
+		}
+
+		/// <summary>
+		/// The host's Copy: a copy of aSource added at the end of the list. The copy takes the
+		/// source's values and is settled by its CopyComplite before it joins the list, so the list's
+		/// Last is still the object before it; a copy is no edit, so no attribute-changing rules apply.
+		/// </summary>
+		public DMObject Copy(DMObject aSource)
+		{
+			DMObject copy = Add(-1, aSource.Descriptor, o =>
+			{
+				o.Copying = true;
+				try { aSource.CopyTo(o); }
+				finally { o.Copying = false; }
+			});
+			Insert(Items.Count, copy);
+			return copy;
+		}
+
+		/// <summary>Makes an object at aIndex (-1: outside the list) and fills it; a failing fill leaves nothing.</summary>
+		DMObject Add(int aIndex, Entity aEntity, Action<DMObject> aFill)
+		{
 			if (Descriptor != null)
 				foreach (AttachedBusinessRule abr in Descriptor.AttachedBusinessRules)
 				{
@@ -66,13 +96,20 @@ namespace Kernel.Data
 					if (!(r is IAttributeChangingBR) && !r.Check(abr.BusinessRule, this))
 						throw new ObjectListCustomException(this, r.GetMessage(abr.BusinessRule, this));
 				}
-			DMObject o = DataManager.CreateObject(this, Descriptor.Target, aIndex, null);
+			int mark = DataManager.Modifications.Count;
+			DMObject o = DataManager.CreateObject(this, aEntity, aIndex, null);
 			o.Status = eObjectStatus.New;
-			o.SetDefaults();
-			o.NewSingleChilds();
-			o.FillNew();
-			if (Owner != null)
-				Owner.FillNewChild(o);
+			try
+			{
+				aFill(o);
+			}
+			catch
+			{
+				DataManager.Modifications.UndoTo(mark);
+				Items.Remove(o);
+				o.Status = eObjectStatus.Deleted;
+				throw;
+			}
 			return o;
 		}
 

@@ -93,7 +93,7 @@ namespace Kernel.Data
 				DataModel.BusinessRules.Items[br.Code] = br;
 				foreach (XElement at in b.Elements("Attach"))
 				{
-					var abr = new AttachedBusinessRule { BusinessRule = br, OnDelete = Attr(at, "Event") == "Delete" };
+					var abr = new AttachedBusinessRule { BusinessRule = br, OnDelete = Attr(at, "Event") == "Delete", OnAdd = Attr(at, "Event") == "Add" };
 					Entity entity = DataModel.GetEntity(Attr(at, "Entity"));
 					if (Attr(at, "Attribute") != null)
 						entity.Attributes[Attr(at, "Attribute")].AttachedBusinessRules.Items.Add(abr);
@@ -217,7 +217,8 @@ namespace Kernel.Data
 			if (!fObjects.TryGetValue(aEntity, out all))
 				fObjects[aEntity] = all = new List<DMObject>();
 			all.Add(o);
-			aList.Insert(aIndex, o);
+			if (aIndex >= 0)	// -1: made outside the list (the host's Copy adds it later)
+				aList.Insert(aIndex, o);
 			return o;
 		}
 

@@ -89,6 +89,8 @@ namespace Kernel.Description
 		public BusinessRule BusinessRule { get; internal set; }
 		/// <summary>Checked when an object is deleted (metadata Event="Delete") instead of on its values.</summary>
 		public bool OnDelete { get; internal set; }
+		/// <summary>A rule of a list about adding to it (metadata Event="Add"): checked by New, not listed as a failure of the owner.</summary>
+		public bool OnAdd { get; internal set; }
 	}
 
 	public class AttachedBusinessRules : IEnumerable
