@@ -91,6 +91,11 @@ namespace DataModel.Tests
 			Assert.Equal(new double[] { 1190, 1200, 1800 }, Values(wc.HoleSections, "Bottom"));
 			Assert.Contains(wc.Details.Cast<WCDetail>(), d => d.DetailType == 6 && d.sTop == 1450 && d.sBottom == 1500);
 			Assert.Equal(new double[] { 10, 1000, 1500, 1800 }, Values(wc.Profile, "MD"));
+			// Bit run 2 underreamed to 12 1/4": the 8 1/2" bit that drilled out the plug sets the bore from 1450 m.
+			(awd.RigActivities[2] as RigActivity).BitRun.Bit.HoleSize = dm.GetObjects("DM_HoleSizes").GetObject(311) as HoleSize;
+			Assert.Equal(new double[] { 1190, 1450, 1800 }, Values(wc.HoleSections, "Bottom"));
+			Assert.Equal(new double[] { 222.4, 311.15, 215.9 }, Values(wc.HoleSections, "Diameter"));
+			Assert.Equal(Cyl(222.4, 1190) + Cyl(311.15, 260) + Cyl(215.9, 350) * 1.1, wc.sHoleVolume, 6);
 
 			// Casing cemented to bottom: the cement reaches the hole depth, 1200 m.
 			(awd.RigActivities[1] as RigActivity).RunCasing.CasingString.CementToBottom = true;

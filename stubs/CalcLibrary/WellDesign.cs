@@ -5,7 +5,8 @@
 // bore from the top down: the innermost conduit (casing, riser, BOP) where there is one,
 // otherwise the drilled hole. Cement fills the bore until a later run drills it out or a conduit
 // is set through it; the intervals stop at the first cemented or empty depth. Depths in m,
-// diameters in mm (as the callers store them).
+// diameters in mm (as the callers store them). Where cement filled a hole, the runs after it set
+// the hole size (a sidetrack's smaller bit through a plug in a larger hole).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -115,6 +116,7 @@ namespace CalcLibrary.WellDesign
 					{
 						case WCDetailType.Cement:
 							cemented = true;
+							hole = null;
 							break;
 						case WCDetailType.OpenHole:
 						case WCDetailType.OpenHoleBelowCasing:
