@@ -2,15 +2,17 @@
 // DataManager from the metadata shipped with DataModel.dll, binds the codes to DataModel.dll's
 // classes, loads the reference data and the user's data files, and shows the objects.
 //
-//   Host.exe [--list CODE]... [--call LIST:ID:Method]... data-file...
+//   Host.exe [--list CODE]... [--call LIST:ID:Method]... [--import LIST:ID file]... data-file...
 //
 // --list shows only the named top-level lists; --call runs an action method of the object with
-// that ID in that top-level list.
+// that ID in that top-level list; --import imports the objects of the file's list LIST into that
+// object's child lists, as the host's import does, and prints what matched what.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Kernel.Data;
+using Kernel.Data.Exchange;
 using Kernel.Description;
 using Attribute = Kernel.Description.Attribute;
 
@@ -35,6 +37,7 @@ namespace Host
 		{
 			var lists = new List<string>();
 			var calls = new List<string>();
+			var imports = new List<string[]>();
 			var files = new List<string>();
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -42,6 +45,8 @@ namespace Host
 					lists.Add(args[++i]);
 				else if (args[i] == "--call" && i + 1 < args.Length)
 					calls.Add(args[++i]);
+				else if (args[i] == "--import" && i + 2 < args.Length)
+					imports.Add(new[] { args[++i], args[++i] });
 				else
 					files.Add(args[i]);
 			}
@@ -49,6 +54,8 @@ namespace Host
 			try
 			{
 				dm = Open(files.ToArray());
+				foreach (string[] import in imports)
+					Import(dm, import[0], import[1]);
 			}
 			catch (Exception e)
 			{
@@ -61,6 +68,24 @@ namespace Host
 				if (lists.Count == 0 || lists.Contains(rs.Code))
 					ShowList(dm.GetObjects(rs.Code), rs.Code, "");
 			return 0;
+		}
+
+		/// <summary>Imports the objects of aFile's list LIST into the child lists of the object aTarget (LIST:ID) names, and prints what matched what.</summary>
+		public static Import Import(DataManager aDM, string aTarget, string aFile)
+		{
+			string[] p = aTarget.Split(':');
+			DMObject target = aDM.GetObjects(p[0]).GetObject(long.Parse(p[1]));
+			if (target == null)
+				throw new KeyNotFoundException("import " + aTarget + ": no such object");
+			var import = new Import();
+			foreach (DMObject o in Open(aFile).GetObjects(p[0]))
+				import.Run(o, target);
+			foreach (DMObject o in import.Imported)
+			{
+				DMObject e = import.GetMatchedObject(o);
+				Console.WriteLine("import " + o.Descriptor.Code + " #" + o.ID + " " + o + (e.Status == eObjectStatus.New ? " -> new #" : " -> #") + e.ID + " " + e);
+			}
+			return import;
 		}
 
 		static void Call(DataManager aDM, string aCall)

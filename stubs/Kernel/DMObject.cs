@@ -410,9 +410,10 @@ namespace Kernel.Data
 		/// <summary>
 		/// Copies the stored attributes and links (with aDeep also the child lists) into aTarget. An
 		/// attribute is copied as the source presents it (GetSourceValue), and a copy is no edit: no
-		/// attribute-changing rules; CopyComplite of the target settles what must differ.
+		/// attribute-changing rules; CopyComplite of the target settles what must differ. aMap, when
+		/// given, gives the object each link of the target takes for the source's.
 		/// </summary>
-		public DMObject CopyTo(DMObject aTarget, bool aDeep = true)
+		public DMObject CopyTo(DMObject aTarget, bool aDeep = true, Func<DMObject, DMObject> aMap = null)
 		{
 			foreach (Attribute a in Descriptor.Attributes)
 			{
@@ -430,7 +431,7 @@ namespace Kernel.Data
 					continue;
 				if (rs.IsLink)
 				{
-					aTarget.GetLink(rs.Code).Assign(GetLink(rs).Object);
+					aTarget.GetLink(rs.Code).Assign(aMap == null ? GetLink(rs).Object : aMap(GetLink(rs).Object));
 				}
 				else if (aDeep && rs.Kind == RelationShipKind.List)
 					Childs(rs.Code).CopyTo(aTarget.Childs(rs.Code), true);

@@ -1,7 +1,9 @@
 // Stand-in for the Kernel host framework (not available): import matching. While data is
 // imported the Kernel asks an object realising ICustomMatching whether an existing object
-// matches an imported one; Import tells which existing object an imported one was matched to.
+// matches an imported one; Import runs an import and tells which existing object an imported one
+// was matched to.
 using System.Collections.Generic;
+using Kernel.Description;
 
 namespace Kernel.Data.Exchange
 {
@@ -31,6 +33,51 @@ namespace Kernel.Data.Exchange
 		{
 			DMObject o;
 			return aObject != null && fMatched.TryGetValue(aObject, out o) ? o : null;
+		}
+
+		/// <summary>The imported objects matched or added, in that order.</summary>
+		public readonly List<DMObject> Imported = new List<DMObject>();
+
+		/// <summary>
+		/// Imports the child lists of aImported (an object of another data manager, e.g. a data file's)
+		/// into those of aExisting. In each list an object goes after the objects of the list it links
+		/// to (parents before children). An object whose class realises ICustomMatching asks the
+		/// existing objects of the list in turn: the first not matched yet that answers mrMust or mrYes
+		/// is its match; one that matches none is added as new. The one object of a single list is
+		/// only gone through. Then the matched and added objects take the imported stored values,
+		/// links mapped through the matches (a link to an object not imported ends empty).
+		/// </summary>
+		public void Run(DMObject aImported, DMObject aExisting)
+		{
+			int from = Imported.Count;
+			SetMatchedObject(aImported, aExisting);
+			MatchChilds(aImported);
+			foreach (DMObject o in Imported.GetRange(from, Imported.Count - from))
+				o.CopyTo(GetMatchedObject(o), false, GetMatchedObject);
+		}
+
+		void MatchChilds(DMObject aImported)
+		{
+			foreach (RelationShip rs in aImported.Descriptor.AllRelationShips())
+				if (rs.Kind == RelationShipKind.List)
+					foreach (DMObject o in aImported.Childs(rs.Code))
+						Match(o, GetMatchedObject(aImported).Childs(rs.Code));
+		}
+
+		void Match(DMObject aImported, DMObjectList aList)
+		{
+			if (GetMatchedObject(aImported) != null)
+				return;
+			foreach (RelationShip rs in aImported.Descriptor.AllRelationShips())
+				if (rs.IsLink && aImported.GetLink(rs).Object is DMObject p && p != aImported && p.List == aImported.List)
+					Match(p, aList);
+			var m = aImported as ICustomMatching;
+			DMObject e = aList.Descriptor.Single ? aList.First : m == null ? null
+				: aList.Items.Find(x => !fMatched.ContainsValue(x) && m.CanBeMatched(x, this) is MatchingResult.mrMust or MatchingResult.mrYes);
+			SetMatchedObject(aImported, e ?? aList.New());
+			if (!aList.Descriptor.Single)
+				Imported.Add(aImported);
+			MatchChilds(aImported);
 		}
 	}
 }
