@@ -5,35 +5,37 @@ using Xunit;
 namespace DataModel.Tests
 {
 	/// <summary>
-	/// J37: while well sections are imported, an imported original hole must match an existing
-	/// original hole, and an imported sidetrack matches an existing one only once its parent has
-	/// been matched to that one's parent.
+	/// J37: the host's import of well sections matches an imported original hole to the existing one
+	/// and an imported sidetrack to an existing one only once its parent has been matched to that
+	/// one's parent; a section that matches none is added as new, under the matched parent.
 	/// </summary>
 	public class J37_SectionMatching
 	{
 		[Fact]
-		public void SidetrackMatchesOnlyThroughItsMatchedParent()
+		public void ImportMatchesTheSectionsAndAddsTheNewSidetrack()
 		{
-			DataManager dm = TestData.Open("J37.xml");
-			DMObjectList wells = dm.GetObjects("DM_Wells");
-			DMObjectList existing = (wells[0] as Well).AWD.WellSections, imported = (wells[1] as Well).AWD.WellSections;
-			WellSection exOriginal = existing[0] as WellSection, exST = existing[1] as WellSection;
-			WellSection imOriginal = imported[0] as WellSection, imST = imported[1] as WellSection;
+			Well well = TestData.Open("J37.xml").GetObjects("DM_Wells")[0] as Well;
+			DMObjectList sections = well.AWD.WellSections;
+			DMObject original = sections[0], st1 = sections[1];
+			Import import = Host.Program.Import(well.DataManager, "DM_Wells:1", TestData.File("J37_import.xml"));
+
+			Assert.Equal(new[] { "Original", "ST1", "ST2" }, import.Imported.ConvertAll(o => o.ToString()));
+			Assert.Equal(new[] { original, st1, sections[2] }, import.Imported.ConvertAll(import.GetMatchedObject));
+			Assert.Equal(3, sections.Count);
+			Assert.Equal(1510, (st1 as WellSection).TopMD);
+			Assert.Same(st1, (sections[2] as WellSection).ParentWellSection);
+			Assert.Equal(MatchingResult.mrNo, (import.Imported[2] as WellSection).CanBeMatched(original, import));
+		}
+
+		[Fact]
+		public void DesignSidetrackProbablyMatchesUntilItsParentIsMatched()
+		{
+			DMObjectList design = (TestData.Open("J37.xml").GetObjects("DM_Wells")[0] as Well).DWD.WellDrafts[0].Childs("WellDraft_DesignWellSections");
 			var import = new Import();
-
-			Assert.Equal(MatchingResult.mrMust, imOriginal.CanBeMatched(exOriginal, import));
-			Assert.Equal(MatchingResult.mrNo, imOriginal.CanBeMatched(exST, import));
-			Assert.Equal(MatchingResult.mrNo, imST.CanBeMatched(exST, import));
-			import.SetMatchedObject(imOriginal, exOriginal);
-			Assert.Equal(MatchingResult.mrYes, imST.CanBeMatched(exST, import));
-
-			DMObjectList exDesign = (wells[0] as Well).DWD.WellDrafts[0].Childs("WellDraft_DesignWellSections");
-			DMObjectList imDesign = (wells[1] as Well).DWD.WellDrafts[0].Childs("WellDraft_DesignWellSections");
-			var designImport = new Import();
-			Assert.Equal(MatchingResult.Compliance, (imDesign[0] as DesignWellSection).CanBeMatched(exDesign[0], designImport));
-			Assert.Equal(MatchingResult.ProbablyMatches, (imDesign[1] as DesignWellSection).CanBeMatched(exDesign[1], designImport));
-			designImport.SetMatchedObject(imDesign[0], exDesign[0]);
-			Assert.Equal(MatchingResult.Match, (imDesign[1] as DesignWellSection).CanBeMatched(exDesign[1], designImport));
+			Assert.Equal(MatchingResult.Compliance, (design[0] as DesignWellSection).CanBeMatched(design[0], import));
+			Assert.Equal(MatchingResult.ProbablyMatches, (design[1] as DesignWellSection).CanBeMatched(design[1], import));
+			import.SetMatchedObject(design[0], design[0]);
+			Assert.Equal(MatchingResult.Match, (design[1] as DesignWellSection).CanBeMatched(design[1], import));
 		}
 	}
 }

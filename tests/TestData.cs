@@ -9,8 +9,13 @@ namespace DataModel.Tests
 	{
 		public static DataManager Open(params string[] aFiles)
 		{
-			string dir = Path.Combine(Path.GetDirectoryName(new Uri(typeof(TestData).Assembly.CodeBase).LocalPath), "data");
-			return Host.Program.Open(Array.ConvertAll(aFiles, f => Path.Combine(dir, f)));
+			return Host.Program.Open(Array.ConvertAll(aFiles, File));
+		}
+
+		/// <summary>The path of a data file of tests/data.</summary>
+		public static string File(string aName)
+		{
+			return Path.Combine(Path.GetDirectoryName(new Uri(typeof(TestData).Assembly.CodeBase).LocalPath), "data", aName);
 		}
 	}
 }
