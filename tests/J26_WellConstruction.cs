@@ -36,6 +36,7 @@ namespace DataModel.Tests
 			Assert.Equal(new double[] { 1190, 1200, 1700 }, Values(wc.HoleSections, "Bottom"));
 			Assert.Equal(new double[] { 222.4, 311.15, 215.9 }, Values(wc.HoleSections, "Diameter"));
 			Assert.Equal(new double[] { 1, 2, 0 }, Values(wc.HoleSections, "HSType"));
+			Assert.Equal(new[] { "Cased hole", "Open hole below casing", "Open hole" }, wc.HoleSections.Cast<DMObject>().Select(o => o.GetAsString("Name")));
 			Assert.Equal(1700, wc.sDepth);
 			Assert.Equal(1190, wc.sShoeDepth);
 			Assert.Equal(1000 + 1000 / (Math.PI / 6) * Math.Sin(21 * Math.PI / 180), wc.GetDouble("DepthTVD", true).Value, 6);

@@ -418,8 +418,9 @@ namespace Kernel.Data
 		/// <summary>
 		/// Copies the stored attributes and links (with aDeep also the child lists) into aTarget. An
 		/// attribute is copied as the source presents it (GetSourceValue), and a copy is no edit: no
-		/// attribute-changing rules; CopyComplite of the target settles what must differ. aMap, when
-		/// given, gives the object each link of the target takes for the source's.
+		/// attribute-changing rules; CopyComplite of the target settles what must differ. aMap, given
+		/// by an import, gives the object each link of the target takes for the source's; an import
+		/// is no copy, so no CopyComplite.
 		/// </summary>
 		public DMObject CopyTo(DMObject aTarget, bool aDeep = true, Func<DMObject, DMObject> aMap = null)
 		{
@@ -444,7 +445,8 @@ namespace Kernel.Data
 				else if (aDeep && rs.Kind == RelationShipKind.List)
 					Childs(rs.Code).CopyTo(aTarget.Childs(rs.Code), true);
 			}
-			aTarget.CopyComplite(this);
+			if (aMap == null)	// an import takes the values as they are; a copy is settled
+				aTarget.CopyComplite(this);
 			return aTarget;
 		}
 

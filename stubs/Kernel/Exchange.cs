@@ -45,7 +45,8 @@ namespace Kernel.Data.Exchange
 		/// existing objects of the list in turn: the first not matched yet that answers mrMust or mrYes
 		/// is its match; one that matches none is added as new. The one object of a single list is
 		/// only gone through. Then the matched and added objects take the imported stored values,
-		/// links mapped through the matches (a link to an object not imported ends empty).
+		/// links mapped through the matches (a link to an object not imported, such as reference
+		/// data, takes the existing object with its ID).
 		/// </summary>
 		public void Run(DMObject aImported, DMObject aExisting)
 		{
@@ -53,7 +54,7 @@ namespace Kernel.Data.Exchange
 			SetMatchedObject(aImported, aExisting);
 			MatchChilds(aImported);
 			foreach (DMObject o in Imported.GetRange(from, Imported.Count - from))
-				o.CopyTo(GetMatchedObject(o), false, GetMatchedObject);
+				o.CopyTo(GetMatchedObject(o), false, x => x == null ? null : GetMatchedObject(x) ?? aExisting.DataManager.FindObject(x.Descriptor, x.ID));
 		}
 
 		void MatchChilds(DMObject aImported)
