@@ -432,7 +432,7 @@ namespace Kernel.Data
 				object v;
 				try { v = GetSourceValue(a.Index, true); }
 				catch (Exception) { v = fValues[a.Index]; }
-				aTarget.Store(ta, aTarget.CalculateSource(ta, v));
+				aTarget.Store(ta, v == null ? null : aTarget.CalculateSource(ta, v));
 			}
 			foreach (RelationShip rs in Descriptor.AllRelationShips())
 			{

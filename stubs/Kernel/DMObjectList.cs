@@ -86,10 +86,17 @@ namespace Kernel.Data
 			return copy;
 		}
 
-		/// <summary>Makes an object at aIndex (-1: outside the list) and fills it; a failing fill leaves nothing.</summary>
-		DMObject Add(int aIndex, Entity aEntity, Action<DMObject> aFill)
+		/// <summary>An imported object, made as a file has it: its defaults and single child lists, with
+		/// no rules of the list and no fills of the user's New (its values come from the import).</summary>
+		internal DMObject NewImported()
 		{
-			if (Descriptor != null)
+			return Add(Items.Count, Descriptor.Target, o => { o.SetDefaults(); o.NewSingleChilds(); }, false);
+		}
+
+		/// <summary>Makes an object at aIndex (-1: outside the list) and fills it; a failing fill leaves nothing.</summary>
+		DMObject Add(int aIndex, Entity aEntity, Action<DMObject> aFill, bool aRules = true)
+		{
+			if (Descriptor != null && aRules)
 				foreach (AttachedBusinessRule abr in Descriptor.AttachedBusinessRules)
 				{
 					CustomBusinessRule r = abr.BusinessRule.GetRealisation();

@@ -43,7 +43,8 @@ namespace Kernel.Data.Exchange
 		/// into those of aExisting. In each list an object goes after the objects of the list it links
 		/// to (parents before children). An object whose class realises ICustomMatching asks the
 		/// existing objects of the list in turn: the first not matched yet that answers mrMust or mrYes
-		/// is its match; one that matches none is added as new. The one object of a single list is
+		/// is its match; any other takes the one not matched yet with its ID (the same object exported
+		/// before). One that matches none is added as new, as the file has it (NewImported). The one object of a single list is
 		/// only gone through. Then the matched and added objects take the imported stored values,
 		/// links mapped through the matches (a link to an object not imported, such as reference
 		/// data, takes the existing object with its ID).
@@ -73,9 +74,10 @@ namespace Kernel.Data.Exchange
 				if (rs.IsLink && aImported.GetLink(rs).Object is DMObject p && p != aImported && p.List == aImported.List)
 					Match(p, aList);
 			var m = aImported as ICustomMatching;
-			DMObject e = aList.Descriptor.Single ? aList.First : m == null ? null
+			DMObject e = aList.Descriptor.Single ? aList.First
+				: m == null ? aList.Items.Find(x => x.ID == aImported.ID && !fMatched.ContainsValue(x))
 				: aList.Items.Find(x => !fMatched.ContainsValue(x) && m.CanBeMatched(x, this) is MatchingResult.mrMust or MatchingResult.mrYes);
-			SetMatchedObject(aImported, e ?? aList.New());
+			SetMatchedObject(aImported, e ?? aList.NewImported());
 			if (!aList.Descriptor.Single)
 				Imported.Add(aImported);
 			MatchChilds(aImported);
