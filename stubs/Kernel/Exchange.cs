@@ -44,8 +44,8 @@ namespace Kernel.Data.Exchange
 		/// to (parents before children). An object whose class realises ICustomMatching asks the
 		/// existing objects of the list in turn: the first not matched yet that answers mrMust or mrYes
 		/// is its match; any other takes the one not matched yet with its ID (the same object exported
-		/// before). One that matches none is added as new, as the file has it (NewImported). The one object of a single list is
-		/// only gone through. Then the matched and added objects take the imported stored values,
+		/// before). One that matches none is added as new, as the file has it (NewImported). The one
+		/// object of a single list is only gone through. Then the matched and added objects take the imported stored values,
 		/// links mapped through the matches (a link to an object not imported, such as reference
 		/// data, takes the existing object with its ID).
 		/// </summary>
