@@ -75,8 +75,8 @@ namespace Kernel.Data.Exchange
 					Match(p, aList);
 			var m = aImported as ICustomMatching;
 			DMObject e = aList.Descriptor.Single ? aList.First
-				: m == null ? aList.Items.Find(x => x.ID == aImported.ID && !fMatched.ContainsValue(x))
-				: aList.Items.Find(x => !fMatched.ContainsValue(x) && m.CanBeMatched(x, this) is MatchingResult.mrMust or MatchingResult.mrYes);
+				: aList.Items.Find(x => !fMatched.ContainsValue(x)
+					&& (m == null ? x.ID == aImported.ID : m.CanBeMatched(x, this) is MatchingResult.mrMust or MatchingResult.mrYes));
 			SetMatchedObject(aImported, e ?? aList.NewImported());
 			if (!aList.Descriptor.Single)
 				Imported.Add(aImported);
