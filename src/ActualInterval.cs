@@ -328,8 +328,8 @@ namespace DataModel
 		}
 		
 		/// <summary>
-		/// Comma-separated names in order of first appearance, without duplicates. The first
-		/// engineer is added even when null, while a null second engineer is skipped.
+		/// Comma-separated names in order of first appearance, without duplicates. A report without
+		/// a first or second engineer adds no name for it.
 		/// </summary>
 		public string MudEngineers
 		{
@@ -339,7 +339,7 @@ namespace DataModel
 				List<Employee> engineers = new List<Employee>();
 				foreach (MudReport report in MudReports)
 				{
-					if (!engineers.Contains(report.MudEngineer))
+					if (report.MudEngineer != null && !engineers.Contains(report.MudEngineer))
 						engineers.Add(report.MudEngineer);
 					if (report.SndMudEngineer != null && !engineers.Contains(report.SndMudEngineer))
 						engineers.Add(report.SndMudEngineer);

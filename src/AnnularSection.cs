@@ -42,8 +42,8 @@ namespace DataModel
 		
 		/// <summary>
 		/// Adds the friction loss of this section and of every section above it to the effective
-		/// mud weight, converted at the TVD of the bottom when the owner is deviated. A section
-		/// without PLData would throw here.
+		/// mud weight, converted at the TVD of the bottom when the owner is deviated. A section above
+		/// without PLData adds no loss.
 		/// </summary>
 		public object GetECD()
 		{
@@ -58,7 +58,7 @@ namespace DataModel
 				double pressLoss = 0;
 				foreach (AnnularSection sec in List)
 				{
-					pressLoss += sec.PLData.sPressureLoss ?? 0;
+					pressLoss += sec.PLData == null ? 0 : sec.PLData.sPressureLoss ?? 0;
 					if (sec == this)
 						break;
 				}

@@ -35,7 +35,7 @@ namespace DataModel
         /// </summary>
         public object GetTVDIn()
         {
-            double? aMDIn = sMDIn;
+            double? aMDIn = GetDouble("MDIn", true);
             if (aMDIn == null)
             {
                 return null;
@@ -56,12 +56,12 @@ namespace DataModel
         }
 
         /// <summary>
-        /// Footage is MD out minus MD in, or null until MD out is known. For example, 1500 - 1200
+        /// Footage is MD out minus MD in, or null until both are known. For example, 1500 - 1200
         /// gives 300.
         /// </summary>
         public object GetFootage()
         {
-            return sMDOut == null ? null : (double?)sMDOut - sMDIn;
+            return sMDOut == null ? null : (double?)sMDOut - GetDouble("MDIn", true);
         }
 
         public object GetNozzles()

@@ -47,7 +47,7 @@ namespace DataModel
     public object GetName()
     {
         string start = RigActivity.StartDate.ToString();
-        string bit = Bit.BitNo.Trim().Length > 0 ? Bit.BitNo : "...";
+        string bit = Bit != null && !string.IsNullOrWhiteSpace(Bit.BitNo) ? Bit.BitNo : "...";
         string finish = RigActivity.EndDate.HasValue ? RigActivity.EndDate.Value.ToString() : "...";
 
         return string.Format("Bit run [{0}] ({1} - {2})", bit, start, finish);

@@ -16,10 +16,10 @@ namespace DataModel {
         }
 
         public object GetCaCl2Weight(){
-            // The ratio v/CaCl2Volume is the unit conversion factor; a zero CaCl2Volume makes it
-            // undefined.
+            // The ratio v/CaCl2Volume is the unit conversion factor; a zero CaCl2Volume gives a zero
+            // weight.
             var v = DataManager.UnitSystem == null ? CaCl2Volume : DataManager.UnitSystem.GetValueFromUS(DMConstants.domain_Volume, CaCl2Volume);
-            return CaCl2 * 2.853009789 * v/CaCl2Volume ;
+            return CaCl2Volume == 0 ? 0.0 : CaCl2 * 2.853009789 * v/CaCl2Volume ;
         }
     }
 }

@@ -52,9 +52,10 @@ namespace DataModel {
             }
             this.CheckAttributeBusinesRulles("InitialVolume", true);
             this.CheckAttributeBusinesRulles("InitialDensity", true);
-            // Final density is total mass over final volume: initial fluid, treatment and dilution
-            // masses added together.
-            return ((((this.sInitialVolume * this.sInitialDensity) + ProductConcentration.GetSumVolumeMulDen(this.TreatmentProducts)) + ProductVolume.GetSumVolumeMulDen(this.DilutionProducts)) / volume);
+            // Final density is total mass over final volume: initial fluid, treatment, dilution and,
+            // in desired-density mode, weighting material masses added together.
+            double wm = this.MaintenanceType == DataModel.MaintenanceType.DesiredDensity ? this.GetWMConcentration() * volume : 0.0;
+            return ((((this.sInitialVolume * this.sInitialDensity) + ProductConcentration.GetSumVolumeMulDen(this.TreatmentProducts)) + ProductVolume.GetSumVolumeMulDen(this.DilutionProducts) + wm) / volume);
         }
 
         public object GetDelutionCost()

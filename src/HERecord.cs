@@ -117,6 +117,7 @@ namespace DataModel
     }
 
     public object GetKillMudVolume() {
+      ObjectValueIsNullException.Check(this, "Strokes");
       ObjectValueOutOfBoundsException.Check(KS, "SCSD", 0.0);
       // SCSD / 1000 is the volume per stroke. Example: 500 strokes at 20 gives 10.
       return sStrokes * KS.sSCSD /1000;

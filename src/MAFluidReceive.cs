@@ -54,7 +54,7 @@ namespace DataModel
 						lPit = aSystem.ActiveSytem;
 						lIsActiveSystem = true;
 					}
-					if (lPit.PitStatus.ID == 3000L)
+					if (lPit.PitStatus.ID == 3000L && MudPackage != null)
 						ProductAmountEx.AddProductAmount(lPit.HoldProducts, MudType, MudPackage, AddToCost, MudPackage.GetQuantity(lPitDist.sVolume));
 
 					foreach (OptionalConcentration lMudCriterion in FluidCriteria)
@@ -127,7 +127,7 @@ namespace DataModel
 		/// Cost is counted only when AddToCost is set, priced on the package quantity of the whole
 		/// volume.
 		/// </summary>
-		public object GetCost() { return (AddToCost) ? ProductPackagePrice.GetCost(this, MudPackage.GetQuantity(sTotalVolume)): (object) 0.0d; }
+		public object GetCost() { return (AddToCost) ? ProductPackagePrice.GetCost(this, ProductPackagePair.GetQuantity(this, sTotalVolume)): (object) 0.0d; }
 		public object GetPrice() { return ProductPackagePrice.GetPrice(this); }
 		public object GetMudBaseAlias() { ObjectRSNotSpecifiedException.Check(this, "MAFluidReceive_MudBase"); return ProductPriceSource.GetAlias(ProductPriceSource.Find(this), MudBase); }
 	}

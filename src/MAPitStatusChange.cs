@@ -53,7 +53,7 @@ namespace DataModel {
 			} /// Changing status from Active to Inactive
 			else if( pit.PitStatus.ID == 1000 && NewStatus.ID == 2000 ) {
 				// recalculate pit cost
-				pit.Cost = ( aSystem.ActiveSytem.Cost * pit.sVolume ) / aSystem.ActiveSytem.sVolume;
+				pit.Cost = aSystem.ActiveSytem.sVolume == 0 ? 0 : ( aSystem.ActiveSytem.Cost * pit.sVolume ) / aSystem.ActiveSytem.sVolume;
 				// set new status
 				pit.PitStatus = NewStatus;
 				// transfere fluid to active system

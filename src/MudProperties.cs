@@ -110,8 +110,9 @@ namespace DataModel
             }
             set
             {
-                // Kept where the adapter reads it back: the water-base record (formate muds).
-                SolidsAnalysisAdapter.GetDetail(this).SetValue("DSSG", value, true);
+                // Kept where the adapter reads it back: the water-base record (formate muds); with no
+                // such record it is set on the properties themselves.
+                (SolidsAnalysisAdapter.GetDetail(this) ?? this).SetValue("DSSG", value, true);
             }
         }
 
@@ -205,12 +206,12 @@ namespace DataModel
             /// </summary>
             public static DMObject GetDetail(MudProperties aMudProperties)
             {
-                // Assumes the owner of the owning Checkpoint is a MudReport, the same chain that
-                // the MudReport property walks through Checkpoint.
+                // The owner of the owning Checkpoint is expected to be a MudReport, the same chain
+                // that the MudReport property walks through Checkpoint.
                 MudReport mudReport = aMudProperties.Owner.Owner as MudReport;
-                // With no drilling interval there is no fluid type to choose by. The result is
-                // null, and every adapter getter then returns null.
-                if (null != mudReport.DrillingInterval)
+                // With no report or no drilling interval there is no fluid type to choose by. The
+                // result is null, and every adapter getter then returns null.
+                if (null != mudReport && null != mudReport.DrillingInterval)
                 {
                     // Only oil and water fluid bases map to a detail record. Any other fluid base
                     // also yields null.

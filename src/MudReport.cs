@@ -814,8 +814,7 @@ namespace DataModel
 
                 if (SP.MudProperties == null)
                     SP.Childs("Checkpoint_MudProperties").New();
-                // This dereferences DrillingInterval, so a report without an interval throws here.
-                if (DrillingInterval.FluidBase != null)
+                if (DrillingInterval != null && DrillingInterval.FluidBase != null)
                 {
                     if (DrillingInterval.FluidBase.ID == DMConstants.fbt_Oil &&
                         SP.MudProperties.Childs("MudProperties_SolidsAnalysisOBM").First == null)

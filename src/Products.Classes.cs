@@ -629,11 +629,12 @@ namespace DataModel
 
         public object GetVolumePerStroke()
         {
-            // The pump, its model and the model's type must all be set; each missing link raises a
-            // not-specified error before any value is read.
+            // The pump, its model and the model's type and action must all be set; each missing link
+            // raises a not-specified error before any value is read.
             ObjectRSNotSpecifiedException.Check(this, "PumpMode_Pump");
             ObjectRSNotSpecifiedException.Check(Pump, "Pump_PumpModel");
             ObjectRSNotSpecifiedException.Check(Pump.PumpModel, "PumpModel_PumpType");
+            ObjectRSNotSpecifiedException.Check(Pump.PumpModel, "PumpModel_PumpAction");
 
             double eff = sEffeciency;
             // Liner and rod sizes are stored in millimetres and stroke length in centimetres; for

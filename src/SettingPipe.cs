@@ -28,9 +28,9 @@ namespace DataModel
 
         public override double? sMaxColumnLength
         {
-            // The setting pipe reaches only down to the casing string top MD. Requires a casing
-            // string child.
-            get { return CasingString.sMDTop; }
+            // The setting pipe reaches only down to the casing string top MD; null without a casing
+            // string.
+            get { return CasingString == null ? (double?)null : CasingString.sMDTop; }
         }
 
         public override DMObjectList PipesSections

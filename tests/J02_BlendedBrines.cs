@@ -30,6 +30,8 @@ namespace DataModel.Tests
 			Assert.Equal(0.5 * 0.158987294928, zn.GetDouble("Salt2", true).Value, 1e-9);
 			Assert.Equal(120, cacl.GetDouble("Salt2Weight").Value, 1e-4);
 			Assert.Equal(95, cabr.GetDouble("CaCl2Weight").Value, 1e-4);
+			cabr.SetValue("CaCl2Volume", 0.0);
+			Assert.Equal(0.0, cabr.GetDouble("CaCl2Weight").Value);
 		}
 	}
 }

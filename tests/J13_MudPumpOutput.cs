@@ -52,6 +52,10 @@ namespace DataModel.Tests
 			triplex.sStrokeLength = 0;
 			Assert.Equal(new[] { "BR_PumpModel_RodDiameter_GreaterThanZero" }, Failing(duplex));
 			Assert.Equal(new[] { "BR_PumpModel_StrokeLength_GreaterThanZero" }, Failing(triplex));
+
+			// a model without its pump action gives no output
+			triplex.GetLink("PumpModel_PumpAction").Object = null;
+			Assert.Equal("PumpModel_PumpAction is not specified", modes[0]["VolumePerStroke"]);
 		}
 
 		[Fact]

@@ -23,6 +23,8 @@ namespace DataModel.Tests
 			double bariteMass = 4200 * (v * (1 - 5 / 2500.0) - 210);
 			Assert.Equal(v, fm.sFinalVolume.Value, 6);
 			Assert.Equal(bariteMass / v, fm.WeightingMaterial.GetDouble("Concentration", true).Value, 6);
+			// 200 m3 treated with 1000 kg of gel
+			Assert.Equal((200 * 1200 + 1000 + 10 * 1000 + bariteMass) / v, fm.sFinalDensity.Value, 6);
 			Assert.Equal(10 / v, (fm.DilutionProducts[0] as ProductVolume).sConcentration.Value, 9);
 
 			// 10 m3 of water at 2 a m3; 200 m3 treated at 5 kg/m3 = 40 sacks of 25 kg at 20

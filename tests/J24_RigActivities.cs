@@ -36,6 +36,10 @@ namespace DataModel.Tests
 			Assert.Equal(Tvd(6), bit.GetDouble("TVDOut", true).Value, 6);
 			Assert.Equal("3x9.525", bit.Nozzles);
 			Assert.Null(RA(awd, 4).BitRun.Bit.GetValue("Footage"));
+			// no MD in yet: no TVD in and no footage, and no error
+			bit.SetValue("MDIn", null);
+			Assert.Equal("", bit["TVDIn"] + bit["Footage"]);
+			Assert.Null(bit.GetValue("Footage"));
 			CementPlugPlacing plug = RA(awd, 3).CementPlug;
 			Assert.Equal(Tvd(13.5), plug.GetDouble("TopTVD", true).Value, 6);
 			Assert.Equal(Tvd(18), plug.GetDouble("BottomTVD", true).Value, 6);
@@ -86,6 +90,9 @@ namespace DataModel.Tests
 			st1.sTopMD = 2100;
 			Assert.Contains("Well section ST1 must not start below", Failing(RA(awd, 4)));
 			st1.sTopMD = 1500;
+			// A run of the parent with no MD out yet adds no depth: 1500 m lies below run 1's 1200 m.
+			RA(awd, 2).BitRun.Bit.SetValue("MDOut", null);
+			Assert.Contains("Well section ST1 must not start below", Failing(RA(awd, 4)));
 
 			Bit bit2 = RA(awd, 2).BitRun.Bit;
 			bit2.SetValue("MDOut", 1100.0);

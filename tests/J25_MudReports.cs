@@ -52,6 +52,8 @@ namespace DataModel.Tests
 			last.MudEngineer = null;
 			last.MudEngineer = staff[0] as Employee;
 			Assert.Same(staff[1], last.SndMudEngineer);
+			// the engineers of an interval: report 3 names none
+			Assert.Equal("A. Mudman", MR(awd, 0).DrillingInterval.MudEngineers);
 			last.TechnicalRepresentative = staff[2] as Employee;
 			Assert.Throws<ObjectCustomException>(() => last.TechnicalRepresentative = staff[0] as Employee);
 			Assert.Equal(2, last.MudEngineerLink.GetVariants().Count);
@@ -86,6 +88,13 @@ namespace DataModel.Tests
 			MudReport copy = awd.MudReports.New() as MudReport;
 			report.CopyTo(copy, false);
 			Assert.Equal(new DateTime(2024, 1, 10, 23, 59, 59), copy.EndDate);
+
+			// Without an interval the fluid base is unknown: the mud properties are kept, a new
+			// checkpoint is made all the same, and a DSSG has no record to be kept in.
+			report.DrillingIntervalLink.Object = null;
+			Assert.NotNull(second.MudProperties.Childs("MudProperties_WBDetail").First);
+			Checkpoint third = report.Checkpoints.New() as Checkpoint;
+			Assert.Throws<ObjectValueCustomException>(() => third.MudProperties.DSSG = 2.6);
 		}
 
 		[Fact]

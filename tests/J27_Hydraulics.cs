@@ -62,6 +62,10 @@ namespace DataModel.Tests
 			double total = D(cp, "SEPressureLoss") + D(cp, "DSPressureLoss") + cased + open + bit;
 			Assert.Equal(total, D(cp, "TotalPressureLoss"), 6);
 			Assert.Equal(bit / total * 100, D(cp, "PercentageOnBit"), 9);
+
+			// a section above without pressure-loss data adds no loss to the ECD below it
+			annuli[0].Childs("AS_PLData").Clear();
+			Assert.Equal("", annuli[1]["ECD"]);
 		}
 
 		[Fact]

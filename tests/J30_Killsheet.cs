@@ -55,6 +55,8 @@ namespace DataModel.Tests
 			double md = 200 * 0.01668 / ds * 1000;
 			Assert.Equal(md, D(he[1], "MD"), 6);
 			Assert.Equal(3000 * (1 - md / 1000) + 2000 + (fcp - 2000) * md / 1000, D(he[1], "CirculatingPressure"), 6);
+			he[1].SetValue("Strokes", null);
+			Assert.EndsWith("Strokes is not specified", he[1]["MD"]);
 		}
 
 		[Fact]

@@ -64,6 +64,13 @@ namespace DataModel.Tests
 			var temp = Report(dm, 0).Childs("MudReport_CirculationDataTemp") as CalcLists.MudReport_CirculationDataTemp;
 			temp.ActionIndex = 0;
 			Assert.Equal(50, Report(dm, 0).CSTemp.ActiveSytem.sVolume, 9);
+			// a pit set aside while the active system is still empty takes no cost
+			MudAction aside = Report(dm, 0).MudOperations.New(0) as MudAction;
+			aside.ActionType = 1;
+			(aside.Detail as MAPitStatusChange).Pit = (dm.GetObjects("DM_Wells")[0] as Well).AWD.Rig.Pits[0] as Pit;
+			(aside.Detail as MAPitStatusChange).NewStatus = dm.GetObjects("DM_PitStatuses").GetObject(PitStatus.Reserve) as PitStatus;
+			Assert.Equal(0, Pit.Find(Report(dm, 0).CSTemp.Pits, "P1").Cost);
+			aside.Delete();
 
 			// report 2 carries on from report 1
 			cs = Report(dm, 1).CirculationSystem;
@@ -127,6 +134,23 @@ namespace DataModel.Tests
 			check(dm => (Detail(dm, 1, 5) as MAFluidLosses).sPitCleaning = 100, 1, "Evaporation exceeds the total amount of water");
 			check(dm => (Detail(dm, 0, 4) as MAPitStatusChange).Pit = rigPits[2] as Pit, 0, "Impossable to set status Nonactive for pit with volume greater than 0.0");
 			check(dm => ((Detail(dm, 0, 0) as MAFluidReceive).FluidCriteria[0] as OptionalConcentration).Concentration = 2500, 0, "Summary concentration of products exceed 100.0%");
+			// an uncharged receive with no package into the holding pit H1 goes in
+			check(dm =>
+			{
+				MudAction action = Report(dm, 1).MudOperations.New(0) as MudAction;
+				action.ActionType = 2;
+				MAFluidReceive receive = action.Detail as MAFluidReceive;
+				receive.AddToCost = false;
+				receive.ProductLink.Object = dm.GetObjects("DM_Products").GetObject(30);
+				receive.GetLink("MAFluidReceive_MudBase").Object = dm.GetObjects("DM_Products").GetObject(20);
+				PitVolume toH1 = receive.Destribution.New() as PitVolume;
+				toH1.Pit = rigPits[3] as Pit;
+				toH1.SetValue("Volume", 2.0, true);
+			}, 1, "");
+			// a charged receive needs its package
+			DataManager dm1 = TestData.Open("J31.xml");
+			(Detail(dm1, 0, 0) as MAFluidReceive).PackageLink.Object = null;
+			Assert.Equal("MAFluidReceive_MudPackage is not specified", Detail(dm1, 0, 0)["Cost"]);
 
 			// an active pit cannot go to holding: the new status is dropped and the action lacks it
 			DataManager dm2 = TestData.Open("J31.xml");
@@ -176,6 +200,11 @@ namespace DataModel.Tests
 			DMLink from = Detail(dm, 0, 3).GetLink("MAFluidTransfere_FromPit");
 			Assert.True(from.CanBeUsed(pits[2]));
 			Assert.False(from.CanBeUsed(pits[0]));
+			// a pit with no status may become active, not holding
+			(pits[3] as Pit).PitStatus = null;
+			DMLink status = Detail(dm, 0, 4).GetLink("MAPitStatusChange_NewStatus");
+			Assert.True(status.CanBeUsed(dm.GetObjects("DM_PitStatuses").GetObject(PitStatus.Active)));
+			Assert.False(status.CanBeUsed(dm.GetObjects("DM_PitStatuses").GetObject(PitStatus.Nonactive)));
 		}
 	}
 }

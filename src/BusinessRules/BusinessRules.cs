@@ -537,7 +537,7 @@ namespace DataModel.BusinessRules
                 // Reference equality is used here, so only activities that hold the same parent
                 // section object count.
                 if (RA_B.WellSection == RA.WellSection.ParentWellSection)
-                    if (RA_B.BitRun != null)
+                    if (RA_B.BitRun != null && RA_B.BitRun.Bit.sMDOut != null)
                         iMD_Max = Math.Max(iMD_Max, RA_B.BitRun.Bit.sMDOut.Value);
             }
 

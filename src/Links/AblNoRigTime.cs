@@ -46,11 +46,11 @@ namespace DataModel.Links
 		/// </summary>
 		protected override Boolean InternalCanBeUsed( Kernel.Data.DMObject aObject )
 		{
-			// When a pit is set but has no current status, OldStatus is null, and the ID checks
-			// read it only when the candidate is 3000 or 1000.
+			// When a pit is set but has no current status, OldStatus is null: that is not status
+			// 2000, nor status 3000.
 			return ( ( Owner.Pit != null ) && ( aObject != Owner.OldStatus ) &&
-							( aObject.ID == 3000 ? Owner.OldStatus.ID == 2000 : true ) &&
-							( aObject.ID == 1000 ? Owner.OldStatus.ID != 3000 : true ) );
+							( aObject.ID == 3000 ? Owner.OldStatus != null && Owner.OldStatus.ID == 2000 : true ) &&
+							( aObject.ID == 1000 ? Owner.OldStatus == null || Owner.OldStatus.ID != 3000 : true ) );
 		}
 
 		public MAPitStatusChange Owner
@@ -183,6 +183,9 @@ namespace DataModel.Links
 		/// </summary>
 		public void UpdateMudProperties( MudProperties mps )
 		{
+			// Without an interval the fluid base is not known, and nothing is cleared.
+			if ( MudReport.DrillingInterval == null )
+				return;
 			if ( MudReport.DrillingInterval.FluidBase.ID == DMConstants.fbt_Oil )
 			{
 				mps.Childs( "MudProperties_WBDetail" ).Clear();
