@@ -542,7 +542,8 @@ namespace DataModel
             return;
         }
 
-        DateTime aDT = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+        DateTime lNow = DateTime.Now;
+        DateTime aDT = new DateTime(lNow.Year, lNow.Month, lNow.Day, lNow.Hour, lNow.Minute, lNow.Second);
         if (aDT < ((RigActivity)aChild.List[aChild.List.Count - 2]).EndDate)
         {
             aDT = (DateTime)((RigActivity)aChild.List[aChild.List.Count - 2]).EndDate;

@@ -148,7 +148,7 @@ namespace DataModel
 			if (!ABR.BusinessRule.GetRealisation().Check(ABR.BusinessRule, this))
 			{
 				if (raiseException)
-					throw new ObjectValueCustomException(this, "",
+					throw new ObjectValueCustomException(this, aCode,
 						ABR.BusinessRule.GetRealisation().GetMessage(ABR.BusinessRule, this));
 				else
 					return false;

@@ -229,8 +229,7 @@ namespace DataModel
     #endregion
 
     public object GetOMW() {
-      // This method uses Checkpoint without a null check, unlike the other getters.
-      if (Checkpoint.MudProperties == null) { throw new ObjectValueCustomException(this, "OMW", "The mud properties of  is not filled"); }
+      if (Checkpoint == null || Checkpoint.MudProperties == null) { throw new ObjectValueCustomException(this, "OMW", "The mud properties of  is not filled"); }
       return Checkpoint.MudProperties.MudWeight;
     }
 

@@ -738,7 +738,7 @@ namespace DataModel.BusinessRules
 
         public override string DoGetMessage(string brName, ProductVolume PV)
         {
-            return string.Format("The {0} of {1} '{2}' should be not less than zero", PV.AttributeName("Volume"), PV, PV.Name);
+            return string.Format("The {0} of {1} '{2}' should be not less than zero", PV.AttributeName("Volume"), PV.Descriptor.Name, PV.Name);
         }
     }
     #endregion       
