@@ -59,7 +59,7 @@ namespace DataModel.BusinessRules
 
     public override string DoGetMessage(string brName, AdditionalChargeAmount ACA)
     {
-      return string.Format("The {0} of {1} '{2}' should be greater than zero", ACA.AttributeName("Price"), ((CustomDescription)ACA.Descriptor.GetRS("AdditionalChargeAmount_AdditionalCharge")).Name, ACA);
+      return string.Format("The {0} of {1} '{2}' should be greater than zero", ACA.AttributeName("Price"), ACA.Descriptor.GetRS("AdditionalChargeAmount_AdditionalCharge").Name, ACA);
     }
   }
 
@@ -74,7 +74,7 @@ namespace DataModel.BusinessRules
 
     public override string DoGetMessage(string brName, AdditionalChargeAmount ACA)
     {
-      return string.Format("The {0} of {1} '{2}' should be not less than zero", ACA.AttributeName("Quantity"), ((CustomDescription)ACA.Descriptor.GetRS("AdditionalChargeAmount_AdditionalCharge")).Name, ACA);
+      return string.Format("The {0} of {1} '{2}' should be not less than zero", ACA.AttributeName("Quantity"), ACA.Descriptor.GetRS("AdditionalChargeAmount_AdditionalCharge").Name, ACA);
     }
   }
 }

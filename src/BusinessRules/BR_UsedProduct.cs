@@ -47,7 +47,7 @@ namespace DataModel.BusinessRules
 				UP = (aDataSource as DMLink).Owner as UsedProduct;
 
 			// Unlike Check, this passes a null UP on to DoGetMessage instead of throwing.
-			return DoGetMessage(((CustomDescription)aBusinessRule).Name, UP);;
+			return DoGetMessage(aBusinessRule.Name, UP);
 		}
 	}
 

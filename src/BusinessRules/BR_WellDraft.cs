@@ -44,7 +44,7 @@ namespace DataModel.BusinessRules
 				WD = (aDataSource as DMLink).Owner as WellDraft;
 
 			// A null WD reaches DoGetMessage here; only Check throws on an unusable source.
-			return DoGetMessage(((CustomDescription)aBusinessRule).Name, WD);;
+			return DoGetMessage(aBusinessRule.Name, WD);
 		}
 	}
 

@@ -17,7 +17,7 @@ namespace DataModel.BusinessRules
         {
             // This applies only to product-price links owned by a product/package pair. Any other
             // source throws, so the caller decides how an inapplicable rule is treated.
-            if (aDataSource is DMLink && ((CustomDescription)(aDataSource as DMLink).Descriptor.Entity_1).Code.Equals("ProductPrice") && (aDataSource as DMLink).Owner is IProductPackagePair)
+            if (aDataSource is DMLink && (aDataSource as DMLink).Descriptor.Entity_1.Code.Equals("ProductPrice") && (aDataSource as DMLink).Owner is IProductPackagePair)
                 return (aDataSource as DMLink).Object != null;
 
             throw new BRCantBeApliedException(aBusinessRule, aDataSource);
@@ -49,7 +49,7 @@ namespace DataModel.BusinessRules
         public override string GetMessage(BusinessRule aBusinessRule, object aDataSource)
         {
             var PPQC = aDataSource as ProductPackageQuantityCost;
-            return string.Format("The price of {0} '{1}' should be not less than zero", (PPQC.List.Descriptor as CustomDescription).Name, PPQC.Name);
+            return string.Format("The price of {0} '{1}' should be not less than zero", PPQC.List.Descriptor.Name, PPQC.Name);
         }
     }
     #endregion
@@ -88,7 +88,7 @@ namespace DataModel.BusinessRules
             TDP = TDP == null && (aDataSource is DMLink) ? (aDataSource as DMLink).Owner as TDPrice : TDP;
             // When no TDPrice resolves, null reaches DoGetMessage, so overrides that read TDP
             // members need an applicable source.
-            return DoGetMessage(((CustomDescription)aBusinessRule).Name, TDP);
+            return DoGetMessage(aBusinessRule.Name, TDP);
         }
     }
 
@@ -118,7 +118,7 @@ namespace DataModel.BusinessRules
         {
             ProductPrice PP = aDataSource as ProductPrice;
             PP = PP == null && (aDataSource is DMLink) ? (aDataSource as DMLink).Owner as ProductPrice : PP;
-            return DoGetMessage(((CustomDescription)aBusinessRule).Name, PP);
+            return DoGetMessage(aBusinessRule.Name, PP);
         }
     }
 
@@ -255,7 +255,7 @@ namespace DataModel.BusinessRules
         {
             PumpModel PM = aDataSource as PumpModel;
             PM = PM == null && (aDataSource is DMLink) ? (aDataSource as DMLink).Owner as PumpModel : PM;
-            return DoGetMessage(((CustomDescription)aBusinessRule).Name, PM);
+            return DoGetMessage(aBusinessRule.Name, PM);
         }
     }
 
@@ -338,7 +338,7 @@ namespace DataModel.BusinessRules
 
         public override string GetMessage(BusinessRule aBusinessRule, object aDataSource)
         {
-            return DoGetMessage(((CustomDescription)aBusinessRule).Name, GetRig(aDataSource));
+            return DoGetMessage(aBusinessRule.Name, GetRig(aDataSource));
         }
     }
 
@@ -373,7 +373,7 @@ namespace DataModel.BusinessRules
 
         public override string GetMessage(BusinessRule aBusinessRule, object aDataSource)
         {
-            return DoGetMessage(((CustomDescription)aBusinessRule).Name, GetRigFirstSection(aDataSource));
+            return DoGetMessage(aBusinessRule.Name, GetRigFirstSection(aDataSource));
         }
     }
 
@@ -550,7 +550,7 @@ namespace DataModel.BusinessRules
         {
             // The rule name is used as a format string, and the section name fills placeholder
             // {0}.
-            return string.Format((aBusinessRule as CustomDescription).Name, (aDataSource as RigActivity).WellSection.Name);
+            return string.Format(aBusinessRule.Name, (aDataSource as RigActivity).WellSection.Name);
         }
     }
     [RealisationOf("BR_RC_CementingDate")]
@@ -616,7 +616,7 @@ namespace DataModel.BusinessRules
             MudProperties mudProperties = solidsAnalysis != null && solidsAnalysis.Owner != null ? solidsAnalysis.Owner.Owner : null;
             // The rule name is a format string: {0} gets the LGS value and {1} gets the solids
             // content. Either one is empty when it is not available.
-            return string.Format((aBusinessRule as CustomDescription).Name, solidsAnalysis == null || !solidsAnalysis.LGSCorrected.HasValue ? "" : solidsAnalysis.GetAsString("LGSCorrected"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
+            return string.Format(aBusinessRule.Name, solidsAnalysis == null || !solidsAnalysis.LGSCorrected.HasValue ? "" : solidsAnalysis.GetAsString("LGSCorrected"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
         }
     }
 
@@ -639,7 +639,7 @@ namespace DataModel.BusinessRules
             SolidsAnalysisFMUW solidsAnalysis = aDataSource as SolidsAnalysisFMUW;
             MudProperties mudProperties = solidsAnalysis != null && solidsAnalysis.Owner != null ? solidsAnalysis.Owner.Owner : null;
 
-            return string.Format((aBusinessRule as CustomDescription).Name, solidsAnalysis == null || !solidsAnalysis.LGSCorrected.HasValue ? "" : solidsAnalysis.GetAsString("LGSCorrected"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
+            return string.Format(aBusinessRule.Name, solidsAnalysis == null || !solidsAnalysis.LGSCorrected.HasValue ? "" : solidsAnalysis.GetAsString("LGSCorrected"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
         }
     }
 
@@ -662,7 +662,7 @@ namespace DataModel.BusinessRules
             SolidsAnalysisWBMT solidsAnalysis = aDataSource as SolidsAnalysisWBMT;
             MudProperties mudProperties = solidsAnalysis != null && solidsAnalysis.Owner != null ? solidsAnalysis.Owner.Owner : null;
 
-            return string.Format((aBusinessRule as CustomDescription).Name, solidsAnalysis == null || !solidsAnalysis.LGSVolP.HasValue ? "" : solidsAnalysis.GetAsString("LGSVolP"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
+            return string.Format(aBusinessRule.Name, solidsAnalysis == null || !solidsAnalysis.LGSVolP.HasValue ? "" : solidsAnalysis.GetAsString("LGSVolP"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
         }
     }
 
@@ -687,7 +687,7 @@ namespace DataModel.BusinessRules
             SolidsAnalysisOBM solidsAnalysis = aDataSource as SolidsAnalysisOBM;
             MudProperties mudProperties = solidsAnalysis != null ? solidsAnalysis.MudProperties : null;
 
-            return string.Format((aBusinessRule as CustomDescription).Name, solidsAnalysis == null || !solidsAnalysis.LGSVolP.HasValue ? "" : solidsAnalysis.GetAsString("LGSVolP"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
+            return string.Format(aBusinessRule.Name, solidsAnalysis == null || !solidsAnalysis.LGSVolP.HasValue ? "" : solidsAnalysis.GetAsString("LGSVolP"), mudProperties == null ? "" : mudProperties.GetAsString("SolidsContent"));
         }
     }
     #endregion
@@ -723,7 +723,7 @@ namespace DataModel.BusinessRules
         {
             ProductVolume PV = aDataSource as ProductVolume;
             PV = PV == null && (aDataSource is DMLink) ? (aDataSource as DMLink).Owner as ProductVolume : PV;
-            return DoGetMessage(((CustomDescription)aBusinessRule).Name, PV);
+            return DoGetMessage(aBusinessRule.Name, PV);
         }
     }
 
