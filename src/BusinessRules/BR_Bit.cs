@@ -212,8 +212,8 @@ namespace DataModel.BusinessRules
       // The bottom depth is recomputed and shown in the user's unit system.
       return string.Format(brName,
                             Bit.WellSection.Name,
-                            UnitSystem.GetValueInUS(Bit.DataManager.UnitSystem, (long)DMConstants.domain_Depth_Length, GetBottomDepth(Bit)),
-                            Bit.DataManager.GetMUAbreviation((long)DMConstants.domain_Depth_Length));
+                            UnitSystem.GetValueInUS(Bit.DataManager.UnitSystem, DMConstants.domain_Depth_Length, GetBottomDepth(Bit)),
+                            Bit.DataManager.GetMUAbreviation(DMConstants.domain_Depth_Length));
     }
   }
 }

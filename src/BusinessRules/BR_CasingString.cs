@@ -58,7 +58,7 @@ namespace DataModel.BusinessRules
         return true;
       }
 
-      return ((double)CS.sODm <= (double)rfs.sIDm);
+      return (CS.sODm <= (double)rfs.sIDm);
     }
 
     public override string DoGetMessage(string brName, CasingString CS)
@@ -71,7 +71,7 @@ namespace DataModel.BusinessRules
                             rfs,
                             rfs.AttributeName("IDm"),
                             rfs.GetAsString("IDm"),
-                            CS.List.DataManager.GetMUAbreviation((long)DMConstants.domain_PipeSize)
+                            CS.List.DataManager.GetMUAbreviation(DMConstants.domain_PipeSize)
                             );
     }
   }
@@ -151,9 +151,9 @@ namespace DataModel.BusinessRules
                            "Value of [{0}].[{1}] should be greater or equal {2}({3})",
                             CS.GetAsString("CasingType"),
                             CS.AttributeName("MDTop"),
-                            CS.List.DataManager.UnitSystem.GetValueInUS((long)DMConstants.domain_Depth_Length,
+                            CS.List.DataManager.UnitSystem.GetValueInUS(DMConstants.domain_Depth_Length,
                                                                         rig.RigFirstSection.sLength + rig.RigFirstSection.sBOPStackLength),
-                            CS.List.DataManager.GetMUAbreviation((long)DMConstants.domain_Depth_Length)
+                            CS.List.DataManager.GetMUAbreviation(DMConstants.domain_Depth_Length)
                             );
     }
   }

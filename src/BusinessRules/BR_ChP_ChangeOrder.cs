@@ -20,7 +20,7 @@ namespace DataModel.BusinessRules
     /// </summary>
     public bool Check(Kernel.Data.DMObject aObject, Kernel.Description.Attribute aAttribute, object aNewValue)
     {
-      if (!((aObject is Checkpoint) && ((aAttribute as Kernel.Description.Attribute).Code.Equals("Time"))))
+      if (!((aObject is Checkpoint) && (aAttribute.Code.Equals("Time"))))
         return true;
 
       // The first point has zero as its lower bound and the last has TimeSpan.MaxValue as its

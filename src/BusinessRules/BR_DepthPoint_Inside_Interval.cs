@@ -28,9 +28,9 @@ namespace DataModel.BusinessRules
       UnitSystem us = (aDataSource as DMObject).DataManager.UnitSystem;
 
       return string.Format(aBusinessRule.Name, ((aDataSource as IDepthPoint).ParentDepthInterval),
-                                   UnitSystem.GetValueInUS(us, (long)DMConstants.domain_Depth_Length, (aDataSource as IDepthPoint).Depth),
-                                   UnitSystem.GetValueInUS(us, (long)DMConstants.domain_Depth_Length, (aDataSource as IDepthPoint).ParentDepthInterval.Top),
-                                   UnitSystem.GetValueInUS(us, (long)DMConstants.domain_Depth_Length, (aDataSource as IDepthPoint).ParentDepthInterval.Bottom));
+                                   UnitSystem.GetValueInUS(us, DMConstants.domain_Depth_Length, (aDataSource as IDepthPoint).Depth),
+                                   UnitSystem.GetValueInUS(us, DMConstants.domain_Depth_Length, (aDataSource as IDepthPoint).ParentDepthInterval.Top),
+                                   UnitSystem.GetValueInUS(us, DMConstants.domain_Depth_Length, (aDataSource as IDepthPoint).ParentDepthInterval.Bottom));
     }
   }
 }

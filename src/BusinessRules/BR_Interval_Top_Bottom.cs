@@ -22,8 +22,8 @@ namespace DataModel.BusinessRules
       UnitSystem us = (aDataSource as DMObject).DataManager.UnitSystem;
 
       return string.Format(aBusinessRule.Name,
-                                   UnitSystem.GetValueInUS(us, (long)DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).Top),
-                                   UnitSystem.GetValueInUS(us, (long)DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).Bottom));
+                                   UnitSystem.GetValueInUS(us, DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).Top),
+                                   UnitSystem.GetValueInUS(us, DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).Bottom));
     }
   }
 

@@ -25,9 +25,9 @@ namespace DataModel.BusinessRules
 
       // Arguments follow the rule name's format: child top, child, parent top, parent.
       return string.Format(aBusinessRule.Name, 
-                                   UnitSystem.GetValueInUS(us, (long)DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).Top),
+                                   UnitSystem.GetValueInUS(us, DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).Top),
                                    aDataSource as IDepthInterval, 
-                                   UnitSystem.GetValueInUS(us, (long)DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).ParentDepthInterval.Top), 
+                                   UnitSystem.GetValueInUS(us, DMConstants.domain_Depth_Length, (aDataSource as IDepthInterval).ParentDepthInterval.Top), 
                                    (aDataSource as IDepthInterval).ParentDepthInterval);
     }
   }
