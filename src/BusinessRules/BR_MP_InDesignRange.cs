@@ -186,9 +186,9 @@ namespace DataModel.BusinessRules
 		{
 			// This assumes the index set by the last Check or child GetMessage still refers to
 			// this attribute, and that the parent report, its interval and its range all exist.
-			DMObject Pckg = aDataSource as DMObject;
+			DMObject obj = aDataSource as DMObject;
 			
-			string range = (Pckg.GetParent ("MudReport") as MudReport)
+			string range = (obj.GetParent ("MudReport") as MudReport)
 				.DrillingInterval.GetAttributeRange(propertiesID[this.index]).GetRepresentation();
 			
 			return string.Format("Value must be {0}", range);
