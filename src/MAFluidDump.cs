@@ -18,7 +18,7 @@ namespace DataModel
 		{
 			// A missing pit or pit status 1000 sends the dump to the active system, whose tank
 			// levels then need recalculating; any other pit is looked up by name in the system.
-			if (Pit == null || Pit.PitStatus.ID == 1000L)
+			if (Pit == null || Pit.PitStatus.ID == PitStatus.Active)
 			{
 				aSystem.ActiveSytem.TransfereVolume(sVolume, null, Owner);
 				aSystem.RecalculateActiveTanksLevel();

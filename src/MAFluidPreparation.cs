@@ -30,7 +30,7 @@ namespace DataModel
 			Pit lPit = (Pit == null) ? aSystem.ActiveSytem : Pit.Find(aSystem.Pits, Pit.Name);
 			// Pit status 3000 marks a holding pit, which also records products and volumes in its
 			// own hold lists.
-			bool lWithHolding = lPit.PitStatus.ID == 3000L;
+			bool lWithHolding = lPit.PitStatus.ID == PitStatus.Nonactive;
 
 			// Lines with zero quantity are skipped, and lines with a quantity must have a product
 			// linked.
@@ -141,7 +141,7 @@ namespace DataModel
 		{
 			// Holding-pit mixes are left out of daily cost; for the rest, quantity goes to charged
 			// or uncharged usage depending on AddToCost.
-			if (Pit == null || MudAction.GetPitStatus(Pit.Name, Owner).ID != 3000L)
+			if (Pit == null || MudAction.GetPitStatus(Pit.Name, Owner).ID != PitStatus.Nonactive)
 			{
 				foreach (FPComponent lProductLine in Products)
 					if (lProductLine.sQuantity > 0 && lProductLine.Product != null)
@@ -154,7 +154,7 @@ namespace DataModel
 		}
 		public override void AddToVolumeAccounting(VolumeAccounting aVolumeAccounting)
 		{
-			if (Pit == null || MudAction.GetPitStatus(Pit.Name, Owner).ID != 3000L)
+			if (Pit == null || MudAction.GetPitStatus(Pit.Name, Owner).ID != PitStatus.Nonactive)
 			 InternalAddToVolumeAccounting(aVolumeAccounting);
 		}
 		/// <summary>

@@ -49,12 +49,12 @@ namespace DataModel
 					Pit lPit = Pit.Find(aSystem.Pits, lPitDist.Pit.Name);
 
 					// Pit status 1000 redirects the volume into the active system.
-					if (lPit.PitStatus.ID == 1000L)
+					if (lPit.PitStatus.ID == PitStatus.Active)
 					{
 						lPit = aSystem.ActiveSytem;
 						lIsActiveSystem = true;
 					}
-					if (lPit.PitStatus.ID == 3000L && MudPackage != null)
+					if (lPit.PitStatus.ID == PitStatus.Nonactive && MudPackage != null)
 						ProductAmountEx.AddProductAmount(lPit.HoldProducts, MudType, MudPackage, AddToCost, MudPackage.GetQuantity(lPitDist.sVolume));
 
 					foreach (OptionalConcentration lMudCriterion in FluidCriteria)
@@ -73,7 +73,7 @@ namespace DataModel
 					ProductContent.Add(lPit.Products, MudBase, (100 - lConcentrationTotal) / 100 * lPitDist.sVolume);
 					if (AddToCost)
 						lPit.Cost += lPitDist.sVolume / sTotalVolume * lTotalCost;
-					if (lPit.PitStatus.ID == 3000L)
+					if (lPit.PitStatus.ID == PitStatus.Nonactive)
 						lPit.HoldVolume.sMudRecieved += lPitDist.sVolume;
 				}
 				if (lIsActiveSystem)
@@ -93,7 +93,7 @@ namespace DataModel
 				foreach (PitVolume lPitDist in Destribution)
 				{
 					ObjectRSNotSpecifiedException.Check(lPitDist, "PitVolume_Pit");
-					if (MudAction.GetPitStatus(lPitDist.Pit.Name, Owner).ID != 3000L)
+					if (MudAction.GetPitStatus(lPitDist.Pit.Name, Owner).ID != PitStatus.Nonactive)
 						lToFinalVolume += lPitDist.sVolume;
 				}
 
@@ -110,7 +110,7 @@ namespace DataModel
 			foreach (PitVolume lPitDist in Destribution)
 			{
 				ObjectRSNotSpecifiedException.Check(lPitDist, "PitVolume_Pit");
-				if (MudAction.GetPitStatus(lPitDist.Pit.Name, Owner).ID != 3000L)
+				if (MudAction.GetPitStatus(lPitDist.Pit.Name, Owner).ID != PitStatus.Nonactive)
 					aVolumeAccounting.sMudRecieved += lPitDist.sVolume;
 			}
 		}

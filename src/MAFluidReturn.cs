@@ -48,7 +48,7 @@ namespace DataModel {
 		public override void ApplyToCS( CirculationSystem aSystem ) {
 			// No pit, or a pit whose status ID is 1000, sends the volume into the active system,
 			// after which the active tanks' levels are recalculated.
-			if( Pit == null || Pit.PitStatus.ID == 1000 ) {
+			if( Pit == null || Pit.PitStatus.ID == PitStatus.Active ) {
 				aSystem.ActiveSytem.TransfereVolume( sVolume, null, Owner );
 				aSystem.RecalculateActiveTanksLevel();
 			}

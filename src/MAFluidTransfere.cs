@@ -41,9 +41,9 @@ namespace DataModel {
 			// A target in the active system takes volume from a non-active source pit; a source
 			// that is itself active (ID 1000) is skipped, since the fluid stays in the active
 			// system.
-			if( ToPit == null || ToPit.PitStatus.ID == 1000 ) {
+			if( ToPit == null || ToPit.PitStatus.ID == PitStatus.Active ) {
 				if( FromPit != null ) {
-					if( FromPit.PitStatus.ID == 1000 ) {
+					if( FromPit.PitStatus.ID == PitStatus.Active ) {
 						return;
 					}
 					Pit pit = DataModel.Pit.Find( aSystem.Pits, FromPit.Name );
@@ -54,7 +54,7 @@ namespace DataModel {
 			}
 			// Source in the active system, target a separate pit: the volume leaves the active
 			// system and the active levels are recalculated.
-			if( FromPit == null || FromPit.PitStatus.ID == 1000 ) {
+			if( FromPit == null || FromPit.PitStatus.ID == PitStatus.Active ) {
 				if( ToPit != null ) {
 					Pit pit = DataModel.Pit.Find( aSystem.Pits, ToPit.Name );
 					aSystem.ActiveSytem.TransfereVolume( sVolume, pit, Owner );

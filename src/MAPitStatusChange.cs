@@ -39,7 +39,7 @@ namespace DataModel {
 			Pit pit = DataModel.Pit.Find( aSystem.Pits, Pit.Name );
 
 			/// Changing status from Inactive to Active
-			if( pit.PitStatus.ID == 2000 && NewStatus.ID == 1000 ) {
+			if( pit.PitStatus.ID == PitStatus.Reserve && NewStatus.ID == PitStatus.Active ) {
 				/// restore capacity
 				aSystem.ActiveSytem.sCapacity += pit.sCapacity;
 				// restore fluid
@@ -51,7 +51,7 @@ namespace DataModel {
 				// redistribute fluid between active tanks
 				aSystem.RecalculateActiveTanksLevel();
 			} /// Changing status from Active to Inactive
-			else if( pit.PitStatus.ID == 1000 && NewStatus.ID == 2000 ) {
+			else if( pit.PitStatus.ID == PitStatus.Active && NewStatus.ID == PitStatus.Reserve ) {
 				// recalculate pit cost
 				pit.Cost = aSystem.ActiveSytem.sVolume == 0 ? 0 : ( aSystem.ActiveSytem.Cost * pit.sVolume ) / aSystem.ActiveSytem.sVolume;
 				// set new status
@@ -61,11 +61,11 @@ namespace DataModel {
 				// reduce capacity
 				aSystem.ActiveSytem.sCapacity -= pit.sCapacity;
 			} /// Changing status from Active directly to Nonactive
-			else if( pit.PitStatus.ID == 1000 && NewStatus.ID == 3000 ) {
+			else if( pit.PitStatus.ID == PitStatus.Active && NewStatus.ID == PitStatus.Nonactive ) {
 				// Active pits must first become inactive (2000) before going nonactive.
 				throw new ObjectCustomException( this, "Impossable to change pit status from Active to Nonactive" );
 			} /// Changing status from Inactive to Nonactive
-			else if( pit.PitStatus.ID == 2000 && NewStatus.ID == 3000 ) {
+			else if( pit.PitStatus.ID == PitStatus.Reserve && NewStatus.ID == PitStatus.Nonactive ) {
 				// Only an empty inactive pit may go nonactive; a hold-volume child is created once
 				// if it is missing.
 				if( pit.sVolume > 0 ) {
@@ -80,10 +80,10 @@ namespace DataModel {
 					pit.PitStatus = NewStatus;
 				}
 			} /// Changing status from Nonactive
-			else if( pit.PitStatus.ID == 3000 ) {
+			else if( pit.PitStatus.ID == PitStatus.Nonactive ) {
 				// From nonactive only non-active targets are allowed; held products and volumes
 				// move to the system's unheld totals before the hold-volume object is deleted.
-				if( NewStatus.ID == 1000 ) {
+				if( NewStatus.ID == PitStatus.Active ) {
 					throw new ObjectCustomException( this, "Pit status can't be changed directly from Nonactive to Active" );
 				}
 				else {

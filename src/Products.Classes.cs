@@ -928,7 +928,7 @@ namespace DataModel
             {
                 if (aChild.List.Descriptor.Code == "Rig_Pits")
                 {
-                    aChild.GetLink("Pit_PitStatus").Object = List.DataManager.GetObjects("DM_PitStatuses").GetObject(2000L);
+                    aChild.GetLink("Pit_PitStatus").Object = List.DataManager.GetObjects("DM_PitStatuses").GetObject(PitStatus.Reserve);
                     break;
                 }
                 break;
