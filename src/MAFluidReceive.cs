@@ -127,7 +127,7 @@ namespace DataModel
 		/// Cost is counted only when AddToCost is set, priced on the package quantity of the whole
 		/// volume.
 		/// </summary>
-		public object GetCost() { return (AddToCost) ? ProductPackagePrice.GetCost(this, ProductPackagePair.GetQuantity(this, sTotalVolume)): (object) 0.0d; }
+		public object GetCost() { return (AddToCost) ? ProductPackagePrice.GetCost(this, ProductPackagePair.GetQuantity(this, sTotalVolume)): 0.0d; }
 		public object GetPrice() { return ProductPackagePrice.GetPrice(this); }
 		public object GetMudBaseAlias() { ObjectRSNotSpecifiedException.Check(this, "MAFluidReceive_MudBase"); return ProductPriceSource.GetAlias(ProductPriceSource.Find(this), MudBase); }
 	}

@@ -88,7 +88,7 @@ namespace DataModel
         {
             // When no value is stored, 0.8 is reported. The default is not written back, so the
             // stored value stays empty.
-            get { return GetDouble("BOSG", true) ?? (double)0.8; }
+            get { return GetDouble("BOSG", true) ?? 0.8; }
             set { SetValue("BOSG", value, true); }
         }
 
@@ -120,21 +120,21 @@ namespace DataModel
         public double LGSSG
         {
             // The default of 2.6 applies only on read when nothing is stored.
-            get { return GetDouble("LGSSG", true) ?? (double)2.6; }
+            get { return GetDouble("LGSSG", true) ?? 2.6; }
             set { SetValue("LGSSG", value, true); }
         }
 
         public double CaCO3SG
         {
             // The default of 2.7 applies only on read when nothing is stored.
-            get { return GetDouble("CaCO3SG", true) ?? (double)2.7; }
+            get { return GetDouble("CaCO3SG", true) ?? 2.7; }
             set { SetValue("CaCO3SG", value, true); }
         }
 
         public double BentoniteSG
         {
             // The default of 2.6 applies only on read when nothing is stored.
-            get { return GetDouble("BentoniteSG", true) ?? (double)2.6; }
+            get { return GetDouble("BentoniteSG", true) ?? 2.6; }
             set { SetValue("BentoniteSG", value, true); }
         }
 

@@ -560,7 +560,7 @@ namespace DataModel
     {
       // Converts the volume out of the active unit system when one is set; otherwise the ratio in
       // the next line is 1.
-      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS((long)DMConstants.domain_Volume, NaBrVolume) : NaBrVolume;
+      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS(DMConstants.domain_Volume, NaBrVolume) : NaBrVolume;
       return (NaBr * 2.853009789 * w) / NaBrVolume;
     }
 
@@ -618,7 +618,7 @@ namespace DataModel
     {
       
       // Converts from the active unit system when one is set; a zero FreshWater gives NaN.
-      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS((long)DMConstants.domain_Volume, FreshWater) : FreshWater;
+      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS(DMConstants.domain_Volume, FreshWater) : FreshWater;
       return Salt * 2.853009789 * w / FreshWater;
     }
     #endregion

@@ -88,7 +88,7 @@ namespace DataModel
       // aVolume is converted to the unit system before it is compared with the stored volume, and
       // the call throws if it exceeds that volume.
       double volume_US = (double)UnitSystem.GetValueInUS(DataManager.UnitSystem, DMConstants.domain_Volume, aVolume);
-      double thisVolume = (double)Volume;
+      double thisVolume = Volume;
       if (volume_US > thisVolume)
         throw new ObjectCustomException(aAction, "Volume of the mud in the tank is less than subtracted");
       double thisCapacity = sVolume;

@@ -104,7 +104,7 @@ namespace DataModel
     /// </summary>
     public double GetQuantity(double volume)
     {
-      return (double)UnitSystem.GetValueInUS(DataManager.UnitSystem, (long)DMConstants.domain_Quantity, volume / GetVolume());
+      return (double)UnitSystem.GetValueInUS(DataManager.UnitSystem, DMConstants.domain_Quantity, volume / GetVolume());
     }
     /// <summary>
     /// False when no unit or no unit owner is set, rather than throwing.

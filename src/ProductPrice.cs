@@ -81,11 +81,11 @@ namespace DataModel
 
     public object GetPrice()
     {
-      return LastTDPrice != null ? LastTDPrice.Price  : (object)0.0;
+      return LastTDPrice != null ? LastTDPrice.Price  : 0.0;
     }
     public object GetActualContractPrice()
     {
-      return ActualContractTDPrice != null ? ActualContractTDPrice.Price : (object)0.0;
+      return ActualContractTDPrice != null ? ActualContractTDPrice.Price : 0.0;
     }
     public object GetActualContractPriceChangeDate()
     {

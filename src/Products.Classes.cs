@@ -238,7 +238,7 @@ namespace DataModel
 
         public double? PackageVolumeInBaseMU
         {
-            get { return Package == null ? (double?)null : (double)Package.GetVolume(); }
+            get { return Package == null ? (double?)null : Package.GetVolume(); }
         }
 
         /// <summary>

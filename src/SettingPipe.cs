@@ -10,15 +10,15 @@ namespace DataModel
     {
         public RunCasing RunCasing { get { return Owner as RunCasing; } }
 
-        public RigActivity RigActivity { get { return RunCasing == null ? (RigActivity)null : RunCasing.RigActivity; } }
+        public RigActivity RigActivity { get { return RunCasing == null ? null : RunCasing.RigActivity; } }
 
         /// <summary>
         /// Hides the base well section with the one of the owning activity, and is null if any link
         /// in that chain is missing.
         /// </summary>
-        new public WellSection WellSection { get { return RigActivity == null ? (WellSection)null : RigActivity.WellSection; } }
+        new public WellSection WellSection { get { return RigActivity == null ? null : RigActivity.WellSection; } }
 
-        public CasingString CasingString { get { return RunCasing == null ? (CasingString)null : RunCasing.CasingString; } }
+        public CasingString CasingString { get { return RunCasing == null ? null : RunCasing.CasingString; } }
 
         public DMObjectList PipeSections { get { return Childs("SettingPipe_PipesSections"); } }
 

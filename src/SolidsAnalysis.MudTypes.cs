@@ -81,7 +81,7 @@ namespace DataModel
 		{
 			// CaCO3 specific gravity times 8.345 gives the CaCO3 density in ppg. A zero SG returns
 			// 0 instead of dividing by zero.
-			double div = 8.345 * (double)this.MudProperties.CaCO3SG;
+			double div = 8.345 * this.MudProperties.CaCO3SG;
 			double ppg = CalcLibrary.Converter.Density.kgm3_to_ppb(this.CaCo3Conc);
 
 			// The concentration is turned from per-barrel to per-gallon by dividing by 42 gallons,
@@ -230,7 +230,7 @@ namespace DataModel
 
 					double brineVolP = Math.Round(CalcLibrary.SolidsAnalysis.OBM.CaCl2WaterPhase(this.SilverNitrate, this.WaterContent), 2);
 					// The factor 0.12 is applied after converting the brine density to ppg.
-					double brineSpgGrInPPGs = CalcLibrary.Converter.Density.kgm3_to_ppg((double)CalcLibrary.SolidsAnalysis.OBM.BrineDensity(brineVolP)) * 0.12;
+					double brineSpgGrInPPGs = CalcLibrary.Converter.Density.kgm3_to_ppg(CalcLibrary.SolidsAnalysis.OBM.BrineDensity(brineVolP)) * 0.12;
 					return (CalcLibrary.SolidsAnalysis.OBM.Salinity(brineVolP, brineSpgGrInPPGs));
 
 				}
@@ -268,17 +268,17 @@ namespace DataModel
 		public object GetDSolidsVolP_W()
 		{
 			ObjectValueIsNullException.Check(this.MudProperties, "WMSG");
-			return (Double)CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsVolP_Weighted(this.MF_NaCl, this.MF_CaCl2, this.WaterContent, this.lCaCo3VolP, this.OilContent, this.MudProperties.MudWeight, this.MudProperties.BOSG, this.MudProperties.LGSSG, this.MudProperties.WMSG.Value);
+			return CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsVolP_Weighted(this.MF_NaCl, this.MF_CaCl2, this.WaterContent, this.lCaCo3VolP, this.OilContent, this.MudProperties.MudWeight, this.MudProperties.BOSG, this.MudProperties.LGSSG, this.MudProperties.WMSG.Value);
 		}
 		public object GetDSolidsVolP_UW()
 		{
-			return (Double)CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsVolP_UnWeighted(this.MF_NaCl, this.MF_CaCl2, this.lCaCo3VolP, this.OilContent, this.WaterContent);
+			return CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsVolP_UnWeighted(this.MF_NaCl, this.MF_CaCl2, this.lCaCo3VolP, this.OilContent, this.WaterContent);
 		}
 		public object GetDSolidsConc_W()
 		{
 			ObjectValueIsNullException.Check(this.MudProperties, "WMSG");
 			double DsSG = Convert.ToDouble(this.GetDSSG());
-			return (Double)CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsConc_Weighted(this.MF_NaCl, this.MF_CaCl2, this.WaterContent, this.lCaCo3VolP, this.OilContent, this.MudProperties.MudWeight, this.MudProperties.BOSG, this.MudProperties.LGSSG, this.MudProperties.WMSG.Value, DsSG);
+			return CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsConc_Weighted(this.MF_NaCl, this.MF_CaCl2, this.WaterContent, this.lCaCo3VolP, this.OilContent, this.MudProperties.MudWeight, this.MudProperties.BOSG, this.MudProperties.LGSSG, this.MudProperties.WMSG.Value, DsSG);
 		}
 		public object GetDSolidsConc_UW()
 		{
@@ -288,7 +288,7 @@ namespace DataModel
 			// DSSG comes from GetDSSG using the same SolidsAnalysis mode, so the drilled-solids SG
 			// and the concentration always use the same method.
 			double DsSG = Convert.ToDouble(this.GetDSSG());
-			return (Double)CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsConc_UnWeighted(this.MF_NaCl, this.MF_CaCl2, this.lCaCo3VolP, this.OilContent, DsSG, this.WaterContent);
+			return CalcLibrary.SolidsAnalysis.NewCalculations_OBM.DrilledSolidsConc_UnWeighted(this.MF_NaCl, this.MF_CaCl2, this.lCaCo3VolP, this.OilContent, DsSG, this.WaterContent);
 		}
 		/// <returns>%weight CaCl2</returns>
 		public double MF_CaCl2
@@ -347,7 +347,7 @@ namespace DataModel
 			get
 			{
 				ObjectValueIsNullException.Check(this, "SilverNitrate");
-				return 10000 * this.SilverNitrate / (double)this.MudSampleVolume;
+				return 10000 * this.SilverNitrate / this.MudSampleVolume;
 			}
 		}
 		/// <returns>PPM Calcium</returns>
@@ -358,7 +358,7 @@ namespace DataModel
 				ObjectValueIsNullException.Check(this, "EDTAVolume");
 				// Calcium comes from the EDTA titration volume. The check throws when EDTAVolume
 				// is unset, before .Value would fail.
-				return 4000 * this.EDTAVolume / (double)this.MudSampleVolume;
+				return 4000 * this.EDTAVolume / this.MudSampleVolume;
 			}
 		}
 		/// <returns>WM_Chlorides_Calcium</returns>
@@ -649,7 +649,7 @@ namespace DataModel
 		{
 			// Same CaCO3 conversion as the oil-based class, but the SG is read from the owner's
 			// owner.
-			double div = 8.345 * (double)this.Owner.Owner.CaCO3SG;
+			double div = 8.345 * this.Owner.Owner.CaCO3SG;
 			double ppg = CalcLibrary.Converter.Density.kgm3_to_ppb(this.CaCo3Conc);
 
 			return div != 0 ? (100.0 * (ppg / 42.0)) / div : 0;
