@@ -91,10 +91,10 @@ namespace DataModel
       double thisVolume = Volume;
       if (volume_US > thisVolume)
         throw new ObjectCustomException(aAction, "Volume of the mud in the tank is less than subtracted");
-      double thisCapacity = sVolume;
+      double thisSourceVolume = sVolume;
       // The share is capped at 1. Values above 0.99999 snap to 1 so that rounding leaves no
       // residue, and at 1 the product list is cleared.
-      double relation = Math.Min(1, aVolume / thisCapacity);
+      double relation = Math.Min(1, aVolume / thisSourceVolume);
       if (relation > 0.99999)
         relation = 1;
       // переносим продукта

@@ -126,10 +126,10 @@ namespace DataModel
       get {
         long muId = ConcentrationType == 1
                   ? DMConstants.domain_LiquidProductConcentration : DMConstants.domain_Concentration;
-        Kernel.Description.Domain dain = DataManager.GetDomain(muId)._Domain;
-        if (dain == null)
+        Kernel.Description.Domain domain = DataManager.GetDomain(muId)._Domain;
+        if (domain == null)
           return "";
-        return DataManager.GetMUAbreviation(dain.ID);
+        return DataManager.GetMUAbreviation(domain.ID);
       }
     }
 

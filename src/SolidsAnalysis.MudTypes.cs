@@ -82,12 +82,12 @@ namespace DataModel
 			// CaCO3 specific gravity times 8.345 gives the CaCO3 density in ppg. A zero SG returns
 			// 0 instead of dividing by zero.
 			double div = 8.345 * this.MudProperties.CaCO3SG;
-			double ppg = CalcLibrary.Converter.Density.kgm3_to_ppb(this.CaCo3Conc);
+			double ppb = CalcLibrary.Converter.Density.kgm3_to_ppb(this.CaCo3Conc);
 
 			// The concentration is turned from per-barrel to per-gallon by dividing by 42 gallons,
 			// then taken as a percentage of the CaCO3 density. Example: 42 ppb with SG 2.7 gives
 			// 100*1/22.53, about 4.44 %.
-			return div != 0 ? (100.0 * (ppg / 42.0)) / div : 0;
+			return div != 0 ? (100.0 * (ppb / 42.0)) / div : 0;
 		}
 
 		/// <returns>CaCO3VolP - needed for DSSG Calc</returns>
@@ -650,9 +650,9 @@ namespace DataModel
 			// Same CaCO3 conversion as the oil-based class, but the SG is read from the owner's
 			// owner.
 			double div = 8.345 * this.Owner.Owner.CaCO3SG;
-			double ppg = CalcLibrary.Converter.Density.kgm3_to_ppb(this.CaCo3Conc);
+			double ppb = CalcLibrary.Converter.Density.kgm3_to_ppb(this.CaCo3Conc);
 
-			return div != 0 ? (100.0 * (ppg / 42.0)) / div : 0;
+			return div != 0 ? (100.0 * (ppb / 42.0)) / div : 0;
 		}
 
 		/// <returns>CaCO3VolP - needed for Drilled Solids vol calc</returns>

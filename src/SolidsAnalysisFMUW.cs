@@ -35,14 +35,14 @@ namespace DataModel
         {
             // 8.345 is the factor that turns specific gravity into ppg, so this is the CaCO3
             // density in ppg. A zero SG makes the volume percent 0 rather than dividing by zero.
-            double SGTimes48 = 8.345 * Owner.Owner.CaCO3SG;
+            double caCo3DensityPpg = 8.345 * Owner.Owner.CaCO3SG;
             // The stored concentration is in kg/m3 and is converted to ppb first; the formula
             // below expects ppb.
             double CaCo3Conc = Converter.Density.kgm3_to_ppb(this.CaCo3Conc);//converting value from kg/m3 to ppb
             // Dividing ppb by 42 gives the weight per gallon, and dividing by the density in ppg
             // gives the volume fraction, times 100. Example: 42 ppb with SG 2.7 gives
             // 100*(42/42)/(8.345*2.7) ≈ 4.44%.
-            return SGTimes48 != 0 ? (((100 * (CaCo3Conc / 42D)) / SGTimes48)) : 0;
+            return caCo3DensityPpg != 0 ? (((100 * (CaCo3Conc / 42D)) / caCo3DensityPpg)) : 0;
         }
         /// <summary>
         /// Typed wrapper over GetCaCo3VolP, used as the CaCO3 volume input of the drilled-solids
