@@ -124,7 +124,7 @@ namespace DataModel
     public string ConcentrationMuAbbr
     {
       get {
-        long muId = ConcentrationType == 1
+        long muId = ConcentrationType == (int)ConcentrationTypes.Percent
                   ? DMConstants.domain_LiquidProductConcentration : DMConstants.domain_Concentration;
         Kernel.Description.Domain domain = DataManager.GetDomain(muId)._Domain;
         if (domain == null)
@@ -197,7 +197,7 @@ namespace DataModel
 
     public static Kernel.Description.Domain GetConcentrationDomain(Product aProduct)
     {
-      long muId = aProduct.ConcentrationType == 1
+      long muId = aProduct.ConcentrationType == (int)ConcentrationTypes.Percent
                   ? DMConstants.domain_LiquidProductConcentration : DMConstants.domain_Concentration;
       return aProduct.DataManager.GetDomain(muId)._Domain;
     }
@@ -208,7 +208,7 @@ namespace DataModel
     /// </summary>
     public static double GetConcentration(Product aProduct, double aProductVolume, double aTotalVolume)
     {
-      if (aProduct.ConcentrationType == 1)
+      if (aProduct.ConcentrationType == (int)ConcentrationTypes.Percent)
         return aProductVolume / aTotalVolume;
       else
         return aProductVolume * aProduct.SpecificGravity / aTotalVolume * 1000;
