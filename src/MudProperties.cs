@@ -31,7 +31,6 @@ namespace DataModel
         {
             try
             {
-                SolidsAnalysisAdapter.GetDSSG(this);
                 return SolidsAnalysisAdapter.GetDSSG(this);
             }
             catch (Exception)

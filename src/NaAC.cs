@@ -503,9 +503,8 @@ namespace DataModel
     ///<summary>This method calculates the value variable FreshWater</summary>
     public object GetFreshWater()
     {
-      // Water fraction from density in ppg: 10.372 ppg gives 1 − 2.027/4.055 ≈ 0.5. The doubled
-      // semicolon is an empty statement.
-      double lVal = 1-(CalcLibrary.Converter.Density.kgm3_to_ppg((double)GetDensity())-8.345)/4.055;;
+      // Water fraction from density in ppg: 10.372 ppg gives 1 − 2.027/4.055 ≈ 0.5.
+      double lVal = 1-(CalcLibrary.Converter.Density.kgm3_to_ppg((double)GetDensity())-8.345)/4.055;
       return CalculateSource("FreshWater", lVal); //DB unit : m3
     }
     ///<summary>This method calculates the value variable NaBr</summary>

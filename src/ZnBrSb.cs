@@ -14,7 +14,7 @@ namespace DataModel {
         public object GetSalt2() {  // Цинк бромид [ppg]
             // Blend fraction between 15.1 and 19.2 ppg; 17.15 ppg gives 0.5.
             var b = (CalcLibrary.Converter.Density.kgm3_to_ppg((double)GetDensity()) - 15.1) / (19.2 - 15.1);
-            return CalculateSource("Salt2", b);;    
+            return CalculateSource("Salt2", b);    
         }
 
         public object GetSalt1() {  // Calcium bromide
