@@ -503,9 +503,8 @@ namespace DataModel
     ///<summary>This method calculates the value variable FreshWater</summary>
     public object GetFreshWater()
     {
-      // Water fraction from density in ppg: 10.372 ppg gives 1 − 2.027/4.055 ≈ 0.5. The doubled
-      // semicolon is an empty statement.
-      double lVal = 1-(CalcLibrary.Converter.Density.kgm3_to_ppg((double)GetDensity())-8.345)/4.055;;
+      // Water fraction from density in ppg: 10.372 ppg gives 1 − 2.027/4.055 ≈ 0.5.
+      double lVal = 1-(CalcLibrary.Converter.Density.kgm3_to_ppg((double)GetDensity())-8.345)/4.055;
       return CalculateSource("FreshWater", lVal); //DB unit : m3
     }
     ///<summary>This method calculates the value variable NaBr</summary>
@@ -560,7 +559,7 @@ namespace DataModel
     {
       // Converts the volume out of the active unit system when one is set; otherwise the ratio in
       // the next line is 1.
-      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS((long)DMConstants.domain_Volume, NaBrVolume) : NaBrVolume;
+      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS(DMConstants.domain_Volume, NaBrVolume) : NaBrVolume;
       return (NaBr * 2.853009789 * w) / NaBrVolume;
     }
 
@@ -618,7 +617,7 @@ namespace DataModel
     {
       
       // Converts from the active unit system when one is set; a zero FreshWater gives NaN.
-      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS((long)DMConstants.domain_Volume, FreshWater) : FreshWater;
+      double w = DataManager.UnitSystem != null ? DataManager.UnitSystem.GetValueFromUS(DMConstants.domain_Volume, FreshWater) : FreshWater;
       return Salt * 2.853009789 * w / FreshWater;
     }
     #endregion

@@ -88,13 +88,13 @@ namespace DataModel
       // aVolume is converted to the unit system before it is compared with the stored volume, and
       // the call throws if it exceeds that volume.
       double volume_US = (double)UnitSystem.GetValueInUS(DataManager.UnitSystem, DMConstants.domain_Volume, aVolume);
-      double thisVolume = (double)Volume;
+      double thisVolume = Volume;
       if (volume_US > thisVolume)
         throw new ObjectCustomException(aAction, "Volume of the mud in the tank is less than subtracted");
-      double thisCapacity = sVolume;
+      double thisSourceVolume = sVolume;
       // The share is capped at 1. Values above 0.99999 snap to 1 so that rounding leaves no
       // residue, and at 1 the product list is cleared.
-      double relation = Math.Min(1, aVolume / thisCapacity);
+      double relation = Math.Min(1, aVolume / thisSourceVolume);
       if (relation > 0.99999)
         relation = 1;
       // переносим продукта
