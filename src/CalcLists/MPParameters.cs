@@ -28,17 +28,17 @@ namespace DataModel.CalcLists
 			RhParameter p;
 			p = New() as RhParameter;
 			p.Name = "PV";
-			p.Domain = DataManager.Domains.GetObject(20000) as Kernel.Data.Domain;
+			p.Domain = DataManager.Domains.GetObject(DMConstants.domain_PlasticViscosity) as Kernel.Data.Domain;
 			p.sRHValue = Owner.MudRheology.GetDouble("PV",true);
 				
 			p = New() as RhParameter;
 			p.Name = "YP";
-			p.Domain = DataManager.Domains.GetObject(19000) as Kernel.Data.Domain;
+			p.Domain = DataManager.Domains.GetObject(DMConstants.domain_YeildPoint) as Kernel.Data.Domain;
 			p.sRHValue = Owner.MudRheology.GetDouble("YP",true);		
 
 			p = New() as RhParameter;
 			p.Name = "LSYP";
-			p.Domain = DataManager.Domains.GetObject(19000) as Kernel.Data.Domain;
+			p.Domain = DataManager.Domains.GetObject(DMConstants.domain_YeildPoint) as Kernel.Data.Domain;
 			p.sRHValue = Owner.MudRheology.GetDouble("LSYP",true);		
 
 			// Without a model only the three measured values are listed; the model factors need a
@@ -66,7 +66,7 @@ namespace DataModel.CalcLists
 			{
 				p = New() as RhParameter;
 				p.Name = "ta0";
-				p.Domain = DataManager.Domains.GetObject(19000) as Kernel.Data.Domain;
+				p.Domain = DataManager.Domains.GetObject(DMConstants.domain_YeildPoint) as Kernel.Data.Domain;
 				p.sRHValue = (m as INKt0Factors).t0;
 			}
 		}
