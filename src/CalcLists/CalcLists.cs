@@ -144,7 +144,7 @@ namespace DataModel.CalcLists
 					// without results, and the loop goes on with the next section.
 					try
 					{
-						(Owner.Owner as IPressureLossCalculator).Execute(lItem.OD, lItem.ID, lItem.Bottom - lItem.Top, lSection.HoleType == 4, lData);
+						(Owner.Owner as IPressureLossCalculator).Execute(lItem.OD, lItem.ID, lItem.Bottom - lItem.Top, lSection.HoleType == (byte)WCDetailType.Riser, lData);
 					}
 					catch
 					{
@@ -159,7 +159,7 @@ namespace DataModel.CalcLists
 					HCData lData = lSection.Childs("AS_HCData").New() as HCData;
 					try
 					{
-						(Owner.Owner as IHoleCleaningCalculator).Execute(lItem.OD, lItem.ID, lSection.HoleType == 4, lData);
+						(Owner.Owner as IHoleCleaningCalculator).Execute(lItem.OD, lItem.ID, lSection.HoleType == (byte)WCDetailType.Riser, lData);
 					}
 					catch
 					{
