@@ -131,7 +131,7 @@ namespace DataModel.Links
 
 				if ((lItem.WellSection == Owner.WellSection) && (lItem.RunCasing != null) &&
 					(lItem.StartDate >= (DateTime)lStart))
-					lResult = lItem as RigActivity;
+					lResult = lItem;
 			}
 
 			return lResult == null ? null : lResult.RunCasing.CasingString;
