@@ -242,7 +242,7 @@ namespace DataModel.Links
 
 		protected override Boolean InternalCanBeUsed( DMObject aObject )
 		{
-			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == 4000 );
+			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == DMConstants.jr_MudEngineer );
 		}
 
 		/// <summary>
@@ -281,7 +281,7 @@ namespace DataModel.Links
 		/// </summary>
 		protected override Boolean InternalCanBeUsed( DMObject aObject )
 		{
-			return ( ( aObject.GetLink( "Employee_JobRole" ).ObjectID == 4000 ) &&
+			return ( ( aObject.GetLink( "Employee_JobRole" ).ObjectID == DMConstants.jr_MudEngineer ) &&
 							 ( MudReport.MudEngineer != aObject ) );
 		}
 
@@ -304,7 +304,7 @@ namespace DataModel.Links
 
 		protected override Boolean InternalCanBeUsed( DMObject aObject )
 		{
-			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == 2000 );
+			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == DMConstants.jr_TechnicalRepresentative );
 		}
 
 		public override DMObjectList GetList()
