@@ -674,7 +674,7 @@ namespace DataModel.Links
 				ProductPrice pitem = list[i];
 				foreach ( ProductPackagePrice ppit in this.ProductPackagePrice.List )
 				{
-					// Uses non-short-circuit & on purpose or not, both comparisons always run; a
+					// Uses non-short-circuit &, so both comparisons always run; a
 					// match needs the same product and the same package.
 					matched = ppit.Product == pitem.Product & ppit.Package == pitem.ProductPackage;
 					if ( matched )
