@@ -242,7 +242,7 @@ namespace DataModel.Links
 
 		protected override Boolean InternalCanBeUsed( DMObject aObject )
 		{
-			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == 4000 );
+			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == DMConstants.jr_MudEngineer );
 		}
 
 		/// <summary>
@@ -281,7 +281,7 @@ namespace DataModel.Links
 		/// </summary>
 		protected override Boolean InternalCanBeUsed( DMObject aObject )
 		{
-			return ( ( aObject.GetLink( "Employee_JobRole" ).ObjectID == 4000 ) &&
+			return ( ( aObject.GetLink( "Employee_JobRole" ).ObjectID == DMConstants.jr_MudEngineer ) &&
 							 ( MudReport.MudEngineer != aObject ) );
 		}
 
@@ -304,7 +304,7 @@ namespace DataModel.Links
 
 		protected override Boolean InternalCanBeUsed( DMObject aObject )
 		{
-			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == 2000 );
+			return ( aObject.GetLink( "Employee_JobRole" ).ObjectID == DMConstants.jr_TechnicalRepresentative );
 		}
 
 		public override DMObjectList GetList()
@@ -674,7 +674,7 @@ namespace DataModel.Links
 				ProductPrice pitem = list[i];
 				foreach ( ProductPackagePrice ppit in this.ProductPackagePrice.List )
 				{
-					// Uses non-short-circuit & on purpose or not, both comparisons always run; a
+					// Uses non-short-circuit &, so both comparisons always run; a
 					// match needs the same product and the same package.
 					matched = ppit.Product == pitem.Product & ppit.Package == pitem.ProductPackage;
 					if ( matched )
