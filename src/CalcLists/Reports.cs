@@ -56,7 +56,7 @@ namespace DataModel.CalcLists
 				z.Detail.AddToInventory(this);
 			
 			foreach(Pit p in MudReport.CirculationSystem.Pits)
-				if (p.PitStatus.ID == 3000)
+				if (p.PitStatus.ID == PitStatus.Nonactive)
 					foreach(ProductAmount z in p.HoldProducts)
 						if (z.Product.GroupID != DMConstants.pg_OilBaseFluidTypes && z.Product.GroupID != DMConstants.pg_WaterBaseFluidTypes)
 						{
@@ -122,7 +122,7 @@ namespace DataModel.CalcLists
 					{
 						aCS.Childs("CirculationSystem_Active").New();
 						aCS.ActiveSytem.Name = "Active System";
-						aCS.ActiveSytem.PitStatus = DataManager.GetObjects("DM_PitStatuses").GetObject(1000) as PitStatus;
+						aCS.ActiveSytem.PitStatus = DataManager.GetObjects("DM_PitStatuses").GetObject(PitStatus.Active) as PitStatus;
 					}
 					else
 					{
@@ -153,7 +153,7 @@ namespace DataModel.CalcLists
 						(aCS.Pits[i] as Pit).Childs("Pit_HoldVolume").Clear();
 						// Pits with status 1000 count toward the active system's capacity on top
 						// of the well volume.
-						if ((aCS.Pits[i] as Pit).PitStatus.ID == 1000)
+						if ((aCS.Pits[i] as Pit).PitStatus.ID == PitStatus.Active)
 							aCS.ActiveSytem.sCapacity += (aCS.Pits[i] as Pit).sCapacity;
 					}
 					while(aCS.Pits.Count > Owner.AWD.Rig.Pits.Count)

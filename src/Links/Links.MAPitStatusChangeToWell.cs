@@ -49,8 +49,8 @@ namespace DataModel.Links
 			// When a pit is set but has no current status, OldStatus is null: that is not status
 			// 2000, nor status 3000.
 			return ( ( Owner.Pit != null ) && ( aObject != Owner.OldStatus ) &&
-							( aObject.ID == 3000 ? Owner.OldStatus != null && Owner.OldStatus.ID == 2000 : true ) &&
-							( aObject.ID == 1000 ? Owner.OldStatus == null || Owner.OldStatus.ID != 3000 : true ) );
+							( aObject.ID == PitStatus.Nonactive ? Owner.OldStatus != null && Owner.OldStatus.ID == PitStatus.Reserve : true ) &&
+							( aObject.ID == PitStatus.Active ? Owner.OldStatus == null || Owner.OldStatus.ID != PitStatus.Nonactive : true ) );
 		}
 
 		public MAPitStatusChange Owner

@@ -494,7 +494,7 @@ namespace DataModel.Links
 		{
 			// Dump and return take only pits whose status ID is 2000. Preparation takes any pit
 			// except status 1000.
-			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == 2000;
+			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == PitStatus.Reserve;
 		}
 	}
 
@@ -509,7 +509,7 @@ namespace DataModel.Links
 		protected override bool InternalCanBeUsed(DMObject aObject)
 		{
 			// Any status other than 1000 is accepted here.
-			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID != 1000;
+			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID != PitStatus.Active;
 		}
 	}
 
@@ -617,7 +617,7 @@ namespace DataModel.Links
 
 		protected override bool InternalCanBeUsed(DMObject aObject)
 		{
-			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == 2000;
+			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == PitStatus.Reserve;
 		}
 	}
 	
@@ -632,7 +632,7 @@ namespace DataModel.Links
 		{
 			// A transfer cannot use the same pit as both source and target. Each side excludes the
 			// pit chosen on the other.
-			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == 2000 && ((Owner as MAFluidTransfere).ToPit != aObject);
+			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == PitStatus.Reserve && ((Owner as MAFluidTransfere).ToPit != aObject);
 		}
 	}
 
@@ -645,7 +645,7 @@ namespace DataModel.Links
 		}
 		protected override bool InternalCanBeUsed(DMObject aObject)
 		{
-			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == 2000 && ((Owner as MAFluidTransfere).FromPit != aObject);
+			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == PitStatus.Reserve && ((Owner as MAFluidTransfere).FromPit != aObject);
 		}
 	}
 }
