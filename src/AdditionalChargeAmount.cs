@@ -33,7 +33,7 @@ namespace DataModel
 		/// </summary>
 		public object GetPrice()
 		{
-			return AdditionalCharge == null ? null : (object)AddditionalChargePriceOwner.GetPrice(AdditionalCharge);
+			return AdditionalCharge == null ? null : (object)AdditionalChargePriceOwner.GetPrice(AdditionalCharge);
 		}
 		
 		public double? Cost { get { return GetDouble("Cost", true); } }
@@ -72,15 +72,15 @@ namespace DataModel
 		/// Walks up the owner chain to the first owner that implements the price interface. Throws
 		/// when no ancestor implements it, so every access needs a priced owner above it.
 		/// </summary>
-		public IAddditionalChargePrice AddditionalChargePriceOwner
+		public IAdditionalChargePrice AdditionalChargePriceOwner
 		{
 			get
 			{
 				DMObject obj = this.Owner;
 				while (obj != null)
 				{
-					if (obj is IAddditionalChargePrice)
-						return obj as IAddditionalChargePrice;
+					if (obj is IAdditionalChargePrice)
+						return obj as IAdditionalChargePrice;
 
 					obj = obj.Owner;
 				}
@@ -91,7 +91,7 @@ namespace DataModel
 		
 		public ChargePrice GetChargePrice(AdditionalCharge aCharge)
 		{
-			return AddditionalChargePriceOwner.GetChargePrice(aCharge);
+			return AdditionalChargePriceOwner.GetChargePrice(aCharge);
 		}
 		
 		/// <summary>

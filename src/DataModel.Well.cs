@@ -10,7 +10,7 @@ namespace DataModel
   /// linked drilling contract.
   /// </summary>
   [RealisationOf("Well")]
-	public class Well : DMObject, IContractSource, ICurrencySource, IProductPriceSource, IAddditionalChargePrice
+	public class Well : DMObject, IContractSource, ICurrencySource, IProductPriceSource, IAdditionalChargePrice
 	{
 		#region public object GetEndDate
 

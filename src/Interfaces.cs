@@ -149,7 +149,7 @@ namespace DataModel
 		ProductPrice GetProductPrice(Product aProduct, ProductPackage aProductPackage);
 	}
 
-	public interface IAddditionalChargePrice
+	public interface IAdditionalChargePrice
 	{
 		double GetPrice(AdditionalCharge aCharge);
 		ChargePrice GetChargePrice(AdditionalCharge aCharge);

@@ -143,7 +143,7 @@ namespace DataModel.Links
 	{
 		protected override bool InternalCanBeUsed(DMObject aObject)
 		{
-			IAddditionalChargePrice lOwner = (Owner as AdditionalChargeAmount).AddditionalChargePriceOwner;
+			IAdditionalChargePrice lOwner = (Owner as AdditionalChargeAmount).AdditionalChargePriceOwner;
 			// A charge can be picked when the owner has no price list or lists a price for it, and
 			// only when no other amount in the list already uses it.
 			return (lOwner == null || lOwner.GetChargePrice(aObject as AdditionalCharge) != null) &&
