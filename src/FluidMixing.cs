@@ -20,7 +20,7 @@ namespace DataModel
 		{
 		}
 
-        #region сlass properties
+        #region class properties
 
 		/// <summary>
 		/// Any stored byte other than the two known constants reads back as Unknown, and the getter
@@ -60,7 +60,7 @@ namespace DataModel
         public double sDesiredDensity { get { return GetDouble("DesiredDensity", true).Value; } set { SetValue("DesiredDensity", value, true); } }
         public double sLGSConcentration { get { return GetDouble("LGSConcentration", true).Value; } set { SetValue("LGSConcentration", value, true); } }
         #endregion
-        #region сalculators
+        #region calculators
 
 		/// <summary>
 		/// With an OilRatio of 0 no base oil is needed, and the density is reported as 0 without
@@ -498,7 +498,7 @@ namespace DataModel
 		public HoleSection(DMObjectList aList): base(aList)
 		{
 		}
-        #region сalculator
+        #region calculator
 		/// <summary>
 		/// Null when either depth is missing.
 		/// </summary>
