@@ -405,7 +405,7 @@ namespace DataModel
         }
         if (aRigActivity.EndDate != null && (DateTime)aRigActivity.EndDate <= aAtTime)
         {
-            return ((double?)aRigActivity.BitRun.Bit.sMDOut) == null ? aRigActivity.BitRun.Bit.sMDIn : (double)aRigActivity.BitRun.Bit.sMDOut;
+            return aRigActivity.BitRun.Bit.sMDOut == null ? aRigActivity.BitRun.Bit.sMDIn : (double)aRigActivity.BitRun.Bit.sMDOut;
         }
 
         double ret = aRigActivity.BitRun.Bit.sMDIn;
@@ -517,7 +517,7 @@ namespace DataModel
             }
             else if (aRigActivity.CementPlug != null)
             {
-                CementPlugPlacing aCementOperation = aRigActivity.CementPlug as CementPlugPlacing;
+                CementPlugPlacing aCementOperation = aRigActivity.CementPlug;
                 if (aCementOperation.CementingStartDate != null && (DateTime)aCementOperation.CementingStartDate <= aOnDate
                     || aRigActivity.EndDate != null && (DateTime)aRigActivity.EndDate <= aOnDate)
                 {

@@ -61,7 +61,7 @@ namespace DataModel
         /// </summary>
         public object GetFootage()
         {
-            return sMDOut == null ? null : (double?)sMDOut - GetDouble("MDIn", true);
+            return sMDOut == null ? null : sMDOut - GetDouble("MDIn", true);
         }
 
         public object GetNozzles()
@@ -155,27 +155,27 @@ namespace DataModel
 
         public double? BS
         {
-            get { return (double?)GetDouble("BS"); }
+            get { return GetDouble("BS"); }
         }
 
         public double? HS
         {
-            get { return (double?)GetDouble("HS"); }
+            get { return GetDouble("HS"); }
         }
 
         public double? TFA
         {
-            get { return (double?)GetDouble("TFA"); }
+            get { return GetDouble("TFA"); }
         }
 
         public double? MDIn
         {
-            get { return (double?)GetDouble("MDIn"); }
+            get { return GetDouble("MDIn"); }
         }
 
         public double? MDOut
         {
-            get { return (double?)GetDouble("MDOut"); }
+            get { return GetDouble("MDOut"); }
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace DataModel
 
 				foreach (Organization office in Organization.Objects(this.DataManager))
 				{
-					if (office.IsRepresentativeOffice && (object)office.Country == (object)this)
+					if (office.IsRepresentativeOffice && office.Country == this)
 					{
 						res.Add(office);
 					}

@@ -58,7 +58,7 @@ namespace DataModel
 
 		public static String GetCaption(DMObject aObject, Kernel.Description.Attribute aAttribute)
 		{
-			return GetCaption(aObject, aAttribute.Domain.ID, ((CustomDescription)aAttribute).Name);
+			return GetCaption(aObject, aAttribute.Domain.ID, aAttribute.Name);
 		}
 
 		public static string GetCaption(DMObject aObject, Int64 aDomain, String aCaption)

@@ -17,7 +17,7 @@ namespace DataModel {
 
 		public virtual string GetName() {
 			// Defaults to the descriptor name of the list holding the detail.
-			return ( ( CustomDescription )List.Descriptor ).Name;
+			return List.Descriptor.Name;
 		}
 
 		public virtual void ApplyToCS( CirculationSystem aSystem ) {

@@ -37,7 +37,7 @@ namespace DataModel
 
 		public object GetPrice()
 		{
-			return ProductPackagePrice.GetPrice((IProductPackagePrice)this);
+			return ProductPackagePrice.GetPrice(this);
 		}
 
 		public double DailyWithCost

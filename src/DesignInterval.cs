@@ -806,7 +806,7 @@ namespace DataModel
                 // For an interval on another well section, geometry is cut at the branch point
                 // where the two sections split. An interval that starts at or below that point
                 // adds nothing.
-                double? branchPoint = (ParentDWS == DI.WellSection) ? (double?)null : DesignWellSection.GetBranchPoint(ParentDWS, DI.WellSection);
+                double? branchPoint = (ParentDWS == DI.WellSection) ? null : DesignWellSection.GetBranchPoint(ParentDWS, DI.WellSection);
                 if (branchPoint == null || branchPoint != null && DI.sTopMD < branchPoint.Value)
                 {
                     DI.CheckAttributeBusinesRulles("BottomMD");
@@ -814,7 +814,7 @@ namespace DataModel
                         DI.HoleSize.sDiameter);
                     if (addNextCasing && DI.CasingString != null)
                     {
-                        CasingString Casing = DI.CasingString as CasingString;
+                        CasingString Casing = DI.CasingString;
                         Casing.CheckWellGeometryAttributes();
                         if (branchPoint == null || (branchPoint != null && Casing.sMDTop < branchPoint.Value))
                         {

@@ -126,20 +126,20 @@ namespace DataModel {
         protected override bool CanBeUsed(DMLink aLink, DMObject aObject)
         {
             // The weighting-material product may only come from the weighting agent group.
-            if (((CustomDescription) aLink.Descriptor).Code.Equals("UsedProduct_Product") && ((CustomDescription) aLink.Owner.List.Descriptor).Code.Equals("FluidMaintenance_WeightingMaterial"))
+            if (aLink.Descriptor.Code.Equals("UsedProduct_Product") && aLink.Owner.List.Descriptor.Code.Equals("FluidMaintenance_WeightingMaterial"))
             {
                 Product p = aObject as Product;
                 return ((p != null) && (p.ProductsGroup.ID == DMConstants.pg_WeightingAgent));
             }
             // Dilution products are limited to oil or water base fluids.
-            if (((CustomDescription) aLink.Descriptor).Code.Equals("ProductVolume_Product"))
+            if (aLink.Descriptor.Code.Equals("ProductVolume_Product"))
             {
                 Product p = aObject as Product;
                 return ((p != null) && ((p.ProductsGroup.ID == DMConstants.pg_BaseFluidsOil) | (p.ProductsGroup.ID == DMConstants.pg_BaseFluidsWater)));
             }
             // Treatment products exclude base fluids and fluid types. Other links accept any
             // object.
-            if (((CustomDescription) aLink.Descriptor).Code.Equals("ProductConcentration_Product"))
+            if (aLink.Descriptor.Code.Equals("ProductConcentration_Product"))
             {
                 Product p = aObject as Product;
                 return (((((p != null) && (p.ProductsGroup.ID != DMConstants.pg_BaseFluidsOil)) && ((p.ProductsGroup.ID != DMConstants.pg_BaseFluidsWater) && (p.ProductsGroup.ID != DMConstants.pg_OilBaseFluidTypes))) && (p.ProductsGroup.ID != DMConstants.pg_WaterBaseFluidTypes)));
@@ -150,7 +150,7 @@ namespace DataModel {
         protected override void OnValueChange(Kernel.Description.Attribute aAttribute, object aOldValue)
         {
             // Only a change of maintenance type rebuilds the weighting-material list.
-            if (!((CustomDescription) aAttribute).Code.Equals("MaintenanceType"))
+            if (!aAttribute.Code.Equals("MaintenanceType"))
             {
                 return;
             }
@@ -259,7 +259,7 @@ namespace DataModel {
         {
             // Only the weighting-material row has a computed concentration. Any other product
             // throws.
-            if (((CustomDescription) aProduct.List.Descriptor).Code.Equals("FluidMaintenance_WeightingMaterial"))
+            if (aProduct.List.Descriptor.Code.Equals("FluidMaintenance_WeightingMaterial"))
             {
                 return this.GetWMConcentration();
             }
@@ -268,7 +268,7 @@ namespace DataModel {
 
         public double GetTotalConcentration(UsedProduct aProduct)
         {
-            if (((CustomDescription) aProduct.List.Descriptor).Code.Equals("FluidMaintenance_WeightingMaterial"))
+            if (aProduct.List.Descriptor.Code.Equals("FluidMaintenance_WeightingMaterial"))
             {
                 return this.GetWMConcentration();
             }

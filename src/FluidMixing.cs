@@ -32,7 +32,7 @@ namespace DataModel
 				if (type == DMConstants.tFluidMixing_DesiredDensity) return MixingType.DesiredDensity;
 				return MixingType.Unknown; }
             // Every value other than DesiredDensity, Unknown included, is stored as FinalDensity.
-            set { SetValue("MixingType", (byte)(value == MixingType.DesiredDensity ? DMConstants.tFluidMixing_DesiredDensity : DMConstants.tFluidMixing_FinalDensity)); } }
+            set { SetValue("MixingType", value == MixingType.DesiredDensity ? DMConstants.tFluidMixing_DesiredDensity : DMConstants.tFluidMixing_FinalDensity); } }
 
 		public bool UseExternalVolume { get { return GetBoolean("UseExternalVolume").Value; }
             set { SetValue("UseExternalVolume", value); } }

@@ -132,7 +132,7 @@ namespace DataModel
       // Static pressure falls linearly from SIDP at surface to zero at hole TVD. Example: 500 psi
       // at half depth gives 250.
       double lICP = KS.sSIDP * (double)sTVD;
-      double? li = (double?)lICP / KS.sHoleTVD;
+      double? li = lICP / KS.sHoleTVD;
       return li == null ? null : (double?)(lSIDP - (double)li);
     }
 
