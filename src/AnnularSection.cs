@@ -35,7 +35,7 @@ namespace DataModel
 		public object GetVolume()
 		{
 			double volume = CalcLibrary.Volume.Cilinder(sODm / 1000d, sIDm / 1000, sLength);
-			if (HoleType == 0 && Owner is IAnnularSectionOwner)
+			if (HoleType == (byte)AS_HoleType.OpenHole && Owner is IAnnularSectionOwner)
 				volume += CalcLibrary.Volume.Cilinder(sODm / 1000d, sLength) * (Owner as IAnnularSectionOwner).OpenHoleWashout / 100d;
 			return volume;
 		}

@@ -203,7 +203,7 @@ namespace DataModel
                 return null;
         }
         /// <summary>
-        /// Keeps the last non-section (cased) annular section in list order, so the deepest one
+        /// Keeps the last cased (not open-hole) annular section in list order, so the deepest one
         /// found wins; null if none.
         /// </summary>
         public object GetShoeECD()
@@ -211,7 +211,7 @@ namespace DataModel
             object Result=null;
             foreach (AnnularSection AS in this.WellConstruction.AnnularSections)
             {
-                if (AS.HoleType != HoleType.section)
+                if (AS.HoleType != (byte)AS_HoleType.OpenHole)
                     Result = AS.sECD;
             }
             return Result;

@@ -112,12 +112,4 @@ namespace DataModel
 		OpenHole = 0,
 		CasedHole = 1
 	}
-
-	/// <summary>
-	/// AnnularSection.HoleType compared as a byte: section is an open-hole section, not cased.
-	/// </summary>
-	public static class HoleType
-	{
-		public const byte section = 0;
-	}
 }
