@@ -45,10 +45,10 @@ namespace DataModel {
         /// Pipes with no type, or with type ID 1000, 5000 or 7000, cannot be linked to a section.
         /// </summary>
         protected override bool CanBeUsed(DMLink aLink, DMObject aObject) {
-            long[] exeptionPipes = new long[] { 1000L, 5000L, 7000L };
+            long[] exceptionPipes = new long[] { DMConstants.pipetype_id_Casing, DMConstants.pipetype_id_Mud_motor, DMConstants.pipetype_id_Riser };
             if (aLink.Descriptor.Code.Equals("PipesSection_Pipe")) {
                 // The cast assumes this link always targets a Pipe.
-                return ((aObject as Pipe).PipeType != null && Array.IndexOf(exeptionPipes, (aObject as Pipe).PipeType.ID) == -1);
+                return ((aObject as Pipe).PipeType != null && Array.IndexOf(exceptionPipes, (aObject as Pipe).PipeType.ID) == -1);
             }
             return base.CanBeUsed(aLink, aObject);
         }
