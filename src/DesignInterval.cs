@@ -696,16 +696,16 @@ namespace DataModel
                         string formationName = item.Formation.Name;
                         if (item.FormationMember != null)
                             formationName = String.Format("{0} {1}", formationName, item.FormationMember.Name);
-                        System.Collections.Generic.List<string> LithologuCollection = null;
+                        System.Collections.Generic.List<string> LithologyCollection = null;
                         if (dict.ContainsKey(formationName))
-                            LithologuCollection = dict[formationName];
+                            LithologyCollection = dict[formationName];
                         else
                         {
-                            LithologuCollection = new System.Collections.Generic.List<string>();
-                            dict.Add(formationName, LithologuCollection);
+                            LithologyCollection = new System.Collections.Generic.List<string>();
+                            dict.Add(formationName, LithologyCollection);
                         }
-                        if (item.Rock != null && !LithologuCollection.Contains(item.Rock.Name))
-                            LithologuCollection.Add(item.Rock.Name);
+                        if (item.Rock != null && !LithologyCollection.Contains(item.Rock.Name))
+                            LithologyCollection.Add(item.Rock.Name);
                     }
             }
             foreach (System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>> item in dict)
