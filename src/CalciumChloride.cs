@@ -66,7 +66,7 @@ namespace DataModel
         /// </summary>
         public object GetSaltWater()
         {
-            return (double)sCaChl2H2O * SaltWaterFactor / 1000;
+            return sCaChl2H2O * SaltWaterFactor / 1000;
         }
 
         /// <summary>

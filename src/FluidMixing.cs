@@ -181,7 +181,7 @@ namespace DataModel
 				CheckAttributeBusinesRulles("LGSConcentration");
 
 				double VR1 = GetProductsVR() + sVolume * sLGSConcentration;
-				double VR2 = (double)GetProductsVolume() + (double)GetLGSVolume();
+				double VR2 = GetProductsVolume() + (double)GetLGSVolume();
 
 				double oilDen = ODensity;
 				double WDen = WDensity;
@@ -194,7 +194,7 @@ namespace DataModel
 				double den = (((100 - sOilRatio) * WDen + oilDen * sOilRatio) / 100) - WMDen;
 				return num / den;
 			}
-			else return sVolume - (double)GetLGSVolume() - (double)GetProductsVolume();
+			else return sVolume - (double)GetLGSVolume() - GetProductsVolume();
 		}
 
 		/// <summary>
@@ -203,7 +203,7 @@ namespace DataModel
 		/// </summary>
 		private double GetWBConcentration()
 		{
-			double v = (double)GetWBVolume();
+			double v = GetWBVolume();
 			if (v == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			ObjectRSNotSpecifiedException.Check(this, "FluidMixing_BaseWater");
@@ -218,7 +218,7 @@ namespace DataModel
 		/// </summary>
 		private double GetOBConcentration()
 		{
-			double v = (double)GetOBVolume();
+			double v = GetOBVolume();
 			if (v == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			ObjectRSNotSpecifiedException.Check(this, "FluidMixing_BaseOil");
@@ -238,7 +238,7 @@ namespace DataModel
 		/// </summary>
 		private double GetWBTotalConcentration()
 		{
-			double res = (double)GetWBVolume();
+			double res = GetWBVolume();
 			if (res == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			return res / sVolume;
@@ -246,7 +246,7 @@ namespace DataModel
         
 		private double GetOBTotalConcentration()
 		{
-			double res = (double)GetOBVolume();
+			double res = GetOBVolume();
 			if (res == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			return res / sVolume;
@@ -285,9 +285,9 @@ namespace DataModel
         public object GetFinalDensity()
         {
             CheckAttributeBusinesRulles("Volume");	
-			double oilMass = (double)GetWBVolume();
+			double oilMass = GetWBVolume();
 			if (oilMass > 0) oilMass = oilMass * WDensity;
-			double waterMass = (double)GetOBVolume();
+			double waterMass = GetOBVolume();
 			if (waterMass > 0) waterMass = waterMass * ODensity;
 			CheckAttributeBusinesRulles("LGSSpGravity");						
 			double LGSMass = (double)GetLGSVolume() * sLGSSpGravity * 1000; // Kg
