@@ -279,16 +279,15 @@ namespace DataModel
 		}
         /// <summary>
         /// The density is the summed mass of water, oil, LGS and additives divided by the total
-        /// volume. The variable names are crossed: oilMass holds water and waterMass holds oil, but
-        /// the sum is unaffected. The weighting-material mass is not included here.
+        /// volume. The weighting-material mass is not included here.
         /// </summary>
         public object GetFinalDensity()
         {
             CheckAttributeBusinesRulles("Volume");	
-			double oilMass = GetWBVolume();
-			if (oilMass > 0) oilMass = oilMass * WDensity;
-			double waterMass = GetOBVolume();
-			if (waterMass > 0) waterMass = waterMass * ODensity;
+			double waterMass = GetWBVolume();
+			if (waterMass > 0) waterMass = waterMass * WDensity;
+			double oilMass = GetOBVolume();
+			if (oilMass > 0) oilMass = oilMass * ODensity;
 			CheckAttributeBusinesRulles("LGSSpGravity");						
 			double LGSMass = (double)GetLGSVolume() * sLGSSpGravity * 1000; // Kg
 			return (oilMass + waterMass + LGSMass + GetProductsVR()) / sVolume;	
