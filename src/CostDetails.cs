@@ -604,10 +604,10 @@ namespace DataModel
             if(Cost == 0)
                 return 0d;
 
-            DIWellConstruction finalWcWc = DesignInterval.GetFinalWC(false);
-            if (!finalWcWc.Calculated)
+            DIWellConstruction finalWC = DesignInterval.GetFinalWC(false);
+            if (!finalWC.Calculated)
                 throw new System.ApplicationException(string.Format("Impossible to calculate {0}.\n{1}",
-                                        AttributeName("CostPerDepth"), finalWcWc.BuildException.Message));
+                                        AttributeName("CostPerDepth"), finalWC.BuildException.Message));
             // Divides by the interval length; for example a cost of 5000 over a top of 1000 and a
             // bottom of 1500 gives 10 per unit depth.
             return Cost / (DesignInterval.sBottomMD - (double)DesignInterval.sTopMD);
