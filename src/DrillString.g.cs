@@ -29,12 +29,12 @@ namespace DataModel {
 					// Длина - это MD выхода долота
 					return this.BitRun.Bit.sMDOut;
 				} else {
-					var lenght = 0.0;
+					var length = 0.0;
 					foreach (PipesSection section in this.PipesSections) {
 						if (section != this.PipesSections.First) 
-							lenght += section.sLength;
+							length += section.sLength;
 					}
-					return lenght;
+					return length;
 				}
 			}
 		}
