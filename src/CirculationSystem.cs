@@ -110,9 +110,7 @@ namespace DataModel
             
 
             //двигаем излишки в LinePit
-            double d1 = ActiveP - this.sWellVolume - LinePitCapacity;
-
-            double SystemVol = Math.Max(d1, 0);
+            double SystemVol = Math.Max(ActiveP - this.sWellVolume - LinePitCapacity, 0);
             double LinePitVol = Math.Min(LinePitCapacity, ActiveP - this.sWellVolume);
             
             foreach (Pit pObj in Pits)

@@ -326,17 +326,16 @@ namespace DataModel
     /// </summary>
     public double GetPrice(AdditionalCharge aCharge)
     {
-      Well self = this;
       String atName = "ChargePrice_AdditionalCharge";
       //
-      ObjectRSNotSpecifiedException.Check(self, "Well_Contract");
+      ObjectRSNotSpecifiedException.Check(this, "Well_Contract");
       //
-      int ind = DMObject.Find(self.Contract.ChargePrices, new string[] { atName }, new object[] { aCharge }, 0);
+      int ind = DMObject.Find(Contract.ChargePrices, new string[] { atName }, new object[] { aCharge }, 0);
       // A result of -1 from Find means no match.
       if (ind == -1)
-        throw new ObjectCustomException(self.Contract, string.Format("The price for '{0}' not found", aCharge));
+        throw new ObjectCustomException(Contract, string.Format("The price for '{0}' not found", aCharge));
       //
-      return self.Contract.ChargePrices[ind].GetDouble("Price", true).Value;
+      return Contract.ChargePrices[ind].GetDouble("Price", true).Value;
     }
 
     /// <summary>
@@ -345,11 +344,8 @@ namespace DataModel
     /// </summary>
     public ChargePrice GetChargePrice(AdditionalCharge aCharge)
     {
-      Well self = this;
       ChargePrice result = null;
-      // The check self == null can never be true inside an instance method; only the Contract
-      // check matters here.
-      DMObjectList chargePrices = self == null || self.Contract == null ? null : self.Contract.ChargePrices;
+      DMObjectList chargePrices = Contract == null ? null : Contract.ChargePrices;
       //
       if (aCharge != null && chargePrices != null)
       {

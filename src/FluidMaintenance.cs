@@ -87,7 +87,6 @@ namespace DataModel {
 
         private double GetWMConcentration()
         {
-            double z;
             ObjectRSNotSpecifiedException.Check(this, "FluidMaintenance_WeightingMaterial");
             ObjectRSNotSpecifiedException.Check(this.WeightingMaterial, "UsedProduct_Product");
             this.CheckAttributeBusinesRulles("InitialVolume", true);
@@ -99,8 +98,7 @@ namespace DataModel {
             // masses, divided by the weighting material density.
             double wm_mass = (((FinalVolume * this.sDesiredDensity) - ((this.sInitialVolume * this.sInitialDensity) + (FinalVolume * ProductConcentration.GetSumContentMulDen(this.TreatmentProducts)))) - ProductVolume.GetSumVolumeMulDen(this.DilutionProducts)) / (double)this.WeightingMaterial.Product.GetDensity();
             // The result is weight per unit of final volume.
-            z = Product.GetWeight(this.WeightingMaterial.Product, wm_mass) / FinalVolume;
-            return z;
+            return Product.GetWeight(this.WeightingMaterial.Product, wm_mass) / FinalVolume;
         }
 
         private double GetDilutionProductsVolume()
