@@ -77,7 +77,7 @@ namespace DataModel
 
     public object GetReturnedMudCost()
     {
-      return ReturneMuds.SumDouble("Cost", 0, ReturneMuds.Count - 1, true, false);
+      return ReturnedMuds.SumDouble("Cost", 0, ReturnedMuds.Count - 1, true, false);
     }
 
     /// <summary>
@@ -349,7 +349,7 @@ namespace DataModel
       get { return Childs("AWD_ReceivedMuds") as DMCalcObjectList; ; }
     }
 
-    public DMCalcObjectList ReturneMuds
+    public DMCalcObjectList ReturnedMuds
     {
       get { return Childs("AWD_ReturnedMuds") as DMCalcObjectList; ; }
     }

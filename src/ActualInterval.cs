@@ -87,7 +87,7 @@ namespace DataModel
 		
 		public object GetReturnedMudCost()
 		{
-			return ReturneMuds.SumDouble("Cost", 0, ReturneMuds.Count - 1, true, false);
+			return ReturnedMuds.SumDouble("Cost", 0, ReturnedMuds.Count - 1, true, false);
 		}
 		
 		/// <summary>
@@ -298,7 +298,7 @@ namespace DataModel
 		    get { return Childs("AI_ReceivedMuds") as DMCalcObjectList; }
 		}
 
-	    public DMCalcObjectList ReturneMuds
+	    public DMCalcObjectList ReturnedMuds
 	    {
 		    get { return Childs("AI_ReturnedMuds") as DMCalcObjectList; }
 		}
