@@ -96,7 +96,7 @@ namespace DataModel
 
     public object GetTotalCost()
     {
-      return (double)GetAdditionalCost() + (double)GetProductsCost(); ;
+      return (double)GetAdditionalCost() + (double)GetProductsCost();
     }
 
     /// <summary>
@@ -205,7 +205,7 @@ namespace DataModel
     {
       get
       {
-        return (Childs("AWD_Rig").First as Rig);;
+        return (Childs("AWD_Rig").First as Rig);
       }
     }
 
@@ -341,17 +341,17 @@ namespace DataModel
 
     public DMCalcObjectList UsedChemicals
     {
-      get { return Childs("AWD_UsedChemicals") as DMCalcObjectList; ; }
+      get { return Childs("AWD_UsedChemicals") as DMCalcObjectList; }
     }
 
     public DMCalcObjectList ReceivedMuds
     {
-      get { return Childs("AWD_ReceivedMuds") as DMCalcObjectList; ; }
+      get { return Childs("AWD_ReceivedMuds") as DMCalcObjectList; }
     }
 
     public DMCalcObjectList ReturnedMuds
     {
-      get { return Childs("AWD_ReturnedMuds") as DMCalcObjectList; ; }
+      get { return Childs("AWD_ReturnedMuds") as DMCalcObjectList; }
     }
 
     public DMCalcObjectList AdditionalCosts
@@ -361,12 +361,12 @@ namespace DataModel
 
     public DMObjectList Intervals
     {
-      get { return Childs("AWD_Intervals");; }
+      get { return Childs("AWD_Intervals"); }
     }
 
     public VolumeAccounting VolumeMovement
     {
-      get { return Childs("AWD_VolumeMovement").First as VolumeAccounting; ; }
+      get { return Childs("AWD_VolumeMovement").First as VolumeAccounting; }
     }
 
     public Well Well

@@ -16,7 +16,7 @@ namespace DataModel {
             // Linear blend fraction between 11.6 and 14.2 ppg; 12.9 ppg gives 0.5.
             var b = (CalcLibrary.Converter.Density.kgm3_to_ppg((double)GetDensity()) - 11.6) / (14.2 - 11.6);
             // Outside that density range the fraction falls below zero or above one.
-            return CalculateSource("Salt2", b);;    
+            return CalculateSource("Salt2", b);    
         }
 
         public object GetSalt1() {
