@@ -650,7 +650,7 @@ namespace DataModel
 				            	"Unknown cost detail type");
 				// A zero volume gives infinity or NaN here rather than an exception, because this
 				// is floating-point division.
-				return (Double) Cost / volume;
+				return Cost / volume;
 			}
 			catch(Exception e)
 			{

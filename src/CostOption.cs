@@ -518,7 +518,7 @@ namespace DataModel
             double volume = 0;
             if (FluidMaintenance != null)
             {
-                volume = (Double)FluidMaintenance.sAppliedVolume;
+                volume = FluidMaintenance.sAppliedVolume;
                 FluidMaintenance.CheckAttributeBusinesRulles("AppliedVolume", true);
             }
             return volume;
