@@ -469,20 +469,20 @@ namespace DataModel
             if (aRigActivity.StartDate >= aOnDate) break;
 
             Kernel.Data.ObjectRSNotSpecifiedException.Check(aRigActivity, "RigActivity_WellSection");
-            double aGlobalBrachPoint = WellSection.GetBranchPoint(aWellSection, aRigActivity.WellSection);
+            double aGlobalBranchPoint = WellSection.GetBranchPoint(aWellSection, aRigActivity.WellSection);
             if (aRigActivity.BitRun != null)
             {
                 Kernel.Data.ObjectRSNotSpecifiedException.Check(aRigActivity.BitRun.Bit, "Bit_HoleSize");
-                if (aRigActivity.BitRun.Bit.sMDIn < aGlobalBrachPoint)
+                if (aRigActivity.BitRun.Bit.sMDIn < aGlobalBranchPoint)
                 {
                     // From the surface to MD in (at least RKB) the bit diameter is used. From
                     // there to the current run depth the hole diameter is used.
                     aWC.AddRun(0, Math.Max(aRigActivity.BitRun.Bit.sMDIn, Rig.sRKB), aRigActivity.BitRun.Bit.BitSize.sDiameter);
-                    aWC.AddRun(Math.Max(aRigActivity.BitRun.Bit.sMDIn, Rig.sRKB), Math.Min(aGlobalBrachPoint, GetRunDepth(aRigActivity, aOnDate)), aRigActivity.BitRun.Bit.HoleSize.sDiameter);
+                    aWC.AddRun(Math.Max(aRigActivity.BitRun.Bit.sMDIn, Rig.sRKB), Math.Min(aGlobalBranchPoint, GetRunDepth(aRigActivity, aOnDate)), aRigActivity.BitRun.Bit.HoleSize.sDiameter);
                 }
             }
 
-            if (aRigActivity.RunCasing != null && aRigActivity.RunCasing.CasingString.sMDTop < aGlobalBrachPoint)
+            if (aRigActivity.RunCasing != null && aRigActivity.RunCasing.CasingString.sMDTop < aGlobalBranchPoint)
             {
                 // Casing counts once cementing has started or the activity has ended by aOnDate.
                 if (aRigActivity.RunCasing.CementingStartDate != null && (DateTime)aRigActivity.RunCasing.CementingStartDate <= aOnDate
@@ -499,18 +499,18 @@ namespace DataModel
                             aCasingShoe = Math.Max(aCasingShoe, (double)aHoleMD);
                         }
                     }
-                    aWC.AddCement(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBrachPoint, aCasingShoe));
+                    aWC.AddCement(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBranchPoint, aCasingShoe));
 
-                    double aCurMd = (double)aRigActivity.RunCasing.CasingString.GetODm();
-                    aWC.AddRun(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBrachPoint, aRigActivity.RunCasing.CasingString.sMDShoe), aCurMd);
+                    double aCurOD = (double)aRigActivity.RunCasing.CasingString.GetODm();
+                    aWC.AddRun(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBranchPoint, aRigActivity.RunCasing.CasingString.sMDShoe), aCurOD);
                     double aShoe = aRigActivity.RunCasing.CasingString.sMDTop;
                     // Sections are stacked down from the casing top in list order, and each one is
                     // clipped at the branch point.
                     foreach (PipesSection aSection in aRigActivity.RunCasing.CasingString.PipesSections)
                     {
-                        if (aShoe >= aGlobalBrachPoint) break;
+                        if (aShoe >= aGlobalBranchPoint) break;
                         Kernel.Data.ObjectRSNotSpecifiedException.Check(aSection, "PipesSection_Pipe");
-                        aWC.AddCasingSection(aShoe, Math.Min(aGlobalBrachPoint, aShoe + aSection.sLength), aSection.Pipe.sODm, aSection.Pipe.sIDm);
+                        aWC.AddCasingSection(aShoe, Math.Min(aGlobalBranchPoint, aShoe + aSection.sLength), aSection.Pipe.sODm, aSection.Pipe.sIDm);
                         aShoe += aSection.sLength;
                     }
                 }
@@ -521,9 +521,9 @@ namespace DataModel
                 if (aCementOperation.CementingStartDate != null && (DateTime)aCementOperation.CementingStartDate <= aOnDate
                     || aRigActivity.EndDate != null && (DateTime)aRigActivity.EndDate <= aOnDate)
                 {
-                    if (aCementOperation.sTopMD < aGlobalBrachPoint)
+                    if (aCementOperation.sTopMD < aGlobalBranchPoint)
                     {
-                        aWC.AddCement(aCementOperation.sTopMD, Math.Min(aGlobalBrachPoint, aCementOperation.sBottomMD));
+                        aWC.AddCement(aCementOperation.sTopMD, Math.Min(aGlobalBranchPoint, aCementOperation.sBottomMD));
                     }
                 }
             }
