@@ -77,7 +77,7 @@ namespace DataModel
 
     public object GetReturnedMudCost()
     {
-      return ReturneMuds.SumDouble("Cost", 0, ReturneMuds.Count - 1, true, false);
+      return ReturnedMuds.SumDouble("Cost", 0, ReturnedMuds.Count - 1, true, false);
     }
 
     /// <summary>
@@ -96,7 +96,7 @@ namespace DataModel
 
     public object GetTotalCost()
     {
-      return (double)GetAdditionalCost() + (double)GetProductsCost(); ;
+      return (double)GetAdditionalCost() + (double)GetProductsCost();
     }
 
     /// <summary>
@@ -205,7 +205,7 @@ namespace DataModel
     {
       get
       {
-        return (Childs("AWD_Rig").First as Rig);;
+        return (Childs("AWD_Rig").First as Rig);
       }
     }
 
@@ -341,17 +341,17 @@ namespace DataModel
 
     public DMCalcObjectList UsedChemicals
     {
-      get { return Childs("AWD_UsedChemicals") as DMCalcObjectList; ; }
+      get { return Childs("AWD_UsedChemicals") as DMCalcObjectList; }
     }
 
     public DMCalcObjectList ReceivedMuds
     {
-      get { return Childs("AWD_ReceivedMuds") as DMCalcObjectList; ; }
+      get { return Childs("AWD_ReceivedMuds") as DMCalcObjectList; }
     }
 
-    public DMCalcObjectList ReturneMuds
+    public DMCalcObjectList ReturnedMuds
     {
-      get { return Childs("AWD_ReturnedMuds") as DMCalcObjectList; ; }
+      get { return Childs("AWD_ReturnedMuds") as DMCalcObjectList; }
     }
 
     public DMCalcObjectList AdditionalCosts
@@ -361,12 +361,12 @@ namespace DataModel
 
     public DMObjectList Intervals
     {
-      get { return Childs("AWD_Intervals");; }
+      get { return Childs("AWD_Intervals"); }
     }
 
     public VolumeAccounting VolumeMovement
     {
-      get { return Childs("AWD_VolumeMovement").First as VolumeAccounting; ; }
+      get { return Childs("AWD_VolumeMovement").First as VolumeAccounting; }
     }
 
     public Well Well
@@ -405,7 +405,7 @@ namespace DataModel
         }
         if (aRigActivity.EndDate != null && (DateTime)aRigActivity.EndDate <= aAtTime)
         {
-            return ((double?)aRigActivity.BitRun.Bit.sMDOut) == null ? aRigActivity.BitRun.Bit.sMDIn : (double)aRigActivity.BitRun.Bit.sMDOut;
+            return aRigActivity.BitRun.Bit.sMDOut == null ? aRigActivity.BitRun.Bit.sMDIn : (double)aRigActivity.BitRun.Bit.sMDOut;
         }
 
         double ret = aRigActivity.BitRun.Bit.sMDIn;
@@ -469,20 +469,20 @@ namespace DataModel
             if (aRigActivity.StartDate >= aOnDate) break;
 
             Kernel.Data.ObjectRSNotSpecifiedException.Check(aRigActivity, "RigActivity_WellSection");
-            double aGlobalBrachPoint = WellSection.GetBranchPoint(aWellSection, aRigActivity.WellSection);
+            double aGlobalBranchPoint = WellSection.GetBranchPoint(aWellSection, aRigActivity.WellSection);
             if (aRigActivity.BitRun != null)
             {
                 Kernel.Data.ObjectRSNotSpecifiedException.Check(aRigActivity.BitRun.Bit, "Bit_HoleSize");
-                if (aRigActivity.BitRun.Bit.sMDIn < aGlobalBrachPoint)
+                if (aRigActivity.BitRun.Bit.sMDIn < aGlobalBranchPoint)
                 {
                     // From the surface to MD in (at least RKB) the bit diameter is used. From
                     // there to the current run depth the hole diameter is used.
                     aWC.AddRun(0, Math.Max(aRigActivity.BitRun.Bit.sMDIn, Rig.sRKB), aRigActivity.BitRun.Bit.BitSize.sDiameter);
-                    aWC.AddRun(Math.Max(aRigActivity.BitRun.Bit.sMDIn, Rig.sRKB), Math.Min(aGlobalBrachPoint, GetRunDepth(aRigActivity, aOnDate)), aRigActivity.BitRun.Bit.HoleSize.sDiameter);
+                    aWC.AddRun(Math.Max(aRigActivity.BitRun.Bit.sMDIn, Rig.sRKB), Math.Min(aGlobalBranchPoint, GetRunDepth(aRigActivity, aOnDate)), aRigActivity.BitRun.Bit.HoleSize.sDiameter);
                 }
             }
 
-            if (aRigActivity.RunCasing != null && aRigActivity.RunCasing.CasingString.sMDTop < aGlobalBrachPoint)
+            if (aRigActivity.RunCasing != null && aRigActivity.RunCasing.CasingString.sMDTop < aGlobalBranchPoint)
             {
                 // Casing counts once cementing has started or the activity has ended by aOnDate.
                 if (aRigActivity.RunCasing.CementingStartDate != null && (DateTime)aRigActivity.RunCasing.CementingStartDate <= aOnDate
@@ -499,31 +499,31 @@ namespace DataModel
                             aCasingShoe = Math.Max(aCasingShoe, (double)aHoleMD);
                         }
                     }
-                    aWC.AddCement(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBrachPoint, aCasingShoe));
+                    aWC.AddCement(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBranchPoint, aCasingShoe));
 
-                    double aCurMd = (double)aRigActivity.RunCasing.CasingString.GetODm();
-                    aWC.AddRun(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBrachPoint, aRigActivity.RunCasing.CasingString.sMDShoe), aCurMd);
+                    double aCurOD = (double)aRigActivity.RunCasing.CasingString.GetODm();
+                    aWC.AddRun(aRigActivity.RunCasing.CasingString.sMDTop, Math.Min(aGlobalBranchPoint, aRigActivity.RunCasing.CasingString.sMDShoe), aCurOD);
                     double aShoe = aRigActivity.RunCasing.CasingString.sMDTop;
                     // Sections are stacked down from the casing top in list order, and each one is
                     // clipped at the branch point.
                     foreach (PipesSection aSection in aRigActivity.RunCasing.CasingString.PipesSections)
                     {
-                        if (aShoe >= aGlobalBrachPoint) break;
+                        if (aShoe >= aGlobalBranchPoint) break;
                         Kernel.Data.ObjectRSNotSpecifiedException.Check(aSection, "PipesSection_Pipe");
-                        aWC.AddCasingSection(aShoe, Math.Min(aGlobalBrachPoint, aShoe + aSection.sLength), aSection.Pipe.sODm, aSection.Pipe.sIDm);
+                        aWC.AddCasingSection(aShoe, Math.Min(aGlobalBranchPoint, aShoe + aSection.sLength), aSection.Pipe.sODm, aSection.Pipe.sIDm);
                         aShoe += aSection.sLength;
                     }
                 }
             }
             else if (aRigActivity.CementPlug != null)
             {
-                CementPlugPlacing aCementOperation = aRigActivity.CementPlug as CementPlugPlacing;
+                CementPlugPlacing aCementOperation = aRigActivity.CementPlug;
                 if (aCementOperation.CementingStartDate != null && (DateTime)aCementOperation.CementingStartDate <= aOnDate
                     || aRigActivity.EndDate != null && (DateTime)aRigActivity.EndDate <= aOnDate)
                 {
-                    if (aCementOperation.sTopMD < aGlobalBrachPoint)
+                    if (aCementOperation.sTopMD < aGlobalBranchPoint)
                     {
-                        aWC.AddCement(aCementOperation.sTopMD, Math.Min(aGlobalBrachPoint, aCementOperation.sBottomMD));
+                        aWC.AddCement(aCementOperation.sTopMD, Math.Min(aGlobalBranchPoint, aCementOperation.sBottomMD));
                     }
                 }
             }

@@ -696,16 +696,16 @@ namespace DataModel
                         string formationName = item.Formation.Name;
                         if (item.FormationMember != null)
                             formationName = String.Format("{0} {1}", formationName, item.FormationMember.Name);
-                        System.Collections.Generic.List<string> LithologuCollection = null;
+                        System.Collections.Generic.List<string> LithologyCollection = null;
                         if (dict.ContainsKey(formationName))
-                            LithologuCollection = dict[formationName];
+                            LithologyCollection = dict[formationName];
                         else
                         {
-                            LithologuCollection = new System.Collections.Generic.List<string>();
-                            dict.Add(formationName, LithologuCollection);
+                            LithologyCollection = new System.Collections.Generic.List<string>();
+                            dict.Add(formationName, LithologyCollection);
                         }
-                        if (item.Rock != null && !LithologuCollection.Contains(item.Rock.Name))
-                            LithologuCollection.Add(item.Rock.Name);
+                        if (item.Rock != null && !LithologyCollection.Contains(item.Rock.Name))
+                            LithologyCollection.Add(item.Rock.Name);
                     }
             }
             foreach (System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>> item in dict)
@@ -806,7 +806,7 @@ namespace DataModel
                 // For an interval on another well section, geometry is cut at the branch point
                 // where the two sections split. An interval that starts at or below that point
                 // adds nothing.
-                double? branchPoint = (ParentDWS == DI.WellSection) ? (double?)null : DesignWellSection.GetBranchPoint(ParentDWS, DI.WellSection);
+                double? branchPoint = (ParentDWS == DI.WellSection) ? null : DesignWellSection.GetBranchPoint(ParentDWS, DI.WellSection);
                 if (branchPoint == null || branchPoint != null && DI.sTopMD < branchPoint.Value)
                 {
                     DI.CheckAttributeBusinesRulles("BottomMD");
@@ -814,7 +814,7 @@ namespace DataModel
                         DI.HoleSize.sDiameter);
                     if (addNextCasing && DI.CasingString != null)
                     {
-                        CasingString Casing = DI.CasingString as CasingString;
+                        CasingString Casing = DI.CasingString;
                         Casing.CheckWellGeometryAttributes();
                         if (branchPoint == null || (branchPoint != null && Casing.sMDTop < branchPoint.Value))
                         {

@@ -87,7 +87,6 @@ namespace DataModel {
 
         private double GetWMConcentration()
         {
-            double z;
             ObjectRSNotSpecifiedException.Check(this, "FluidMaintenance_WeightingMaterial");
             ObjectRSNotSpecifiedException.Check(this.WeightingMaterial, "UsedProduct_Product");
             this.CheckAttributeBusinesRulles("InitialVolume", true);
@@ -99,8 +98,7 @@ namespace DataModel {
             // masses, divided by the weighting material density.
             double wm_mass = (((FinalVolume * this.sDesiredDensity) - ((this.sInitialVolume * this.sInitialDensity) + (FinalVolume * ProductConcentration.GetSumContentMulDen(this.TreatmentProducts)))) - ProductVolume.GetSumVolumeMulDen(this.DilutionProducts)) / (double)this.WeightingMaterial.Product.GetDensity();
             // The result is weight per unit of final volume.
-            z = Product.GetWeight(this.WeightingMaterial.Product, wm_mass) / FinalVolume;
-            return z;
+            return Product.GetWeight(this.WeightingMaterial.Product, wm_mass) / FinalVolume;
         }
 
         private double GetDilutionProductsVolume()
@@ -126,20 +124,20 @@ namespace DataModel {
         protected override bool CanBeUsed(DMLink aLink, DMObject aObject)
         {
             // The weighting-material product may only come from the weighting agent group.
-            if (((CustomDescription) aLink.Descriptor).Code.Equals("UsedProduct_Product") && ((CustomDescription) aLink.Owner.List.Descriptor).Code.Equals("FluidMaintenance_WeightingMaterial"))
+            if (aLink.Descriptor.Code.Equals("UsedProduct_Product") && aLink.Owner.List.Descriptor.Code.Equals("FluidMaintenance_WeightingMaterial"))
             {
                 Product p = aObject as Product;
                 return ((p != null) && (p.ProductsGroup.ID == DMConstants.pg_WeightingAgent));
             }
             // Dilution products are limited to oil or water base fluids.
-            if (((CustomDescription) aLink.Descriptor).Code.Equals("ProductVolume_Product"))
+            if (aLink.Descriptor.Code.Equals("ProductVolume_Product"))
             {
                 Product p = aObject as Product;
                 return ((p != null) && ((p.ProductsGroup.ID == DMConstants.pg_BaseFluidsOil) | (p.ProductsGroup.ID == DMConstants.pg_BaseFluidsWater)));
             }
             // Treatment products exclude base fluids and fluid types. Other links accept any
             // object.
-            if (((CustomDescription) aLink.Descriptor).Code.Equals("ProductConcentration_Product"))
+            if (aLink.Descriptor.Code.Equals("ProductConcentration_Product"))
             {
                 Product p = aObject as Product;
                 return (((((p != null) && (p.ProductsGroup.ID != DMConstants.pg_BaseFluidsOil)) && ((p.ProductsGroup.ID != DMConstants.pg_BaseFluidsWater) && (p.ProductsGroup.ID != DMConstants.pg_OilBaseFluidTypes))) && (p.ProductsGroup.ID != DMConstants.pg_WaterBaseFluidTypes)));
@@ -150,7 +148,7 @@ namespace DataModel {
         protected override void OnValueChange(Kernel.Description.Attribute aAttribute, object aOldValue)
         {
             // Only a change of maintenance type rebuilds the weighting-material list.
-            if (!((CustomDescription) aAttribute).Code.Equals("MaintenanceType"))
+            if (!aAttribute.Code.Equals("MaintenanceType"))
             {
                 return;
             }
@@ -259,7 +257,7 @@ namespace DataModel {
         {
             // Only the weighting-material row has a computed concentration. Any other product
             // throws.
-            if (((CustomDescription) aProduct.List.Descriptor).Code.Equals("FluidMaintenance_WeightingMaterial"))
+            if (aProduct.List.Descriptor.Code.Equals("FluidMaintenance_WeightingMaterial"))
             {
                 return this.GetWMConcentration();
             }
@@ -268,7 +266,7 @@ namespace DataModel {
 
         public double GetTotalConcentration(UsedProduct aProduct)
         {
-            if (((CustomDescription) aProduct.List.Descriptor).Code.Equals("FluidMaintenance_WeightingMaterial"))
+            if (aProduct.List.Descriptor.Code.Equals("FluidMaintenance_WeightingMaterial"))
             {
                 return this.GetWMConcentration();
             }

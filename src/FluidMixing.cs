@@ -20,7 +20,7 @@ namespace DataModel
 		{
 		}
 
-        #region сlass properties
+        #region class properties
 
 		/// <summary>
 		/// Any stored byte other than the two known constants reads back as Unknown, and the getter
@@ -32,7 +32,7 @@ namespace DataModel
 				if (type == DMConstants.tFluidMixing_DesiredDensity) return MixingType.DesiredDensity;
 				return MixingType.Unknown; }
             // Every value other than DesiredDensity, Unknown included, is stored as FinalDensity.
-            set { SetValue("MixingType", (byte)(value == MixingType.DesiredDensity ? DMConstants.tFluidMixing_DesiredDensity : DMConstants.tFluidMixing_FinalDensity)); } }
+            set { SetValue("MixingType", value == MixingType.DesiredDensity ? DMConstants.tFluidMixing_DesiredDensity : DMConstants.tFluidMixing_FinalDensity); } }
 
 		public bool UseExternalVolume { get { return GetBoolean("UseExternalVolume").Value; }
             set { SetValue("UseExternalVolume", value); } }
@@ -60,7 +60,7 @@ namespace DataModel
         public double sDesiredDensity { get { return GetDouble("DesiredDensity", true).Value; } set { SetValue("DesiredDensity", value, true); } }
         public double sLGSConcentration { get { return GetDouble("LGSConcentration", true).Value; } set { SetValue("LGSConcentration", value, true); } }
         #endregion
-        #region сalculators
+        #region calculators
 
 		/// <summary>
 		/// With an OilRatio of 0 no base oil is needed, and the density is reported as 0 without
@@ -181,7 +181,7 @@ namespace DataModel
 				CheckAttributeBusinesRulles("LGSConcentration");
 
 				double VR1 = GetProductsVR() + sVolume * sLGSConcentration;
-				double VR2 = (double)GetProductsVolume() + (double)GetLGSVolume();
+				double VR2 = GetProductsVolume() + (double)GetLGSVolume();
 
 				double oilDen = ODensity;
 				double WDen = WDensity;
@@ -194,7 +194,7 @@ namespace DataModel
 				double den = (((100 - sOilRatio) * WDen + oilDen * sOilRatio) / 100) - WMDen;
 				return num / den;
 			}
-			else return sVolume - (double)GetLGSVolume() - (double)GetProductsVolume();
+			else return sVolume - (double)GetLGSVolume() - GetProductsVolume();
 		}
 
 		/// <summary>
@@ -203,7 +203,7 @@ namespace DataModel
 		/// </summary>
 		private double GetWBConcentration()
 		{
-			double v = (double)GetWBVolume();
+			double v = GetWBVolume();
 			if (v == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			ObjectRSNotSpecifiedException.Check(this, "FluidMixing_BaseWater");
@@ -218,7 +218,7 @@ namespace DataModel
 		/// </summary>
 		private double GetOBConcentration()
 		{
-			double v = (double)GetOBVolume();
+			double v = GetOBVolume();
 			if (v == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			ObjectRSNotSpecifiedException.Check(this, "FluidMixing_BaseOil");
@@ -238,7 +238,7 @@ namespace DataModel
 		/// </summary>
 		private double GetWBTotalConcentration()
 		{
-			double res = (double)GetWBVolume();
+			double res = GetWBVolume();
 			if (res == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			return res / sVolume;
@@ -246,7 +246,7 @@ namespace DataModel
         
 		private double GetOBTotalConcentration()
 		{
-			double res = (double)GetOBVolume();
+			double res = GetOBVolume();
 			if (res == 0) return 0;
 			CheckAttributeBusinesRulles("Volume");
 			return res / sVolume;
@@ -279,16 +279,15 @@ namespace DataModel
 		}
         /// <summary>
         /// The density is the summed mass of water, oil, LGS and additives divided by the total
-        /// volume. The variable names are crossed: oilMass holds water and waterMass holds oil, but
-        /// the sum is unaffected. The weighting-material mass is not included here.
+        /// volume. The weighting-material mass is not included here.
         /// </summary>
         public object GetFinalDensity()
         {
             CheckAttributeBusinesRulles("Volume");	
-			double oilMass = (double)GetWBVolume();
-			if (oilMass > 0) oilMass = oilMass * WDensity;
-			double waterMass = (double)GetOBVolume();
-			if (waterMass > 0) waterMass = waterMass * ODensity;
+			double waterMass = GetWBVolume();
+			if (waterMass > 0) waterMass = waterMass * WDensity;
+			double oilMass = GetOBVolume();
+			if (oilMass > 0) oilMass = oilMass * ODensity;
 			CheckAttributeBusinesRulles("LGSSpGravity");						
 			double LGSMass = (double)GetLGSVolume() * sLGSSpGravity * 1000; // Kg
 			return (oilMass + waterMass + LGSMass + GetProductsVR()) / sVolume;	
@@ -498,7 +497,7 @@ namespace DataModel
 		public HoleSection(DMObjectList aList): base(aList)
 		{
 		}
-        #region сalculator
+        #region calculator
 		/// <summary>
 		/// Null when either depth is missing.
 		/// </summary>
