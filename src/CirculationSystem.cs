@@ -15,7 +15,7 @@ namespace DataModel
         }
 
         /// <summary>
-        /// Active system volume plus every pit whose status ID is 2000; a missing active pit
+        /// Active system volume plus every reserve pit (PitStatus.Reserve); a missing active pit
         /// throws.
         /// </summary>
         public object GetTotalCirculationVolume()
@@ -24,7 +24,7 @@ namespace DataModel
 
             foreach (Pit pObj in Pits)
             {
-                if (pObj.PitStatus.ID == 2000)  // Suction
+                if (pObj.PitStatus.ID == PitStatus.Reserve)  // Suction
                     result += pObj.sVolume;
             }
 
@@ -97,7 +97,7 @@ namespace DataModel
 
             foreach (Pit pObj in Pits)
             {
-                if (pObj.PitStatus.ID == 1000)  // Active
+                if (pObj.PitStatus.ID == PitStatus.Active)  // Active
                 {
                     if (pObj.PitTypeLink.ObjectID == 8000) // Line Pit
                         LinePitCapacity += pObj.sCapacity;
@@ -115,7 +115,7 @@ namespace DataModel
             
             foreach (Pit pObj in Pits)
             {
-                if (pObj.PitStatus.ID == 1000) // Active
+                if (pObj.PitStatus.ID == PitStatus.Active) // Active
                 {
                     pObj.Products.Clear();
 
