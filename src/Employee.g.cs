@@ -55,7 +55,7 @@ namespace DataModel {
 			set { base.SetValue("Photo", value); }
 		}
 		public override String ToString() {
-			if (FullName.Length <= 0) return ((CustomDescription) (base.Descriptor)).Name; else return FullName;
+			if (FullName.Length <= 0) return base.Descriptor.Name; else return FullName;
 		}
 		protected override void InternalFillNew() {
 			eMail = "";

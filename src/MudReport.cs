@@ -749,7 +749,7 @@ namespace DataModel
         /// </summary>
         protected override void InternalFillNewChild(DMObject aChild)
         {
-            if ((aChild is Checkpoint) && (((CustomDescription)aChild.List.Descriptor).Code.Equals("MudReport_Checkpoints")))
+            if ((aChild is Checkpoint) && (aChild.List.Descriptor.Code.Equals("MudReport_Checkpoints")))
             {
                 Checkpoint SP = aChild as Checkpoint;
 
@@ -831,7 +831,7 @@ namespace DataModel
             object result = base.CalculateSource(aAttribute, aValue);
             // Drops sub-second precision from StartDate so that compares at one-second steps stay
             // exact.
-            if (((CustomDescription)aAttribute).Code.Equals("StartDate") && (result is DateTime))
+            if (aAttribute.Code.Equals("StartDate") && (result is DateTime))
             {
                 DateTime res = (DateTime)result;
                 result = new DateTime(res.Date.Year, res.Date.Month, res.Date.Day, res.TimeOfDay.Hours, res.TimeOfDay.Minutes, res.TimeOfDay.Seconds);

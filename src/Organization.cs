@@ -209,7 +209,7 @@ namespace DataModel
             if (Name.Length > 0)
                 return Name;
             if (OrganizationType == null)
-                return ((CustomDescription)Descriptor).Name;
+                return Descriptor.Name;
             return OrganizationType.Name;
         }
 

@@ -118,7 +118,7 @@ namespace DataModel
       // The first section's length is derived when the column calculates it: the maximum column
       // length minus the column length used for that calculation. With no maximum length it has no
       // value.
-      if ((Descriptor.Attributes[aIndex] as CustomDescription).Code.Equals("Length")
+      if (Descriptor.Attributes[aIndex].Code.Equals("Length")
          && Index == 0 && ColumnPipe != null && ColumnPipe.IsFirstSectionPipeCalculated)
       {
         if (ColumnPipe.sMaxColumnLength.HasValue)
