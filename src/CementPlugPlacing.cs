@@ -42,7 +42,7 @@ namespace DataModel {
         }
 
         /// <summary>
-        /// Pipes with no type, or with type ID 1000, 5000 or 7000, cannot be linked to a section.
+        /// Pipes with no type, or of the casing, mud motor or riser type, cannot be linked to a section.
         /// </summary>
         protected override bool CanBeUsed(DMLink aLink, DMObject aObject) {
             long[] exceptionPipes = new long[] { DMConstants.pipetype_id_Casing, DMConstants.pipetype_id_Mud_motor, DMConstants.pipetype_id_Riser };

@@ -16,7 +16,7 @@ namespace DataModel
 
 		public override void ApplyToCS(CirculationSystem aSystem)
 		{
-			// A missing pit or pit status 1000 sends the dump to the active system, whose tank
+			// A missing pit or an Active pit status sends the dump to the active system, whose tank
 			// levels then need recalculating; any other pit is looked up by name in the system.
 			if (Pit == null || Pit.PitStatus.ID == PitStatus.Active)
 			{

@@ -28,7 +28,7 @@ namespace DataModel
 			// With no pit set, the mix goes into the active system; otherwise the pit with that
 			// name in the given system is used.
 			Pit lPit = (Pit == null) ? aSystem.ActiveSytem : Pit.Find(aSystem.Pits, Pit.Name);
-			// Pit status 3000 marks a holding pit, which also records products and volumes in its
+			// The Nonactive pit status marks a holding pit, which also records products and volumes in its
 			// own hold lists.
 			bool lWithHolding = lPit.PitStatus.ID == PitStatus.Nonactive;
 

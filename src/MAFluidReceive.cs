@@ -48,7 +48,7 @@ namespace DataModel
 					ObjectRSNotSpecifiedException.Check(lPitDist, "PitVolume_Pit");
 					Pit lPit = Pit.Find(aSystem.Pits, lPitDist.Pit.Name);
 
-					// Pit status 1000 redirects the volume into the active system.
+					// The Active pit status redirects the volume into the active system.
 					if (lPit.PitStatus.ID == PitStatus.Active)
 					{
 						lPit = aSystem.ActiveSytem;

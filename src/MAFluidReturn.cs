@@ -46,7 +46,7 @@ namespace DataModel {
 		public ProductPrice FluidPrice { get { return GetLink( "MAFluidReturn_MudPrice" ).Object as ProductPrice; } }
 
 		public override void ApplyToCS( CirculationSystem aSystem ) {
-			// No pit, or a pit whose status ID is 1000, sends the volume into the active system,
+			// No pit, or a pit whose status is Active, sends the volume into the active system,
 			// after which the active tanks' levels are recalculated.
 			if( Pit == null || Pit.PitStatus.ID == PitStatus.Active ) {
 				aSystem.ActiveSytem.TransfereVolume( sVolume, null, Owner );

@@ -39,7 +39,7 @@ namespace DataModel {
 				return;
 			}
 			// A target in the active system takes volume from a non-active source pit; a source
-			// that is itself active (ID 1000) is skipped, since the fluid stays in the active
+			// that is itself active (PitStatus.Active) is skipped, since the fluid stays in the active
 			// system.
 			if( ToPit == null || ToPit.PitStatus.ID == PitStatus.Active ) {
 				if( FromPit != null ) {

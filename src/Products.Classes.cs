@@ -919,7 +919,7 @@ namespace DataModel
         }
 
         /// <summary>
-        /// New pits get the pit status with ID 2000 as their default; children of other lists are
+        /// New pits get the Reserve pit status as their default; children of other lists are
         /// left untouched. The loop body always exits on its first pass.
         /// </summary>
         protected override void InternalFillNewChild(DMObject aChild)

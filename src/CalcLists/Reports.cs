@@ -151,7 +151,7 @@ namespace DataModel.CalcLists
 						(aCS.Pits[i] as Pit).Products.Clear();
 						(aCS.Pits[i] as Pit).HoldProducts.Clear();
 						(aCS.Pits[i] as Pit).Childs("Pit_HoldVolume").Clear();
-						// Pits with status 1000 count toward the active system's capacity on top
+						// Active pits count toward the active system's capacity on top
 						// of the well volume.
 						if ((aCS.Pits[i] as Pit).PitStatus.ID == PitStatus.Active)
 							aCS.ActiveSytem.sCapacity += (aCS.Pits[i] as Pit).sCapacity;

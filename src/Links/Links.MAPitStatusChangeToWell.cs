@@ -42,12 +42,12 @@ namespace DataModel.Links
 
 		/// <summary>
 		/// A new status is allowed only once a pit is set and it differs from the current status.
-		/// Status 3000 may follow only status 2000, and status 1000 may not follow status 3000.
+		/// Nonactive may follow only Reserve, and Active may not follow Nonactive.
 		/// </summary>
 		protected override Boolean InternalCanBeUsed( Kernel.Data.DMObject aObject )
 		{
-			// When a pit is set but has no current status, OldStatus is null: that is not status
-			// 2000, nor status 3000.
+			// When a pit is set but has no current status, OldStatus is null: that is neither
+			// Reserve nor Nonactive.
 			return ( ( Owner.Pit != null ) && ( aObject != Owner.OldStatus ) &&
 							( aObject.ID == PitStatus.Nonactive ? Owner.OldStatus != null && Owner.OldStatus.ID == PitStatus.Reserve : true ) &&
 							( aObject.ID == PitStatus.Active ? Owner.OldStatus == null || Owner.OldStatus.ID != PitStatus.Nonactive : true ) );

@@ -492,8 +492,8 @@ namespace DataModel.Links
 		}
 		protected override bool InternalCanBeUsed(DMObject aObject)
 		{
-			// Dump and return take only pits whose status ID is 2000. Preparation takes any pit
-			// except status 1000.
+			// Dump and return take only pits whose status is Reserve. Preparation takes any pit
+			// except an Active one.
 			return MudAction.GetPitStatus((aObject as Pit).Name, Owner.Owner as MudAction).ID == PitStatus.Reserve;
 		}
 	}
